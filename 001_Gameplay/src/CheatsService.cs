@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class CheatsService
+{
+    public bool IsCheatsAvailable
+    {
+        get
+        {
+            return Debug.isDebugBuild || CheatsAvailable;
+        }
+    }
+
+    public const bool CheatsAvailable = true;
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace GameSettings
+{
+    public class LockOnActivityActionsList : AbstactActionsList<LockOnActivityClickAction>
+    {
+        public LockOnActivityActionsList(List<LockOnActivityClickAction> actions) : base(actions) { }
+    }
+}

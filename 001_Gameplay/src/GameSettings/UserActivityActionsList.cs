@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace GameSettings
+{
+    public class UserActivityActionsList : AbstactActionsList<LevelingAction>
+    {
+        public UserActivityActionsList(List<LevelingAction> actions) : base(actions) { }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Gameplay
+{
+    public class FastWorkActionPanel : AbstractSimpleActionPanel
+    {
+        protected override ScreenPanelState GetCurrentPanelState ()
+        {
+            return ScreenPanelState.Available;
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System.Linq;
+using UserData;
+using Zenject;
+
+namespace Gameplay
+{
+    public class HappinessActionsPage : AbstractActionPage
+    {
+        [Inject] private readonly UserPersonalityService _userPersonalityService;
+
+        public override int PageId => 0;
+
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+
+            _userPersonalityService.OnAgeChanged += Refresh;
+        }
+
+        private void OnDisable()
+        {
+            _userPersonalityService.OnAgeChanged -= Refresh;
+        }
+
+        public override void Init()
+        {
+            InitScreen(-1.78f, GameSettingsHolder.HappinessActionsList.Actions.ToList());
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Gameplay
+{
+    using System.Collections.Generic;
+    using System.Linq;
+    using GameSettings;
+    
+    public class ShowBusinessActionsPage : AbstractUserActivityPage
+    {
+        public override int PageId => 1;
+
+        protected override List<AbstractAction> GetActions() 
+            => GameSettingsHolder.ShowBusinessUserActivityActionsList.Actions.FirstOrDefault(a => a.LevelId == _userActivitiesService.GetActivityLevel(_userActivityType)).Actions.ToList();
+    }
+}

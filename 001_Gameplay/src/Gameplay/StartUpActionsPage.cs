@@ -1,0 +1,14 @@
+namespace Gameplay
+{
+    using System.Collections.Generic;
+    using System.Linq;
+    using GameSettings;
+    
+    public class StartUpActionsPage : AbstractUserActivityPage
+    {
+        public override int PageId => 2;
+
+        protected override List<AbstractAction> GetActions() 
+            => GameSettingsHolder.StartUpUserActivityActionsList.Actions.FirstOrDefault(a => a.LevelId == _userActivitiesService.GetActivityLevel(_userActivityType)).Actions.ToList();
+    }
+}

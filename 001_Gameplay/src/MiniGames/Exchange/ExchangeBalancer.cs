@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace MiniGames.Exchange {
+    public class ExchangeBalancer : MonoBehaviour {
+        [SerializeField] private GameObject _ui;
+    }
+}

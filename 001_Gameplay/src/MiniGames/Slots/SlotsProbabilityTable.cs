@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace MiniGames.Slots
+{
+    public class SlotsProbabilityTable
+    {
+        private readonly List<SlotsValue> _slotsValues;
+        private readonly List<SlotsСombination> _slotsСombinations;
+
+        public SlotsProbabilityTable()
+        {
+            _slotsValues = new List<SlotsValue>()
+            {
+                SlotsValue.Cherry,
+                SlotsValue.Lemon,
+                SlotsValue.Bell,
+                SlotsValue.Bar1,
+                SlotsValue.Bar2,
+                SlotsValue.Bar3,
+                SlotsValue.Seven
+            };
+
+            _slotsСombinations = new List<SlotsСombination>()
+            {
+                new SlotsСombination(
+                    new List<SlotsValue>() { SlotsValue.Cherry, SlotsValue.Cherry }, 0.5f, 0, 30f),
+                new SlotsСombination(
+                    new List<SlotsValue>() { SlotsValue.Cherry, SlotsValue.Cherry, SlotsValue.Cherry }, 2f, 30, 46f),
+                new SlotsСombination(
+                    new List<SlotsValue>() { SlotsValue.Lemon, SlotsValue.Lemon, SlotsValue.Lemon }, 5f, 46, 53f),
+                new SlotsСombination(
+                    new List<SlotsValue>() { SlotsValue.Bell, SlotsValue.Bell, SlotsValue.Bell }, 25f, 53, 54f),
+                new SlotsСombination(
+                    new List<SlotsValue>() { SlotsValue.Bar1, SlotsValue.Bar2, SlotsValue.Bar3 }, 50f, 54f, 54.5f),
+                new SlotsСombination(
+                    new List<SlotsValue>() { SlotsValue.Bar1, SlotsValue.Bar1, SlotsValue.Bar1 }, 100f, 54.5f, 54.7f),
+                new SlotsСombination(
+                    new List<SlotsValue>() { SlotsValue.Bar2, SlotsValue.Bar2, SlotsValue.Bar2 }, 200f, 54.7f, 54.78f),
+                new SlotsСombination(
+                    new List<SlotsValue>() { SlotsValue.Bar3, SlotsValue.Bar3, SlotsValue.Bar3 }, 750f, 54.78f, 54.8f),
+                new SlotsСombination(
+                    new List<SlotsValue>() { SlotsValue.Seven, SlotsValue.Seven, SlotsValue.Seven }, 5000f, 54.8f,
+                    54.805f)
+            };
+        }
+
+        public SlotsProbabilityValue GetCombination(float probability)
+        {
+            var newCombination = _slotsСombinations.FirstOrDefault(a => a.IsInRange(probability));
+
+            var preValues = newCombination == null
+                ? new List<SlotsValue>()
+                : new List<SlotsValue>(newCombination.Values);
+
+            var coef = newCombination == null ? 0 : newCombination.Coef;
+
+            var otherValues = _slotsValues.Where(a => preValues.Contains(a) == false).ToList();
+
+            while (preValues.Count < 3)
+            {
+                preValues.Add(otherValues.RemoveRandomItem());
+            }
+
+            Random rnd = new Random();
+            var result = preValues.OrderBy(item => rnd.Next()).ToList();
+
+            return new SlotsProbabilityValue(result, coef);
+        }
+    }
+}

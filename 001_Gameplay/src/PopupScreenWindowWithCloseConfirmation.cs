@@ -1,0 +1,11 @@
+using System;
+using DG.Tweening;
+using UnityEngine;
+
+public class PopupScreenWindowWithCloseConfirmation
+    : PopupScreenWindow
+{
+    public virtual void AskToClosePopup(Action OnSuccess, Action OnFailed)
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Popups.PickCharacterLook
+{
+    public class CreatePartnerPopup : AbstractPersonEditorPopup
+    {
+    }
+}

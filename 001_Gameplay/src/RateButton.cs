@@ -1,0 +1,24 @@
+using UnityEngine;
+using Zenject;
+using UserData;
+using Utilities;
+
+public class RateButton : AbstractButton
+{
+    [Inject]
+    private readonly IOSNativeReview _iosNativeReview = null;
+
+    [Inject]
+    private readonly IInternetConnection _internetConnection = null;
+
+    protected override void ButtonAction()
+    {
+        _internetConnection.CheckConnection(() =>
+        {
+            if (_iosNativeReview.IsAvailable)
+            {
+                _iosNativeReview.Show();
+            }
+        });
+    }
+}
