@@ -14,7 +14,7 @@ public class BaseGuiController : MonoBehaviour
 
     protected virtual void Awake()
     {
-        var autoScaleMode = _deviceInfo.GetDeviceAspectRatio() < DeviceAspectRatios._16v9
+        var autoScaleMode = _deviceInfo.GetDeviceAspectRatio() < DeviceAspectRatio.ratio_16x9
             ? tk2dCameraResolutionOverride.AutoScaleMode.FitHeight
             : tk2dCameraResolutionOverride.AutoScaleMode.FitWidth;
         _tk2dCameras.ForEach(a => a.CurrentResolutionOverride.autoScaleMode = autoScaleMode);

@@ -11,6 +11,9 @@ using Zenject;
 public class PopupManager
     : MonoBehaviour
 {
+    public const string OnPopupAgreeCallback = "OnPopupAgreeCallback";
+    public const string OnPopupDisagreeCallback = "OnPopupDisagreeCallback";
+
     #region Inject
 
     [Inject]

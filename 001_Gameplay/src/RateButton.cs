@@ -1,7 +1,6 @@
 using UnityEngine;
 using Zenject;
 using UserData;
-using Utilities;
 
 public class RateButton : AbstractButton
 {

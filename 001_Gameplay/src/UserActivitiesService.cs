@@ -137,14 +137,14 @@ public class UserActivitiesService : IInitializable
 
         if (action is RequirementAction requirementAction)
         {
-            if (requirementAction.RequirementType == UserActivityType.Relations)
+            if (requirementAction.RequirementType == RequirementType.Relations)
             {
                 return IsCurrentActionAvailable(UserActivityType.Relations);
             }
             
             var goodsSettings = _settings.ShopGoodsSettings
                 .Goods.FirstOrDefault(a => a.Level == requirementAction.RequirementLevel
-                && a.ShopGoodsPurchaseType == ShopGoodsPurchaseType.money
+                && a.ShopGoodsPurchaseType == ShopGoodsPurchaseType.ingame
                 && string.Equals(requirementAction.RequirementType.ToString(), a.GoodsType.ToString()));
 
             if (goodsSettings == null)

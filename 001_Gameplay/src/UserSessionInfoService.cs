@@ -33,7 +33,7 @@ public class UserSessionInfoService : IDisposable, IInitializable
     [Inject]
     private readonly UserWalletService _userWalletService;
 
-    private readonly SerializedPrefsBool _isFirstStart;
+    private readonly SerializedPrefsBool _isFirstStart = new SerializedPrefsBool(IsFirstStartPrefs, true);
 
     private readonly Dictionary<int, int> _dailyRewardDictionary = new Dictionary<int, int>
     {

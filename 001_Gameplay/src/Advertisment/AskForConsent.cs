@@ -43,7 +43,7 @@ namespace Advertisment
 
             _popupManager.ShowPopup(PopupId.AppodealAskForConsent,
                                      callback: null,
-                                     parameters: new object[] { (System.Action)(() => { SetConsentResult(true); }), 
+                                     args: new object[] { (System.Action)(() => { SetConsentResult(true); }), 
                                                                 (System.Action)(() => { SetConsentResult(false); }) });
         }
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Facebook;
-using GameData;
 using TMPro;
 using UnityEngine;
 using Zenject;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using GameData;
 using GameSettings;
 using UnityEngine;
 using Zenject;
@@ -24,7 +23,7 @@ namespace Gameplay
         public override void Init()
         {
             var offset = 0;
-            foreach (var achivement in GameSettingsHolder.AchivementsSettings.Achivements)
+            foreach (var achivement in _settings.AchivementsSettings.Achivements)
             {
                 var panel = _diContainer.InstantiatePrefabResourceForComponent<AchivementPanel>(AchivementPanelPath);
                 panel.transform.SetParent(_panelsParent);

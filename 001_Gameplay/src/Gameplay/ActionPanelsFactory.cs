@@ -111,7 +111,7 @@ namespace Gameplay
         public GameObject GetActionPanelEffects(ReadOnlyCollection<ActionEffect> effects, bool positive)
         {
             var root = new GameObject("effects");
-            foreach (var effect in effects.Where(a => a.CurrencyType != ActionEffectCurrencyType.None && ((a.ChangingValue >= 0 && positive) || (a.ChangingValue < 0 && !positive))))
+            foreach (var effect in effects.Where(a => a.CurrencyType != CurrencyType.None && ((a.ChangingValue >= 0 && positive) || (a.ChangingValue < 0 && !positive))))
             {
                 var go = (GameObject)Object.Instantiate(ClickActionEffectPrefab);
                 go.GetComponent<ClickActionEffect>().SetEffect(effect);

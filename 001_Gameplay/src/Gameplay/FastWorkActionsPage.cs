@@ -17,7 +17,7 @@ namespace Gameplay
         }
 
         private System.Collections.Generic.List<GameSettings.LockOnActivityClickAction> GetActiveFastWork() =>
-            GameSettingsHolder.FastWorkActionsList.Actions.Where(a => a.UserActivityType == UserActivityType.Politics && _userActivitiesService.GetActivityLevel(UserActivityType.Politics) >= a.UnlockLevel ||
+            _settings.FastWorkActionsList.Actions.Where(a => a.UserActivityType == UserActivityType.Politics && _userActivitiesService.GetActivityLevel(UserActivityType.Politics) >= a.UnlockLevel ||
                                                                 a.UserActivityType == UserActivityType.ShowBusiness && _userActivitiesService.GetActivityLevel(UserActivityType.ShowBusiness) >= a.UnlockLevel ||
                                                                 a.UserActivityType == UserActivityType.StartUp && _userActivitiesService.GetActivityLevel(UserActivityType.StartUp) >= a.UnlockLevel ||
                                                                 a.UserActivityType == UserActivityType.None).ToList();

@@ -24,7 +24,7 @@ namespace Gameplay
 
         public override void Init()
         {
-            InitScreen(-1.78f, GameSettingsHolder.HappinessActionsList.Actions.ToList());
+            InitScreen(-1.78f, _settings.HappinessActionsList.Actions.ToList());
         }
     }
 }

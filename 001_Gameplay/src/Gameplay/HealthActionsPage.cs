@@ -24,7 +24,7 @@ namespace Gameplay
 
         public override void Init()
         {
-            InitScreen(-1.78f, GameSettingsHolder.HealthActionsList.Actions.ToList());
+            InitScreen(-1.78f, _settings.HealthActionsList.Actions.ToList());
         }
     }
 }

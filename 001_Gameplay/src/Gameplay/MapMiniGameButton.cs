@@ -2,7 +2,6 @@ using TMPro;
 using UnityEngine;
 using Zenject;
 using UserData;
-using GameMonetization.AdsProviders;
 
 namespace Gameplay
 {

@@ -7,6 +7,6 @@ namespace Gameplay
         public override int PageId => 0;
 
         protected override System.Collections.Generic.List<GameSettings.AbstractAction> GetActions() 
-            => GameSettingsHolder.PoliticsUserActivityActionsList.Actions.FirstOrDefault(a => a.LevelId == _userActivitiesService.GetActivityLevel(_userActivityType)).Actions.ToList();
+            => _settings.PoliticsUserActivityActionsList.Actions.FirstOrDefault(a => a.LevelId == _userActivitiesService.GetActivityLevel(_userActivityType)).Actions.ToList();
     }
 }

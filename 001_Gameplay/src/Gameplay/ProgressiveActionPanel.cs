@@ -93,7 +93,7 @@ namespace Gameplay
                     break;
             }
 
-            _buttonActionLabel.text = _localizationController.GetText ($"Career.ActionButton.{CurrentPanelState.ToString ()}");
+            _buttonActionLabel.text = _localization.GetText ($"Career.ActionButton.{CurrentPanelState.ToString ()}");
             RefreshProgressView ();
         }
 

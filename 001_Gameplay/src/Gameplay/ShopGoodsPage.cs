@@ -76,9 +76,9 @@ namespace Gameplay
 
         public override void Init()
         {
-            foreach (var good in GameSettings.ShopGoodsSettings.Goods.Where(a=>a.GoodsType == _goodsType))
+            foreach (var good in _settings.ShopGoodsSettings.Goods.Where(a=>a.GoodsType == _goodsType))
             {
-                var panel = DiContainer.InstantiatePrefabResourceForComponent<ShopGoodsPagePanel>(string.Format(ResourcesFormatString, _goodsType.ToString(), good.Id));
+                var panel = _diContainer.InstantiatePrefabResourceForComponent<ShopGoodsPagePanel>(string.Format(ResourcesFormatString, _goodsType.ToString(), good.Id));
                 panel.transform.SetParent(_panelParent);
                 panel.transform.localPosition = new Vector3(0, _panelOffsetY, 0);
                 panel.Init(good);

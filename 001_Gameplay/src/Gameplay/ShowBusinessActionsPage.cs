@@ -9,6 +9,6 @@ namespace Gameplay
         public override int PageId => 1;
 
         protected override List<AbstractAction> GetActions() 
-            => GameSettingsHolder.ShowBusinessUserActivityActionsList.Actions.FirstOrDefault(a => a.LevelId == _userActivitiesService.GetActivityLevel(_userActivityType)).Actions.ToList();
+            => _settings.ShowBusinessUserActivityActionsList.Actions.FirstOrDefault(a => a.LevelId == _userActivitiesService.GetActivityLevel(_userActivityType)).Actions.ToList();
     }
 }

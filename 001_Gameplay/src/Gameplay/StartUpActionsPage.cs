@@ -9,6 +9,6 @@ namespace Gameplay
         public override int PageId => 2;
 
         protected override List<AbstractAction> GetActions() 
-            => GameSettingsHolder.StartUpUserActivityActionsList.Actions.FirstOrDefault(a => a.LevelId == _userActivitiesService.GetActivityLevel(_userActivityType)).Actions.ToList();
+            => _settings.StartUpUserActivityActionsList.Actions.FirstOrDefault(a => a.LevelId == _userActivitiesService.GetActivityLevel(_userActivityType)).Actions.ToList();
     }
 }

@@ -1,5 +1,4 @@
 using InAppPurchasing;
-using Stores;
 using TMPro;
 using UnityEngine;
 using Zenject;

@@ -52,8 +52,8 @@ namespace Popups
                 _salaryFrame.transform.SetLocalY(-4.35f);
             }
 
-            if (_isShowSound && SoundManager != null)
-                SoundManager.PlaySfx("ui_popupShow");
+            if (_isShowSound && _soundManager != null)
+                _soundManager.PlaySfx("ui_popupShow");
 
             _window.position = new Vector3(_salaryPopupShowWp.position.x,
                 _salaryPopupShowWp.position.y,

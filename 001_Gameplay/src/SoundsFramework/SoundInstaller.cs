@@ -1,4 +1,3 @@
-using Server;
 using Zenject;
 
 namespace SoundsFramework

@@ -1,6 +1,6 @@
 using System;
 using System.Dynamic;
-using Gameplay.Effects;
+using UserData;
 using UnityEngine;
 using Zenject;
 

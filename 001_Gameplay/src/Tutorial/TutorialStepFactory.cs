@@ -8,8 +8,8 @@ namespace Tutorial
     {
         [Inject] private readonly DiContainer _diContainer;
         
-        public T GetTutorialStep<T>(int stepId, List<GameObject> visibleObjects,
-            System.Action onStartAction, System.Action onEndAction) where T : AbstractTutorialStep
+        public T GetTutorialStep<T>(int stepId, List<GameObject> visibleObjects = null,
+            System.Action onStartAction = null, System.Action onEndAction = null) where T : AbstractTutorialStep
         {
             return _diContainer.InstantiateExplicit<T>(new List<TypeValuePair>()
             {
@@ -21,7 +21,7 @@ namespace Tutorial
         }
         
         public TutorialTextStep GetNewTextStep(int stepId, List<GameObject> visibleObjects,
-            System.Action onStartAction, System.Action onEndAction, float posY, string text, bool isAutoHide)
+            System.Action onStartAction = null, System.Action onEndAction = null, float posY = 0, string text = null, bool isAutoHide = false)
         {
             return _diContainer.InstantiateExplicit<TutorialTextStep>(new List<TypeValuePair>()
             {
@@ -35,9 +35,9 @@ namespace Tutorial
             });
         }
         
-        public TutorialClickButtonStep GetNewClickButtonStep(int stepId, List<GameObject> visibleObjects,
-            System.Action onStartAction, System.Action onEndAction, tk2dUIItem clickItem, 
-             TutorialClickButtonStep.PositionGetter positionGetter, Vector3 offset, bool withHand)
+        public TutorialClickButtonStep GetNewClickButtonStep(int stepId, List<GameObject> visibleObjects = null,
+            System.Action onStartAction = null, System.Action onEndAction = null, tk2dUIItem clickItem = null, 
+             TutorialClickButtonStep.PositionGetter positionGetter = null, Vector3 offset = default, bool withHand = true)
         {
             return _diContainer.InstantiateExplicit<TutorialClickButtonStep>(new List<TypeValuePair>()
             {
@@ -67,7 +67,7 @@ namespace Tutorial
         
         public TutorialCompleteCareerAction GetCompleteCareerActionStep(int stepId, List<GameObject> visibleObjects,
             System.Action onStartAction, System.Action onEndAction, tk2dUIItem clickItem, 
-            TutorialClickButtonStep.PositionGetter positionGetter, Vector3 offset, bool withHand)
+            TutorialClickButtonStep.PositionGetter positionGetter, Vector3 offset, bool withHand = true)
         {
             return _diContainer.InstantiateExplicit<TutorialCompleteCareerAction>(new List<TypeValuePair>()
             {
@@ -82,9 +82,9 @@ namespace Tutorial
             });
         }
         
-        public TutorialNumberAction GetNewNumberAction(int stepId, List<GameObject> visibleObjects,
-            System.Action onStartAction, System.Action onEndAction, tk2dUIItem clickItem, 
-            TutorialClickButtonStep.PositionGetter positionGetter, Vector3 offset, bool withHand, int clickCount)
+        public TutorialNumberAction GetNewNumberAction(int stepId, List<GameObject> visibleObjects = null,
+            System.Action onStartAction = null, System.Action onEndAction = null, tk2dUIItem clickItem = null, 
+            TutorialClickButtonStep.PositionGetter positionGetter = null, Vector3 offset = default, bool withHand = true, int clickCount = 1)
         {
             return _diContainer.InstantiateExplicit<TutorialNumberAction>(new List<TypeValuePair>()
             {
@@ -100,9 +100,9 @@ namespace Tutorial
             });
         }
         
-        public TutorialSalaryGetStep GetNewSalaryGet(int stepId, List<GameObject> visibleObjects,
-            System.Action onStartAction, System.Action onEndAction, tk2dUIItem clickItem, 
-            TutorialClickButtonStep.PositionGetter positionGetter, Vector3 offset, bool withHand)
+        public TutorialSalaryGetStep GetNewSalaryGet(int stepId, List<GameObject> visibleObjects = null,
+            System.Action onStartAction = null, System.Action onEndAction = null, tk2dUIItem clickItem = null, 
+            TutorialClickButtonStep.PositionGetter positionGetter = null, Vector3 offset = default, bool withHand = true)
         {
             return _diContainer.InstantiateExplicit<TutorialSalaryGetStep>(new List<TypeValuePair>()
             {

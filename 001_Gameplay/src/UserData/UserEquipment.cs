@@ -1,6 +1,5 @@
 using GameSettings;
 using Newtonsoft.Json;
-using UserData.Equipment;
 
 namespace UserData
 {

@@ -1,4 +1,3 @@
-using Gameplay.Popups;
 using Localization;
 using TMPro;
 using UnityEngine;

@@ -197,7 +197,7 @@ namespace MiniGames.Exchange {
                 CloseTransaction();
             }
 
-            _levelChanger.StartLoadLevel(LevelId.Gameplay);
+            _levelChanger.StartLoadLevel(LevelId.Gameplay, true);
         }
 
         protected override List<Tutorial.AbstractTutorialStep> GetTutorialSteps() {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UI.Scripts;
 using UnityEngine;
 using Zenject;
 

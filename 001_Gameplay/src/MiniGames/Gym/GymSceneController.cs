@@ -84,7 +84,7 @@ namespace MiniGames.Gym
                 _characterLoader.Animator.SetBool(IsGameStarted, true);
             }
             
-            analyticsService.StartGame(MiniGameId.gym);
+            _miniGamesService.StartGame(MiniGameId.gym);
             ActivateRandomButton();
         }
 
@@ -110,7 +110,7 @@ namespace MiniGames.Gym
             _popupManager.ShowPopup(PopupId.GymEnd, null, new System.Action(Restart), MiniGameId.gym,
                 true, CurrencyType.health, reward);
             
-            _achivementsService.IncAchivement(AchivementId.MiniGameCompletedGym);
+            _achivementsService.IncAchivement(AchivementId.MiniGameCompletedGym, 1);
         }
         
         protected override void LooseState()
@@ -264,31 +264,31 @@ namespace MiniGames.Gym
         {
             return new List<AbstractTutorialStep>()
             {
-                TutorialSequenceFactory.GetNewTextStep(1,null, null,
-                    null, 0, localeService.GetText("Tutorial.Gym.1")),
+                _tutorialStepFactory.GetNewTextStep(1,null, null,
+                    null, 0, _localizationController.GetText("Tutorial.Gym.1")),
                 
-                TutorialSequenceFactory.GetNewTextStep(2, null, null,
-                    null, 0, localeService.GetText("Tutorial.Gym.2")),
+                _tutorialStepFactory.GetNewTextStep(2, null, null,
+                    null, 0, _localizationController.GetText("Tutorial.Gym.2")),
                 
-                TutorialSequenceFactory.GetNewTextStep(3, new List<GameObject>{_buttonGameObject}, () =>
+                _tutorialStepFactory.GetNewTextStep(3, new List<GameObject>{_buttonGameObject}, () =>
                 {
                     ActivateRandomButton();
-                }, null, 0, localeService.GetText("Tutorial.Gym.3")),
+                }, null, 0, _localizationController.GetText("Tutorial.Gym.3")),
                 
-                TutorialSequenceFactory.GetNewTextStep(4, new List<GameObject>{_progressBarGameObject}, null,
-                    null, 0, localeService.GetText("Tutorial.Gym.4")),
+                _tutorialStepFactory.GetNewTextStep(4, new List<GameObject>{_progressBarGameObject}, null,
+                    null, 0, _localizationController.GetText("Tutorial.Gym.4")),
                 
-                TutorialSequenceFactory.GetNewClickButtonStep(5, new List<GameObject>{_progressBarGameObject}, () =>
+                _tutorialStepFactory.GetNewClickButtonStep(5, new List<GameObject>{_progressBarGameObject}, () =>
                     {
                         _tutorialController.TutorialText.Hide();
                     }, null, _buttonUiItem, () => _buttonUiItem.transform.position + new Vector3(0f, 1f, 0f), 
                     Vector3.up),
                 
-                TutorialSequenceFactory.GetNewTextStep(6, new List<GameObject>{_failsView.gameObject}, () =>
+                _tutorialStepFactory.GetNewTextStep(6, new List<GameObject>{_failsView.gameObject}, () =>
                 {
                     _failsView.transform.DOScale(Vector3.one * 1.2f, 0.5f).SetLoops(6, LoopType.Yoyo)
                         .SetEase(Ease.Linear);
-                }, null, 0, localeService.GetText("Tutorial.Gym.5")),
+                }, null, 0, _localizationController.GetText("Tutorial.Gym.5")),
             };
         }
 

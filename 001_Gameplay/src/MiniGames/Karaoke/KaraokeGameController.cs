@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using Localization;
-using MoneyFarm.Analytics;
 using SmartLocalization;
 using Tutorial;
 using UnityEngine;
@@ -116,7 +115,7 @@ namespace MiniGames.Karaoke
             if (_characterLoader != null)
                 _characterLoader.Animator.SetBool(IsGameStarted, true);
             
-            MoneyFarmStatisticManager.StartGame(MiniGameId.karaoke);
+            _miniGamesService.StartGame(MiniGameId.karaoke);
             
             _triggerCollider.localPosition =
                 new Vector3(_triggerCollider.localPosition.x,

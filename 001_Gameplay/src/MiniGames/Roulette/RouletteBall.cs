@@ -46,7 +46,7 @@ namespace MiniGames.Roulette
 			_ball.localPosition = Vector3.left * 5.03f;
 			_ball.localEulerAngles = Vector3.zero;
 			_soundManager.PlaySfx("s_roulette_spinStart");
-			_soundManager.PlaySfx("s_roulette_spin", loop: true);
+			_soundManager.PlaySfx("s_roulette_spin", isLoop: true);
 		}
 
 		protected override void RotationEnded()

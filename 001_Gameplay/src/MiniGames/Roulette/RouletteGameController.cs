@@ -66,7 +66,7 @@ namespace MiniGames.Roulette
 
         private void StartSpin()
         {
-            if (IsTutorialMode == false && MiniGamesManager.IsGameAvailable(MiniGameId.roulette) == false)
+            if (IsTutorialMode == false && _miniGamesService.IsGameAvailable(MiniGameId.roulette) == false)
             {
                 _popupManager.ShowPopup(PopupId.MiniGameClosed, null, MiniGameId.roulette);
                 return;
@@ -78,7 +78,7 @@ namespace MiniGames.Roulette
             StartCoroutine(ToSpinScreenCoroutine());
             
             if(!IsTutorialMode)
-                MiniGamesManager.StartGame(MiniGameId.roulette);
+                _miniGamesService.StartGame(MiniGameId.roulette);
                 
             _roulette.StartSpin();
         }
@@ -150,7 +150,7 @@ namespace MiniGames.Roulette
             
             Invoke(nameof(TryShowAds), 1f);
 
-            DebugLogger.Log($"Gain = {gain}", Color.cyan);
+            _debugService.Log($"Gain = {gain}", Color.cyan);
         }
 
         
@@ -159,13 +159,13 @@ namespace MiniGames.Roulette
         {
             return new List<AbstractTutorialStep>()
             {
-                TutorialStepFactory.GetNewTextStep(1, null, null, null, 3f,
-                    LocalzUtils.GetText("Tutorial.Roulette.1")),
-                TutorialStepFactory.GetNewTextStep(2, null, null, null, 3f,
-                    LocalzUtils.GetText("Tutorial.Roulette.2")),
-                TutorialStepFactory.GetNewTextStep(3, null, null, null, 3f,
-                    LocalzUtils.GetText("Tutorial.Roulette.3")),
-                TutorialStepFactory.GetNewTextStep(4, new List<GameObject>() {_tutorialMoneyGift}, () =>
+                _tutorialStepFactory.GetNewTextStep(1, null, null, null, 3f,
+                    _localizationController.GetText("Tutorial.Roulette.1")),
+                _tutorialStepFactory.GetNewTextStep(2, null, null, null, 3f,
+                    _localizationController.GetText("Tutorial.Roulette.2")),
+                _tutorialStepFactory.GetNewTextStep(3, null, null, null, 3f,
+                    _localizationController.GetText("Tutorial.Roulette.3")),
+                _tutorialStepFactory.GetNewTextStep(4, new List<GameObject>() {_tutorialMoneyGift}, () =>
                     {
                         _tutorialMoneyGift.SetActive(true);
                         _userWalletService.Money += 50;
@@ -175,30 +175,30 @@ namespace MiniGames.Roulette
                     () =>
                     {
                         _tutorialMoneyGift.SetActive(false);
-                    }, 3f, LocalzUtils.GetText("Tutorial.Roulette.4")),
-                TutorialStepFactory.GetNewTextStep(5, new List<GameObject>() {_chip5.gameObject}, null, null, 3f,
-                    LocalzUtils.GetText("Tutorial.Roulette.5")),
-                TutorialStepFactory.GetNewClickButtonStep(6, null, null, null, _chip5,
+                    }, 3f, _localizationController.GetText("Tutorial.Roulette.4")),
+                _tutorialStepFactory.GetNewTextStep(5, new List<GameObject>() {_chip5.gameObject}, null, null, 3f,
+                    _localizationController.GetText("Tutorial.Roulette.5")),
+                _tutorialStepFactory.GetNewClickButtonStep(6, null, null, null, _chip5,
                     () =>
                     {
                         return _chip5.transform.position + Vector3.right * 0.5f;
                     }, Vector3.right),
-                TutorialStepFactory.GetNewTextStep(7, new List<GameObject>() {_blackFieldUiItem.gameObject}, null, null,
-                    4f, LocalzUtils.GetText("Tutorial.Roulette.6")),
-                TutorialStepFactory.GetNewClickButtonStep(8, null,
+                _tutorialStepFactory.GetNewTextStep(7, new List<GameObject>() {_blackFieldUiItem.gameObject}, null, null,
+                    4f, _localizationController.GetText("Tutorial.Roulette.6")),
+                _tutorialStepFactory.GetNewClickButtonStep(8, null,
                     () => { _blackFieldMask.SetActive(true); },
                     () => { _blackFieldMask.SetActive(false); }, _blackFieldUiItem,
                     () => _blackFieldUiItem.transform.position + Vector3.right * 0.5f, Vector3.right),
-                TutorialStepFactory.GetNewClickButtonStep(9, null, null,
+                _tutorialStepFactory.GetNewClickButtonStep(9, null, null,
                     () =>
                     {
-                        TutorialManager.TutorialText.Hide();
+                        _tutorialController.TutorialText.Hide();
                     }, _readyButtonUiItem,
                     () => _readyButtonUiItem.transform.position + Vector3.up * 0.5f, Vector3.up),
-                TutorialStepFactory.GetNewWaitForTimeStep(10, null, null, null, 1f),
-                TutorialStepFactory.GetNewTextStep(11, null, null, null, 6f,
-                    LocalzUtils.GetText("Tutorial.Roulette.7")),
-                TutorialStepFactory.GetTutorialStep<TutorialRouletteDropBallStep>(12, new List<GameObject> {_arrow},
+                _tutorialStepFactory.GetNewWaitForTimeStep(10, null, null, null, 1f),
+                _tutorialStepFactory.GetNewTextStep(11, null, null, null, 6f,
+                    _localizationController.GetText("Tutorial.Roulette.7")),
+                _tutorialStepFactory.GetTutorialStep<TutorialRouletteDropBallStep>(12, new List<GameObject> {_arrow},
                     () =>
                     {
                         _roulette.SpinEnabled = true;
@@ -208,64 +208,64 @@ namespace MiniGames.Roulette
                     () =>
                     {
                         _arrow.SetActive(false);
-                        TutorialManager.TutorialText.Hide();
-                        TutorialManager.TutorialCamera.TutorialShadow.SetShadowState(false);
+                        _tutorialController.TutorialText.Hide();
+                        _tutorialController.TutorialCamera.TutorialShadow.SetShadowState(false);
                     }),
-                TutorialStepFactory.GetTutorialStep<TutorialRouletteWaitResultStep>(13),
-                TutorialStepFactory.GetNewTextStep(14, null,
-                    () => { TutorialManager.TutorialCamera.TutorialShadow.SetShadowState(true); }, null, 4f,
-                    LocalzUtils.GetText("Tutorial.Roulette.8")),
-                TutorialStepFactory.GetNewTextStep(15, null, null, null, 4f,
-                    LocalzUtils.GetText("Tutorial.Roulette.9")),
-                TutorialStepFactory.GetNewTextStep(16, null, null, null, 4f,
-                    LocalzUtils.GetText("Tutorial.Roulette.10")),
-                TutorialStepFactory.GetNewClickButtonStep(17, null, null, null, _chip10,
+                _tutorialStepFactory.GetTutorialStep<TutorialRouletteWaitResultStep>(13),
+                _tutorialStepFactory.GetNewTextStep(14, null,
+                    () => { _tutorialController.TutorialCamera.TutorialShadow.SetShadowState(true); }, null, 4f,
+                    _localizationController.GetText("Tutorial.Roulette.8")),
+                _tutorialStepFactory.GetNewTextStep(15, null, null, null, 4f,
+                    _localizationController.GetText("Tutorial.Roulette.9")),
+                _tutorialStepFactory.GetNewTextStep(16, null, null, null, 4f,
+                    _localizationController.GetText("Tutorial.Roulette.10")),
+                _tutorialStepFactory.GetNewClickButtonStep(17, null, null, null, _chip10,
                     () => _chip10.transform.position + Vector3.left * 0.5f, Vector3.left),
-                TutorialStepFactory.GetNewClickButtonStep(18, null,
+                _tutorialStepFactory.GetNewClickButtonStep(18, null,
                     () => { _blackFieldMask.SetActive(true); },
                     () =>
                     {
                         _blackFieldMask.SetActive(false);
-                        TutorialManager.TutorialText.Hide();
+                        _tutorialController.TutorialText.Hide();
                     }, _blackFieldUiItem,
                     () => _blackFieldUiItem.transform.position + Vector3.right * 0.5f, Vector3.right),
-                TutorialStepFactory.GetNewClickButtonStep(19, null, null,
+                _tutorialStepFactory.GetNewClickButtonStep(19, null, null,
                     () =>
                     {
-                        TutorialManager.TutorialText.Hide();
-                        TutorialManager.TutorialCamera.TutorialShadow.SetShadowState(false);
+                        _tutorialController.TutorialText.Hide();
+                        _tutorialController.TutorialCamera.TutorialShadow.SetShadowState(false);
                     }, _readyButtonUiItem,
                     () => _readyButtonUiItem.transform.position + Vector3.up * 0.5f, Vector3.up),
-                TutorialStepFactory.GetTutorialStep<TutorialRouletteWaitResultStep>(20),
-                TutorialStepFactory.GetNewTextStep(21, null,
-                    () => { TutorialManager.TutorialCamera.TutorialShadow.SetShadowState(true); }, null, 4f,
-                    LocalzUtils.GetText("Tutorial.Roulette.11")),
-                TutorialStepFactory.GetNewTextStep(22, null, null, null, 4f,
-                    LocalzUtils.GetText("Tutorial.Roulette.12")),
-                TutorialStepFactory.GetNewClickButtonStep(23, null, null, null, _chip25,
+                _tutorialStepFactory.GetTutorialStep<TutorialRouletteWaitResultStep>(20),
+                _tutorialStepFactory.GetNewTextStep(21, null,
+                    () => { _tutorialController.TutorialCamera.TutorialShadow.SetShadowState(true); }, null, 4f,
+                    _localizationController.GetText("Tutorial.Roulette.11")),
+                _tutorialStepFactory.GetNewTextStep(22, null, null, null, 4f,
+                    _localizationController.GetText("Tutorial.Roulette.12")),
+                _tutorialStepFactory.GetNewClickButtonStep(23, null, null, null, _chip25,
                     () => _chip25.transform.position + Vector3.left * 0.5f, Vector3.left),
-                TutorialStepFactory.GetNewClickButtonStep(24, null,
+                _tutorialStepFactory.GetNewClickButtonStep(24, null,
                     () => { _blackFieldMask.SetActive(true); },
                     () =>
                     {
                         _blackFieldMask.SetActive(false);
-                        TutorialManager.TutorialText.Hide();
+                        _tutorialController.TutorialText.Hide();
                     }, _blackFieldUiItem,
                     () => _blackFieldUiItem.transform.position + Vector3.right * 0.5f, Vector3.right),
-                TutorialStepFactory.GetNewClickButtonStep(25, null, null,
+                _tutorialStepFactory.GetNewClickButtonStep(25, null, null,
                     () =>
                     {
-                        TutorialManager.TutorialText.Hide();
-                        TutorialManager.TutorialCamera.TutorialShadow.SetShadowState(false);
+                        _tutorialController.TutorialText.Hide();
+                        _tutorialController.TutorialCamera.TutorialShadow.SetShadowState(false);
                         IsNeedBlack = true;
                     }, _readyButtonUiItem,
                     () => _readyButtonUiItem.transform.position + Vector3.up * 0.5f, Vector3.up),
-                TutorialStepFactory.GetTutorialStep<TutorialRouletteWaitResultStep>(26),
-                TutorialStepFactory.GetNewTextStep(27, null,
-                    () => { TutorialManager.TutorialCamera.TutorialShadow.SetShadowState(true); }, null, 4f,
-                    LocalzUtils.GetText("Tutorial.Roulette.13")),
-                TutorialStepFactory.GetNewTextStep(28, null, null, null, 4f,
-                    LocalzUtils.GetText("Tutorial.Roulette.14"))
+                _tutorialStepFactory.GetTutorialStep<TutorialRouletteWaitResultStep>(26),
+                _tutorialStepFactory.GetNewTextStep(27, null,
+                    () => { _tutorialController.TutorialCamera.TutorialShadow.SetShadowState(true); }, null, 4f,
+                    _localizationController.GetText("Tutorial.Roulette.13")),
+                _tutorialStepFactory.GetNewTextStep(28, null, null, null, 4f,
+                    _localizationController.GetText("Tutorial.Roulette.14"))
             };
         }
 

@@ -211,9 +211,9 @@ namespace MiniGames.Slots
         {
             return new List<Tutorial.AbstractTutorialStep>
             {
-                _tutorialStepFactory.GetNewTextStep(1, null, null, null, vibrationDelay: 3,_localizationController.GetText("Tutorial.Slots.1")),
-                _tutorialStepFactory.GetNewTextStep(2, null, null, null, vibrationDelay: 3,_localizationController.GetText("Tutorial.Slots.2")),
-                _tutorialStepFactory.GetNewTextStep(3, null, null, null, vibrationDelay: 3,_localizationController.GetText("Tutorial.Slots.3")),
+                _tutorialStepFactory.GetNewTextStep(1, null, null, null, posY: 3,_localizationController.GetText("Tutorial.Slots.1")),
+                _tutorialStepFactory.GetNewTextStep(2, null, null, null, posY: 3,_localizationController.GetText("Tutorial.Slots.2")),
+                _tutorialStepFactory.GetNewTextStep(3, null, null, null, posY: 3,_localizationController.GetText("Tutorial.Slots.3")),
 
                 _tutorialStepFactory.GetNewTextStep(4, new List<GameObject> { _tutorialMoneyGift, _moneyView }, () =>
                 {
@@ -222,32 +222,32 @@ namespace MiniGames.Slots
                 } , () =>
                 {
                     _tutorialMoneyGift.SetActive(false);
-                }, vibrationDelay: 3,_localizationController.GetText("Tutorial.Slots.4")),
+                }, posY: 3,_localizationController.GetText("Tutorial.Slots.4")),
                 
-                _tutorialStepFactory.GetNewTextStep(5, new List<GameObject>{_bet10.gameObject}, null, null, vibrationDelay: 3,_localizationController.GetText("Tutorial.Slots.5")),
+                _tutorialStepFactory.GetNewTextStep(5, new List<GameObject>{_bet10.gameObject}, null, null, posY: 3,_localizationController.GetText("Tutorial.Slots.5")),
                 _tutorialStepFactory.GetNewClickButtonStep(6, null, null, () => _tutorialController.TutorialText.Hide(), 
                     _bet10, () => _bet10.transform.position + new Vector3(1, 1, 0), new Vector3(1, 1, 0)),
                 _tutorialStepFactory.GetNewClickButtonStep(7, null, null, null, 
                     _spinButton, () => _spinButton.transform.position + Vector3.up * 0.5f, Vector3.up),
                 _tutorialStepFactory.GetTutorialStep<Tutorial.TutorialSlotsWaitResultStep>(8, null, () => _tutorialController.TutorialCamera.TutorialShadow.SetShadowState(false), () => _tutorialController.TutorialCamera.TutorialShadow.SetShadowState(true)),
-                 _tutorialStepFactory.GetNewTextStep(9, null, vibrationDelay: 3, text: _localizationController.GetText("Tutorial.Slots.6")),
-                _tutorialStepFactory.GetNewTextStep(10, null, vibrationDelay: 3, text: _localizationController.GetText("Tutorial.Slots.7")),
+                 _tutorialStepFactory.GetNewTextStep(9, null, posY: 3, text: _localizationController.GetText("Tutorial.Slots.6")),
+                _tutorialStepFactory.GetNewTextStep(10, null, posY: 3, text: _localizationController.GetText("Tutorial.Slots.7")),
                 
-                _tutorialStepFactory.GetNewTextStep(11, new List<GameObject>{_bet25.gameObject}, null, null,  vibrationDelay: 3,text:_localizationController.GetText("Tutorial.Slots.8")),
+                _tutorialStepFactory.GetNewTextStep(11, new List<GameObject>{_bet25.gameObject}, null, null,  posY: 3,text:_localizationController.GetText("Tutorial.Slots.8")),
                 _tutorialStepFactory.GetNewClickButtonStep(12, null, null,() => _tutorialController.TutorialText.Hide(), 
                     _bet25, () => _bet25.transform.position + Vector3.up, Vector3.up),
                 _tutorialStepFactory.GetNewClickButtonStep(13, null, null, null, 
                     _spinButton, () => _spinButton.transform.position + Vector3.up * 0.5f, Vector3.up),
                 _tutorialStepFactory.GetTutorialStep<Tutorial.TutorialSlotsWaitResultStep>(14, null, () => _tutorialController.TutorialCamera.TutorialShadow.SetShadowState(false), () => _tutorialController.TutorialCamera.TutorialShadow.SetShadowState(true)),
-                 _tutorialStepFactory.GetNewTextStep(15, null, vibrationDelay: 3, text: _localizationController.GetText("Tutorial.Slots.9")),
+                 _tutorialStepFactory.GetNewTextStep(15, null, posY: 3, text: _localizationController.GetText("Tutorial.Slots.9")),
                 
-                _tutorialStepFactory.GetNewTextStep(16, new List<GameObject>{_bet50.gameObject}, null, null, vibrationDelay: 3,_localizationController.GetText("Tutorial.Slots.10")),
+                _tutorialStepFactory.GetNewTextStep(16, new List<GameObject>{_bet50.gameObject}, null, null, posY: 3,_localizationController.GetText("Tutorial.Slots.10")),
                 _tutorialStepFactory.GetNewClickButtonStep(17, null, null,() => _tutorialController.TutorialText.Hide(), 
                     _bet50, () => _bet50.transform.position + Vector3.up, Vector3.up),
                 _tutorialStepFactory.GetNewClickButtonStep(18, null, null, () => _tutorialForcedWin = true, 
                     _spinButton, () => _spinButton.transform.position + Vector3.up * 0.5f, Vector3.up),
                 _tutorialStepFactory.GetTutorialStep<Tutorial.TutorialSlotsWaitResultStep>(19, null, () => _tutorialController.TutorialCamera.TutorialShadow.SetShadowState(false), () => _tutorialController.TutorialCamera.TutorialShadow.SetShadowState(true)),
-                _tutorialStepFactory.GetNewTextStep(20, null, vibrationDelay: 3, text: _localizationController.GetText("Tutorial.Slots.11")),
+                _tutorialStepFactory.GetNewTextStep(20, null, posY: 3, text: _localizationController.GetText("Tutorial.Slots.11")),
             };
         }
 

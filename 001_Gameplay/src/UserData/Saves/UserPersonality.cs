@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using UserData.Clothes;
 
 namespace UserData.Saves
 {

@@ -1,6 +1,5 @@
 using System;
 using GameSettings;
-using UserData.Equipment;
 using Newtonsoft.Json;
 
 namespace UserData.Saves

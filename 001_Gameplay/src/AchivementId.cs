@@ -1,0 +1,20 @@
+public enum AchivementId
+{
+    ReachedAge,
+    MoneyEarned,
+    MoneySpent,
+    EnergySpent,
+    HealthEarned,
+    HappinessEarned,
+    ActivityLevelPolitics,
+    ActivityLevelShowBusiness,
+    ActivityLevelStartUp,
+    ActivityLevelRelations,
+    CountPurchasedClothes,
+    CountPurchasedTransports,
+    CountPurchasedHouses,
+    MiniGameCompletedGym,
+    MiniGameCompletedKaraoke,
+    MiniGameCasinoEarned,
+    MiniGameExchangeEarned
+}

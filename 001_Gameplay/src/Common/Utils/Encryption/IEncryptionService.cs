@@ -1,0 +1,9 @@
+namespace Common.Utils.Encryption
+{
+    public interface IEncryptionService
+    {
+        string EncryptString(string plainText);
+
+        string DecryptString(string cipherText);
+    }
+}

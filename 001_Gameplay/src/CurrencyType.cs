@@ -1,0 +1,8 @@
+public enum CurrencyType
+{
+    money,
+    energy,
+    happiness,
+    health,
+    None
+}

@@ -1,0 +1,4 @@
+public interface ISystemDialogService
+{
+    void Show(MobileSystemDialog dialog);
+}

@@ -1,0 +1,9 @@
+namespace InAppPurchasing
+{
+    public enum StoreType
+    {
+        AppStore,
+        GooglePlay,
+        Amazon
+    }
+}

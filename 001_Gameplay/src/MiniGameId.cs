@@ -1,0 +1,8 @@
+public enum MiniGameId
+{
+    gym,
+    karaoke,
+    slots,
+    roulette,
+    exchange
+}

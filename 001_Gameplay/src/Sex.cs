@@ -1,0 +1,6 @@
+public enum Sex
+{
+    Unknown,
+    Male,
+    Female
+}

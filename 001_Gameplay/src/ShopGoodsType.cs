@@ -1,0 +1,8 @@
+public enum ShopGoodsType
+{
+    None,
+    Clothes,
+    Transport,
+    House,
+    Pet
+}

@@ -1,0 +1,6 @@
+public enum SoundGroup
+{
+    Sfx,
+    Music,
+    Voice
+}

@@ -1,0 +1,9 @@
+public enum UserActivityType
+{
+    Invalid = -1,
+    None,
+    Politics,
+    ShowBusiness,
+    StartUp,
+    Relations
+}
