@@ -1,0 +1,9 @@
+using Feedback;
+
+public class LifeSimFeedbackRequestChecker : IFeedbackRequestChecker
+{
+    public bool CheckFeedbackRequest()
+    {
+        return false;
+    }
+}

@@ -1,0 +1,50 @@
+// The start: engine settings, the project context with the game's project installer, the first scene.
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Zenject;
+
+namespace Host
+{
+    public static class Boot
+    {
+        // Where saves and PlayerPrefs live: LIFESIM_DATA, else ~/.lifesim.
+        public static string DefaultDataFolder =>
+            Environment.GetEnvironmentVariable("LIFESIM_DATA") is string d && d.Length > 0 ? d : EngineHost.DataFolder;
+
+        // The payments server the game talks to (Server._baseUrl): LIFESIM_SERVER, else this machine.
+        public static string ServerUrl =>
+            Environment.GetEnvironmentVariable("LIFESIM_SERVER") is string s && s.Length > 0 ? s : "http://127.0.0.1:5080";
+
+        public static void Start(string dataFolder, string serverUrl = null)
+        {
+            ProjectContext.Reset();
+            EngineHost.Reset();
+            Prefabs.Clear();
+            Directory.CreateDirectory(dataFolder);
+            EngineHost.DataFolder = dataFolder;
+            UnityEngine.Random.InitState(1);
+            EngineHost.BuildScene = Scenes.Build;
+            EngineHost.LoadResource = Prefabs.Load;
+
+            var server = Build.Go("Server", (Transform)null, false);
+            Build.Set(server.AddComponent<Server>(), "_baseUrl", serverUrl ?? ServerUrl);
+            server.SetActive(true);
+
+            var installer = Build.Add<ProjectInstaller>(Build.Go("ProjectInstaller", ProjectContext.Instance.transform));
+            Build.Set(installer, "_loadscreenPrefab", Prefabs.Get("Loadscreen"));
+            Build.Set(installer, "_inAppScreenCameraPrefab", Prefabs.Get("InAppScreenCamera"));
+            Build.Set(installer, "_popupManagerPrefab", Prefabs.Get("PopupManager"));
+            Build.Set(installer, "_tutorialControllerPrefab", Prefabs.Get("TutorialController"));
+            ProjectContext.Instance.Install(container =>
+            {
+                container.Inject(installer);
+                installer.InstallBindings();
+            });
+
+            SceneManager.LoadScene(LevelId.Logo.ToString());
+            EngineHost.Frame();
+        }
+    }
+}

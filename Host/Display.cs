@@ -1,0 +1,44 @@
+// What the screen shows (visible texts, tappable items) and the player's taps on it.
+using System.Collections.Generic;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+
+namespace Host
+{
+    public static class Display
+    {
+        public static IEnumerable<string> Texts() =>
+            EngineHost.AllObjects().Where(go => go.activeInHierarchy).SelectMany(go =>
+                go.GetComponents<TMP_Text>().Where(t => t.enabled && t.alpha > 0).Select(t => t.text)
+                    .Concat(go.GetComponents<tk2dTextMesh>().Where(t => t.enabled).Select(t => t.text)))
+                .Where(t => !string.IsNullOrEmpty(t));
+
+        public static IEnumerable<tk2dUIItem> Tappables() =>
+            EngineHost.AllObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<tk2dUIItem>())
+                .Where(item => item.enabled && (item.GetComponent<Collider>() == null || item.GetComponent<Collider>().enabled));
+
+        public static IEnumerable<string> Lines()
+        {
+            yield return "scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+            foreach (var text in Texts())
+                yield return "text: " + text.Replace("\n", " ");
+            foreach (var item in Tappables())
+                yield return "tap: " + Build.PathOf(item.transform);
+        }
+
+        // The tappable item named name (or whose path ends with it), newest first.
+        public static tk2dUIItem Find(string name) =>
+            Tappables().Reverse().FirstOrDefault(item => item.name == name || Build.PathOf(item.transform).EndsWith("/" + name) || Build.PathOf(item.transform) == name);
+
+        // A finger tap: it reaches the item only while the UI takes input.
+        public static bool Tap(string name)
+        {
+            var item = Find(name);
+            if (item == null || !tk2dUIManager.Instance.InputEnabled)
+                return false;
+            item.SimulateClick();
+            return true;
+        }
+    }
+}

@@ -1,0 +1,48 @@
+// Reads the player's commands: tap <name or path>, wait <seconds>, screen, key back, text <name>, quit.
+using System;
+using System.Globalization;
+using UnityEngine;
+
+namespace Host
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            Boot.Start(args.Length > 0 ? args[0] : Boot.DefaultDataFolder);
+            EngineHost.RunFor(1f);
+            string line;
+            while (!Application.quitRequested && (line = Console.ReadLine()) != null)
+            {
+                var parts = line.Trim().Split(' ', 2);
+                var arg = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+                switch (parts[0])
+                {
+                    case "tap":
+                        Console.WriteLine(Display.Tap(arg) ? "tapped " + arg : "nothing to tap: " + arg);
+                        EngineHost.RunFor(0.5f);
+                        break;
+                    case "wait":
+                        EngineHost.RunFor(float.Parse(arg, CultureInfo.InvariantCulture));
+                        break;
+                    case "screen":
+                        foreach (var shown in Display.Lines())
+                            Console.WriteLine(shown);
+                        break;
+                    case "back":
+                        EngineHost.PressKey(KeyCode.Escape);
+                        EngineHost.RunFor(0.5f);
+                        break;
+                    case "quit":
+                        return 0;
+                    case "":
+                        break;
+                    default:
+                        Console.WriteLine("commands: tap <name>, wait <seconds>, screen, back, quit");
+                        break;
+                }
+            }
+            return 0;
+        }
+    }
+}
