@@ -14,6 +14,10 @@ public class tk2dUIItem : MonoBehaviour
 
     public bool isPressed { get; private set; }
 
+    // The click message the editor may set: the method named here is called on the target object.
+    public GameObject sendMessageTarget;
+    public string SendMessageOnClickMethodName = string.Empty;
+
     // A touch reaches the item through its collider, when it has one.
     private bool Tappable
     {
@@ -50,8 +54,11 @@ public class tk2dUIItem : MonoBehaviour
         if (!isPressed)
             return;
         SimulateRelease();
-        if (Tappable)
-            OnClick?.Invoke();
+        if (!Tappable)
+            return;
+        OnClick?.Invoke();
+        if (sendMessageTarget != null && SendMessageOnClickMethodName.Length > 0)
+            sendMessageTarget.SendMessage(SendMessageOnClickMethodName);
     }
 
     // Ends the press without a click (a scroll took the finger over).
