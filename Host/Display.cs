@@ -16,7 +16,8 @@ namespace Host
 
         public static IEnumerable<tk2dUIItem> Tappables() =>
             EngineHost.AllObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<tk2dUIItem>())
-                .Where(item => item.enabled && (item.GetComponent<Collider>() == null || item.GetComponent<Collider>().enabled));
+                .Where(item => item.enabled && (item.GetComponent<Collider>() == null || item.GetComponent<Collider>().enabled)
+                    && item.transform.lossyScale.x != 0 && item.transform.lossyScale.y != 0);
 
         public static IEnumerable<string> Lines()
         {

@@ -29,6 +29,10 @@ namespace Host
                         foreach (var shown in Display.Lines())
                             Console.WriteLine(shown);
                         break;
+                    case "text":
+                        ((TextInput)Zenject.ProjectContext.Instance.Container.Resolve<ITextInput>()).EnterText(arg);
+                        EngineHost.RunFor(0.5f);
+                        break;
                     case "back":
                         EngineHost.PressKey(KeyCode.Escape);
                         EngineHost.RunFor(0.5f);
@@ -38,7 +42,7 @@ namespace Host
                     case "":
                         break;
                     default:
-                        Console.WriteLine("commands: tap <name>, wait <seconds>, screen, back, quit");
+                        Console.WriteLine("commands: tap <name>, text <string>, wait <seconds>, screen, back, quit");
                         break;
                 }
             }

@@ -1,4 +1,4 @@
-// Prefabs handed to the project installer: load screen, store connection screen, popup manager, tutorial.
+// Prefabs handed to the project installer (load screen, store connection screen, popup manager, tutorial) and the sound object.
 using InAppPurchasing;
 using Tutorial;
 using UnityEngine;
@@ -12,6 +12,7 @@ namespace Host
             Builders["Loadscreen"] = holder => Build.Add<LoadscreenManager>(Root(holder, "Loadscreen")).gameObject;
             Builders["InAppScreenCamera"] = holder => Build.Add<InAppController>(Root(holder, "InAppScreenCamera")).gameObject;
             Builders["PopupManager"] = holder => Build.Add<PopupManager>(Root(holder, "PopupManager")).gameObject;
+            Builders["Sounds/SoundItemPoolObject"] = holder => Build.Add<SoundsFramework.SoundItemPoolObject>(Root(holder, "SoundItemPoolObject")).gameObject;
             Builders["TutorialController"] = holder => Build.Add<TutorialController>(Root(holder, "TutorialController")).gameObject;
         }
     }

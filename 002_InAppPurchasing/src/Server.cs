@@ -141,7 +141,7 @@ public class Server : MonoBehaviour, IAPValidationService {
 
 	public IEnumerator UploadLogCoroutine (string fileName, byte[] bytes, Action<string> callback) {
 		
-		string newUrl = string.Format("{0}/{1}", kLogServerBaseUrl, WWW.EscapeURL(fileName));
+		string newUrl = string.Format("{0}/log/{1}", _baseUrl, WWW.EscapeURL(fileName));
 
 		return RequestCoroutine (newUrl, "PUT", (UnityWebRequest req) => {
 			

@@ -49,7 +49,11 @@ namespace InAppPurchasing
                 return new ConcumableProductData(product, inAppId, () => _diContainer.Resolve<UserWalletService>().Money += MoneyPacks[product]);
 
             if (product == InAppProduct.Subscription)
-                return _diContainer.Instantiate<SubscriptionProductData>(new object[] { product, inAppId, (Action)null, 1 });
+            {
+                var subscription = new SubscriptionProductData(product, inAppId, null, 1);
+                _diContainer.Inject(subscription);
+                return subscription;
+            }
 
             return new NonConcumableProductData(product, inAppId, () => GrantGoods(product));
         }

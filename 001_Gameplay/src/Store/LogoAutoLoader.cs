@@ -65,7 +65,6 @@ namespace Store
         {
             if (!_userPersonalityService.IsUserPersonCreated)
             {
-                _popupManager.OnPopupClose += PopupCloseHandler;
 
                 // The popup gets a blank person and a callback that stores the finished person.
                 // This branch skips the push request and the logo animation, so the scene load

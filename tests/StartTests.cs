@@ -1,0 +1,70 @@
+using System.Linq;
+using Host;
+using UnityEngine.SceneManagement;
+using UserData;
+using Xunit;
+
+namespace Tests
+{
+    public class StartTests
+    {
+        // The first start: character creation, the career pick, then the Gameplay scene.
+        public static void CreateCharacterAndPickCareer(string career = "StartUp")
+        {
+            Play.Tap("Male");
+            Play.Tap("NameInput");
+            Play.Type("Alex");
+            Play.Tap("Next");
+            Play.Tap("Preset2");
+            Play.Tap("Done", 2f);
+            Play.Tap("Text");
+            Play.Tap("Continue", 1f);
+            Play.Tap("Text");
+            Play.Tap(career);
+            Play.Tap("Continue", 3f);
+        }
+
+        [Fact]
+        public void FirstStartCreatesTheCharacterThenLoadsGameplay()
+        {
+            Play.Start();
+            Assert.Equal("Logo", SceneManager.GetActiveScene().name);
+            Assert.Null(Display.Find("Continue"));
+
+            CreateCharacterAndPickCareer();
+
+            Assert.Equal("Gameplay", SceneManager.GetActiveScene().name);
+            var personality = Play.Resolve<UserPersonalityService>();
+            Assert.True(personality.IsUserPersonCreated);
+            Assert.Equal("Alex", Play.Resolve<User>().Personality.UserPerson.Name);
+            Assert.Equal(UserActivityType.StartUp, Play.Resolve<Tutorial.TutorialController>().PickedCareer);
+            Assert.False(Play.Resolve<PopupManager>().IsAnyPopupsOpened);
+        }
+
+        [Fact]
+        public void TheNameIsNeededBeforeTheNextPage()
+        {
+            Play.Start();
+            Play.Tap("Male");
+            Assert.Null(Display.Find("Next"));
+            Play.Tap("NameInput");
+            Play.Type("Alex");
+            Assert.NotNull(Display.Find("Next"));
+        }
+
+        [Fact]
+        public void ASaveMadeBeforeTheTutorialEndsIsDropped()
+        {
+            var folder = Play.Start();
+            CreateCharacterAndPickCareer();
+            Play.Resolve<User>().Save();
+            UnityEngine.EngineHost.RunFor(1f);
+
+            Play.Start(folder);
+
+            Assert.Equal("Logo", SceneManager.GetActiveScene().name);
+            Assert.False(Play.Resolve<UserPersonalityService>().IsUserPersonCreated);
+            Assert.NotNull(Display.Find("Male"));
+        }
+    }
+}
