@@ -8,8 +8,9 @@ namespace Host
 {
     public static class Display
     {
+        // Texts on active objects that are not scaled away.
         public static IEnumerable<string> Texts() =>
-            EngineHost.AllObjects().Where(go => go.activeInHierarchy).SelectMany(go =>
+            EngineHost.AllObjects().Where(go => go.activeInHierarchy && Seen(go.transform)).SelectMany(go =>
                 go.GetComponents<TMP_Text>().Where(t => t.enabled && t.alpha > 0).Select(t => t.text)
                     .Concat(go.GetComponents<tk2dTextMesh>().Where(t => t.enabled).Select(t => t.text)))
                 .Where(t => !string.IsNullOrEmpty(t));
@@ -17,7 +18,9 @@ namespace Host
         public static IEnumerable<tk2dUIItem> Tappables() =>
             EngineHost.AllObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<tk2dUIItem>())
                 .Where(item => item.enabled && (item.GetComponent<Collider>() == null || item.GetComponent<Collider>().enabled)
-                    && item.transform.lossyScale.x != 0 && item.transform.lossyScale.y != 0);
+                    && Seen(item.transform));
+
+        private static bool Seen(Transform t) => t.lossyScale.x != 0 && t.lossyScale.y != 0;
 
         public static IEnumerable<string> Lines()
         {
