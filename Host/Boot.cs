@@ -21,6 +21,7 @@ namespace Host
         {
             ProjectContext.Reset();
             EngineHost.Reset();
+            ResetStatics();
             Prefabs.Clear();
             Directory.CreateDirectory(dataFolder);
             EngineHost.DataFolder = dataFolder;
@@ -46,5 +47,19 @@ namespace Host
             SceneManager.LoadScene(LevelId.Logo.ToString());
             EngineHost.Frame();
         }
+
+        // A new process: the game's statics start as its code sets them.
+        private static void ResetStatics()
+        {
+            SetStatic(typeof(InAppPurchasing.IAPValidationManager), "_instance", null);
+            SetStatic(typeof(Gameplay.GameplaySceneMonitor), "FirstStart", true);
+            SetStatic(typeof(Gameplay.AbstractClickActionPanel), "OnClickAction", (Action)(() => { }));
+            SetStatic(typeof(MiniGames.AbstractMiniGameController), "_adsCounter", 0);
+            SetStatic(typeof(MiniGames.Karaoke.KaraokeNote), "OnTutorialNoteActivate", (Action)(() => { }));
+            SetStatic(typeof(MiniGames.Karaoke.KaraokeNote), "OnTutorialNoteClick", (Action)(() => { }));
+        }
+
+        private static void SetStatic(Type type, string field, object value) =>
+            type.GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static).SetValue(null, value);
     }
 }

@@ -16,7 +16,8 @@ namespace Host
         {
             foreach (var sex in new[] { Sex.Male, Sex.Female })
             {
-                Builders["World/Characters/" + sex] = holder => Character(holder, sex);
+                // the world's character wears what is equipped; the creation previews don't
+                Builders["World/Characters/" + sex] = holder => Build.Set(Character(holder, sex).GetComponent<CharacterLoader>(), "_autoRefreshClothes", true).gameObject;
                 Builders["World/Characters/" + sex + "Creation"] = holder => Character(holder, sex);
             }
         }

@@ -18,7 +18,17 @@ namespace Host
         public static IEnumerable<tk2dUIItem> Tappables() =>
             EngineHost.AllObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<tk2dUIItem>())
                 .Where(item => item.enabled && (item.GetComponent<Collider>() == null || item.GetComponent<Collider>().enabled)
-                    && Seen(item.transform));
+                    && Seen(item.transform) && !HeldByTutorial(item));
+
+        // While the tutorial's camera is on, its shadow takes every tap but those on the item a step asks for.
+        private static bool HeldByTutorial(tk2dUIItem item)
+        {
+            Zenject.ProjectContext.Instance.Container.TryResolve(typeof(Tutorial.TutorialController), null, out var tutorial);
+            var root = tutorial == null ? null : (GameObject)Build.Get(((Tutorial.TutorialController)tutorial).TutorialCamera, "_root");
+            return root != null && root.activeInHierarchy && item.gameObject.layer != ClickableLayer && !item.transform.IsChildOf(root.transform);
+        }
+
+        private const int ClickableLayer = 15;
 
         private static bool Seen(Transform t) => t.lossyScale.x != 0 && t.lossyScale.y != 0;
 

@@ -26,7 +26,7 @@ namespace Host
             { PopupId.NewsPaper, typeof(NewsPaperPopup) },
             { PopupId.ReceiptSalary, typeof(ReceiptSalaryPopup) },
             { PopupId.ActivityNewLevel, typeof(ActivityNewLevelPopup) },
-            { PopupId.ActivityNewLevelRelations, typeof(ActivityNewLevelPopup) },
+            { PopupId.ActivityNewLevelRelations, typeof(PopupScreenWindow) },
             { PopupId.SimpleRandomEvent, typeof(SimpleRandomEventPopup) },
             { PopupId.ShopCongratulations, typeof(ShopCongratulationsPopup) },
             { PopupId.NotEnoughMoney, typeof(NotEnoughMoneyPopup) },

@@ -1,4 +1,4 @@
-// Reads the player's commands: tap <name or path>, wait <seconds>, screen, key back, text <name>, quit.
+// Reads the player's commands: tap <name or path>, text <string>, swipe, back, wait <seconds>, screen, quit.
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -33,6 +33,14 @@ namespace Host
                         ((TextInput)Zenject.ProjectContext.Instance.Container.Resolve<ITextInput>()).EnterText(arg);
                         EngineHost.RunFor(0.5f);
                         break;
+                    case "swipe":
+                        EngineHost.Touch(new Vector2(540, 300), TouchPhase.Began);
+                        EngineHost.Frame();
+                        EngineHost.Touch(new Vector2(540, 900), TouchPhase.Moved);
+                        EngineHost.Frame();
+                        EngineHost.Touch(new Vector2(540, 900), TouchPhase.Ended);
+                        EngineHost.RunFor(0.5f);
+                        break;
                     case "back":
                         EngineHost.PressKey(KeyCode.Escape);
                         EngineHost.RunFor(0.5f);
@@ -42,7 +50,7 @@ namespace Host
                     case "":
                         break;
                     default:
-                        Console.WriteLine("commands: tap <name>, text <string>, wait <seconds>, screen, back, quit");
+                        Console.WriteLine("commands: tap <name>, text <string>, swipe, wait <seconds>, screen, back, quit");
                         break;
                 }
             }

@@ -42,6 +42,8 @@ namespace Host
         public void Run()
         {
             var context = new GameObject("SceneContext").AddComponent<SceneContext>();
+            // each scene's popups are made by a factory of the scene's container, so they see its objects
+            context.Installs.Add(container => container.BindInterfacesAndSelfTo<PopupFactory>().AsSingle().NonLazy());
             context.Installers.AddRange(_installers);
             context.RootsToActivate.AddRange(_roots);
             context.Run();

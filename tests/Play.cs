@@ -28,6 +28,15 @@ namespace Tests
             EngineHost.RunFor(wait);
         }
 
+        // Past the tutorial, as its last step ends it (while it runs, only the taps it asks for reach the screen).
+        public static void PastTutorial()
+        {
+            var tutorial = Resolve<Tutorial.TutorialController>();
+            tutorial.TutorialText.Hide();
+            tutorial.Complete();
+            EngineHost.RunFor(1f);
+        }
+
         // Text typed into the active field (the keyboard).
         public static void Type(string text)
         {

@@ -28,6 +28,7 @@ public class ProjectInstaller : MonoInstaller
 
     public override void InstallBindings()
     {
+        Container.Bind<LogSystem.LogManager>().FromInstance(LogSystem.LogManager.Instance).AsSingle();
         Container.Bind<IDebugService>().To<DebugService>().AsSingle();
         Container.Bind<ITimeService>().To<LocalTimeService>().AsSingle();
         Container.Bind<ISystemDialogService>().To<SystemDialogService>().AsSingle();
@@ -42,7 +43,6 @@ public class ProjectInstaller : MonoInstaller
         SoundInstaller.Install(Container, true);
 
         Container.Bind<PopupManager>().FromComponentInNewPrefab(_popupManagerPrefab).AsSingle().NonLazy();
-        Container.BindInterfacesAndSelfTo<PopupFactory>().AsSingle().NonLazy();
 
         Container.BindInterfacesAndSelfTo<FacebookService>().FromNewComponentOnNewGameObject().AsSingle().NonLazy();
         Container.Bind<IAnalyticsService>().To<DummyAnalyticsService>().AsSingle();

@@ -128,6 +128,7 @@ public class UserSessionInfoService : IDisposable, IInitializable
     private void CheckFirstStart()
     {
         IsFirstStart = _isFirstStart.Value;
+        IsStartGameRandomEventNeedToShow = !IsFirstStart;
 
         if (!_isFirstStart.Value)
         {

@@ -37,8 +37,9 @@ namespace UnityEngine.Purchasing
         public ProductDefinition definition { get; }
         public ProductMetadata metadata { get; }
         public bool availableToPurchase => true;
-        public bool hasReceipt => false;
-        public string receipt => null;
+        public bool hasReceipt => receipt != null;
+        // Set by nothing here (a test may give a product the receipt of a purchase it reports).
+        public string receipt { get; set; }
         public string transactionID => null;
     }
 
@@ -50,7 +51,7 @@ namespace UnityEngine.Purchasing
 
     public class PurchaseEventArgs
     {
-        internal PurchaseEventArgs(Product product) { purchasedProduct = product; }
+        public PurchaseEventArgs(Product product) { purchasedProduct = product; }
         public Product purchasedProduct { get; }
     }
 

@@ -311,10 +311,13 @@ namespace Zenject
             return copy;
         }
 
-        // Injects every MonoBehaviour of the tree (inactive ones too); the target one also gets the extra arguments.
+        // Injects every MonoBehaviour of the tree (inactive ones too), children before their parent as Zenject
+        // does; the target one also gets the extra arguments.
         private void InjectTree(GameObject root, Component target, List<TypeValuePair> args)
         {
-            foreach (var behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
+            foreach (Transform child in root.transform)
+                InjectTree(child.gameObject, target, args);
+            foreach (var behaviour in root.GetComponents<MonoBehaviour>())
                 Inject(behaviour, behaviour == target ? args : null);
         }
 
