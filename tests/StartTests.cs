@@ -9,7 +9,7 @@ namespace Tests
     public class StartTests
     {
         // The first start: character creation, the career pick, then the Gameplay scene.
-        public static void CreateCharacterAndPickCareer(string career = "StartUp")
+        internal static void CreateCharacterAndPickCareer(string career = "StartUp")
         {
             Play.Tap("Male");
             Play.Tap("NameInput");
