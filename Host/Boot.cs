@@ -57,6 +57,9 @@ namespace Host
             SetStatic(typeof(MiniGames.AbstractMiniGameController), "_adsCounter", 0);
             SetStatic(typeof(MiniGames.Karaoke.KaraokeNote), "OnTutorialNoteActivate", (Action)(() => { }));
             SetStatic(typeof(MiniGames.Karaoke.KaraokeNote), "OnTutorialNoteClick", (Action)(() => { }));
+            // and the services it signs in to know it no more
+            Facebook.Unity.FB.LogOut();
+            typeof(AppodealAds.Unity.Api.Appodeal).GetProperty("IsInitialized").SetValue(null, false);
         }
 
         private static void SetStatic(Type type, string field, object value) =>

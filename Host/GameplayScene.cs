@@ -40,6 +40,7 @@ namespace Host
             ChildPart<GameplayTransport>(worldGo, "Transport");
             ChildPart<GameplayPet>(worldGo, "Pet");
             ChildPart<RandomEventsVisualHandler>(worldGo, "Weather");
+            ChildPart<TimeMonitor>(root, "TimeMonitor");
 
             // Top bar: wallet views (labels hold their format strings), age, ads and settings buttons.
             var top = Build.Go("TopPanel", gui);

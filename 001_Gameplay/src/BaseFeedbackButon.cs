@@ -13,8 +13,12 @@ public class BaseFeedbackButon : AbstractButton
 {
     [Inject] private readonly FeedbackController _feedbackController;
     [Inject] private readonly IInternetConnection _internetConnection;
+    [Inject] private readonly IParentalControl _parentalControl;
+    [Inject] private readonly PopupManager _popupManager;
 
-    protected override void ButtonAction()
+    protected override void ButtonAction() => _parentalControl.ControlTransition(Open, () => _popupManager.ShowPopup(PopupId.ParentalControl));
+
+    private void Open()
     {
         _internetConnection.CheckConnection(InternetSuccesses, null, LostInternetMessage.transition);
     }

@@ -47,7 +47,10 @@ public class NumericParentalControl : IParentalControl
 	}
 	public void ControlTransition (Action transition, Action parentalControl)
 	{
-		transition?.Invoke();
+		Transition = transition;
+		_originalSequence = GetNewSequence();
+		_userSequence.Clear();
+		parentalControl?.Invoke();
 	}
 
 	public void PickNumber(int number)

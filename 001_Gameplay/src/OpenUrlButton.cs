@@ -11,9 +11,13 @@ using Zenject;
 public class OpenUrlButton : AbstractButton
 {
     [Inject] private readonly IInternetConnection _internetConnection;
+    [Inject] private readonly IParentalControl _parentalControl;
+    [Inject] private readonly PopupManager _popupManager;
     [SerializeField] private string _url;
 
-    protected override void ButtonAction()
+    protected override void ButtonAction() => _parentalControl.ControlTransition(Open, () => _popupManager.ShowPopup(PopupId.ParentalControl));
+
+    private void Open()
     {
         _internetConnection.CheckConnection(Transition, ShowLostInternetMessage, LostInternetMessage.none); 
     }

@@ -30,5 +30,6 @@ public enum PopupId
     GymEnd,
     KaraokeStart,
     KaraokeEnd,
-    ExchangeTransactionStart
+    ExchangeTransactionStart,
+    ParentalControl
 }

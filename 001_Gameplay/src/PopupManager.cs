@@ -144,7 +144,7 @@ public class PopupManager
 
         if (_soundManager != null)
         {
-            _soundManager.ChangeSoundVolume(SoundKeyType.tag, "bgmusic", .5f, .1f);
+            _soundManager.ChangeSoundVolume(SoundKeyType.tag, "music", .5f, .1f);
         }
     }
 
@@ -260,7 +260,7 @@ public class PopupManager
 
             if (_soundManager != null)
             {
-                _soundManager.ChangeSoundVolume(SoundKeyType.tag, "bgmusic", 1f, .1f);
+                _soundManager.ChangeSoundVolume(SoundKeyType.tag, "music", 1f, .1f);
             }
         }
     }

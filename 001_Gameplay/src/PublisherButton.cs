@@ -15,12 +15,16 @@ public class PublisherButton
 
     [Inject]
     private readonly IInternetConnection _internetConnection;
+    [Inject] private readonly IParentalControl _parentalControl;
+    [Inject] private readonly PopupManager _popupManager;
 
     #endregion
 
     #region Methods Implementation
 
-    protected override void ButtonAction()
+    protected override void ButtonAction() => _parentalControl.ControlTransition(Open, () => _popupManager.ShowPopup(PopupId.ParentalControl));
+
+    private void Open()
     {
         _internetConnection.CheckConnection(InternetSuccesses, null, LostInternetMessage.transition);
     }

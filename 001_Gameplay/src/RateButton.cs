@@ -9,8 +9,12 @@ public class RateButton : AbstractButton
 
     [Inject]
     private readonly IInternetConnection _internetConnection = null;
+    [Inject] private readonly IParentalControl _parentalControl;
+    [Inject] private readonly PopupManager _popupManager;
 
-    protected override void ButtonAction()
+    protected override void ButtonAction() => _parentalControl.ControlTransition(Open, () => _popupManager.ShowPopup(PopupId.ParentalControl));
+
+    private void Open()
     {
         _internetConnection.CheckConnection(() =>
         {

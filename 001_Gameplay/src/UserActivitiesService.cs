@@ -133,7 +133,7 @@ public class UserActivitiesService : IInitializable
     public bool IsActionAvailable(AbstractAction action)
     {
         if (action is ProgressiveClickAction progressiveClickAction)
-            return _userWalletService.CheckAction(progressiveClickAction);
+            return _userWalletService.CheckAction(progressiveClickAction, false);
 
         if (action is RequirementAction requirementAction)
         {

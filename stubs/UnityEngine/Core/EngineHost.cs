@@ -79,6 +79,16 @@ namespace UnityEngine
             SceneManager.ResetState();
         }
 
+        // The app sent to the background for some seconds, then back (OnApplicationPause true, then false).
+        public static void Pause(float seconds)
+        {
+            foreach (MonoBehaviour b in s_behaviours.ToArray())
+                if (!b._destroyed) Call(b, Find(b.GetType(), "OnApplicationPause", typeof(bool)), true);
+            Time.Advance(seconds);
+            foreach (MonoBehaviour b in s_behaviours.ToArray())
+                if (!b._destroyed) Call(b, Find(b.GetType(), "OnApplicationPause", typeof(bool)), false);
+        }
+
         public static void PressKey(KeyCode key) => Input.QueueKey(key);
         public static void Touch(Vector2 screenPos, TouchPhase phase) => Input.QueueTouch(screenPos, phase);
 

@@ -1,0 +1,168 @@
+// Ads and consent, analytics and Facebook sign-in, run from the start as a player would.
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Advertisment;
+using AppodealAds.Unity.Api;
+using Facebook.Unity;
+using Host;
+using UnityEngine;
+using UserData;
+using Xunit;
+
+namespace Tests
+{
+    public class AdsTests
+    {
+        private static void StartGameplay()
+        {
+            Play.Start();
+            StartTests.CreateCharacterAndPickCareer();
+            Play.PastTutorial();
+        }
+
+        // A fresh device in a region where consent is asked.
+        private static CultureInfo StartIn(string culture, out string folder)
+        {
+            var old = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo(culture);
+            CultureInfo.CurrentCulture.ClearCachedData();
+            folder = Play.Start();
+            return old;
+        }
+
+        private static void Restore(CultureInfo culture)
+        {
+            CultureInfo.CurrentCulture = culture;
+            CultureInfo.CurrentCulture.ClearCachedData();
+        }
+
+        private static UserWalletService Wallet => Play.Resolve<UserWalletService>();
+
+        // Germany is in AskForConsent's list: the first start asks, the answer is kept, the ads start with it.
+        [Fact]
+        public void ConsentIsAskedFirstWhereNeededThenCharacterCreation()
+        {
+            var culture = StartIn("de-DE", out var folder);
+            try
+            {
+                Assert.True(Play.Shows("Appodeal Ask For Consent"));
+                Assert.Null(Display.Find("Male"));
+                Assert.False(Appodeal.IsInitialized);
+
+                Play.Tap("AgreeButton");
+                Play.Tap("AgreeContinueButton", 1f);
+
+                var consent = Play.Resolve<IAskForConsent>();
+                Assert.True(consent.ConsentExists && consent.ConsentResult);
+                Assert.True(Appodeal.IsInitialized && Appodeal.HasConsent);
+                Assert.NotNull(Display.Find("Male"));
+
+                Play.Start(folder);
+                Assert.False(Play.Shows("Appodeal Ask For Consent"));
+                Assert.NotNull(Display.Find("Male"));
+            }
+            finally
+            {
+                Restore(culture);
+            }
+        }
+
+        // Closing without a choice reports "disagree": it is saved, ads start without consent.
+        [Fact]
+        public void ClosingTheConsentWithoutAChoiceSavesDisagree()
+        {
+            var culture = StartIn("fr-FR", out _);
+            try
+            {
+                EngineHost.RunFor(4f);
+                Play.Tap("ConsentCloseButton", 1f);
+
+                var consent = Play.Resolve<IAskForConsent>();
+                Assert.True(consent.ConsentExists);
+                Assert.False(consent.ConsentResult);
+                Assert.True(Appodeal.IsInitialized);
+                Assert.False(Appodeal.HasConsent);
+                Assert.NotNull(Display.Find("Male"));
+            }
+            finally
+            {
+                Restore(culture);
+            }
+        }
+
+        // The gameplay money ad: 500 with no salary, sound off while the ad shows, then a cooldown hides the button.
+        [Fact]
+        public void GameplayMoneyAdPaysThenWaitsItsCooldown()
+        {
+            StartGameplay();
+            var volumeDuringAd = -1f;
+            Play.Resolve<AdvertismentController>().OnShowed += ad => volumeDuringAd = AudioListener.volume;
+            Assert.Equal(0, Play.Resolve<UserWorkService>().CurrentSalary);
+            var money = Wallet.Money;
+
+            Play.Tap("MoneyAdsButton", 2f);
+
+            Assert.Equal(money + 500, Wallet.Money);
+            Assert.Equal(0f, volumeDuringAd);
+            Assert.Equal(1f, AudioListener.volume);
+            Assert.Null(Display.Find("MoneyAdsButton"));
+        }
+
+        // Tutorial completion and the age reach the Facebook log.
+        [Fact]
+        public void GameEventsReachTheFacebookLog()
+        {
+            FB.LoggedEvents.Clear();
+            StartGameplay();
+            Assert.Contains(FB.LoggedEvents, e => e.Name == "fb_mobile_tutorial_completion");
+        }
+
+        private class RecordedAnalytics : Analytics.IAnalyticsService
+        {
+            public readonly List<List<string>> Events = new List<List<string>>();
+            public void LogEvent(string message, List<string> parameters = null) => Events.Add(parameters);
+        }
+
+        // The base events sender reports the first full-screen ad (with its time bucket) once.
+        [Fact]
+        public void FirstFullScreenAdReachesTheAnalyticsServiceOnce()
+        {
+            StartGameplay();
+            var analytics = new RecordedAnalytics();
+            Build.Set(Play.Resolve<Analytics.AnalyticsBaseEventsSender>(), "_analyticsService", analytics);
+
+            Play.Tap("MoneyAdsButton", 2f);
+            Play.Resolve<AdvertismentController>().ShowForced(AdType.Interstitial);
+            EngineHost.RunFor(1f);
+
+            var reported = Assert.Single(analytics.Events);
+            Assert.Equal(new List<string> { "Time_to_1st_fullscreen_ads_(min)", "0-1" }, reported);
+        }
+
+        // The settings' Facebook button logs in (the first login pays 1000, once) and out; its sprite follows.
+        [Fact]
+        public void FacebookLoginFromSettingsPaysOnceAndLogsOut()
+        {
+            StartGameplay();
+            Play.Tap("SettingsButton", 1f);
+            var sprite = (tk2dBaseSprite)Build.Get(Object.FindObjectsOfType<Facebook.FacebookAuthorizationButton>().First(), "_bgSprite");
+            var money = Wallet.Money;
+
+            Play.Tap("FacebookButton", 1f);
+            Assert.True(FB.IsLoggedIn);
+            Assert.Equal(money + 1000, Wallet.Money);
+            Assert.NotEqual(Color.white, sprite.color);
+
+            Play.Tap("FacebookButton", 1f);
+            Assert.True(((SystemDialogService)Play.Resolve<ISystemDialogService>()).Answer("Log out"));
+            EngineHost.RunFor(0.5f);
+            Assert.False(FB.IsLoggedIn);
+            Assert.Equal(Color.white, sprite.color);
+
+            Play.Tap("FacebookButton", 1f);
+            Assert.True(FB.IsLoggedIn);
+            Assert.Equal(money + 1000, Wallet.Money);
+        }
+    }
+}
