@@ -59,6 +59,7 @@ namespace Host
             SetStatic(typeof(MiniGames.Karaoke.KaraokeNote), "OnTutorialNoteClick", (Action)(() => { }));
             // and the services it signs in to know it no more
             Facebook.Unity.FB.LogOut();
+            Application.quitRequested = false;
             typeof(AppodealAds.Unity.Api.Appodeal).GetProperty("IsInitialized").SetValue(null, false);
         }
 

@@ -9,6 +9,7 @@ namespace Host
     {
         private static void BuildExchange(SceneBuilder scene)
         {
+            scene.Music("music_exchange");
             var root = scene.Root("Exchange");
             Casino.Camera(root);
             var money = Casino.MoneyView(root);

@@ -17,7 +17,11 @@ namespace Host
 {
     public static partial class Scenes
     {
-        private static void BuildGameplay(SceneBuilder scene) => GameplayScene.Make(scene);
+        private static void BuildGameplay(SceneBuilder scene)
+        {
+            scene.Music("music_main");
+            GameplayScene.Make(scene);
+        }
     }
 
     internal static class GameplayScene

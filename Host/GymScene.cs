@@ -9,6 +9,7 @@ namespace Host
     {
         private static void BuildGym(SceneBuilder scene)
         {
+            scene.Music("music_gym");
             var root = scene.Root("Gym");
             MiniGameKit.Camera(root);
             var controller = Host.Build.Child<GymSceneController>(root, "GymSceneController");

@@ -9,6 +9,7 @@ namespace Host
     {
         private static void BuildKaraoke(SceneBuilder scene)
         {
+            scene.Music("music_gym");
             var root = scene.Root("Karaoke");
             var camera = MiniGameKit.Camera(root);
             var uiCamera = Host.Build.Child<tk2dCamera>(root, "UiCamera");

@@ -7,7 +7,11 @@ namespace Host
     {
         private static void BuildLogo(SceneBuilder scene)
         {
-            Host.Build.Add<LogoAutoLoader>(scene.Root("Logo"));
+            var logo = scene.Root("Logo");
+            Host.Build.Add<LogoAutoLoader>(logo);
+            // two back presses within a second close the app
+            Host.Build.Add<AppCloseButton>(logo);
+            scene.Music("music_main");
         }
     }
 }

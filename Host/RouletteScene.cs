@@ -11,6 +11,7 @@ namespace Host
     {
         private static void BuildRoulette(SceneBuilder scene)
         {
+            scene.Music("music_casino");
             var root = scene.Root("Roulette");
             var camera = Casino.Camera(root);
             Casino.MoneyView(root);

@@ -32,6 +32,10 @@ namespace Host
             return root;
         }
 
+        // The scene's background music.
+        public void Music(string key) =>
+            Host.Build.Set(Host.Build.Add<BgMusicController>(Root("BgMusic")), "_musicList", new List<string> { key });
+
         public T Installer<T>(GameObject go) where T : MonoInstaller
         {
             var installer = Host.Build.Add<T>(go);

@@ -10,6 +10,7 @@ namespace Host
     {
         private static void BuildSlots(SceneBuilder scene)
         {
+            scene.Music("music_casino");
             var root = scene.Root("Slots");
             Casino.Camera(root);
             var money = Casino.MoneyView(root);

@@ -53,6 +53,21 @@ namespace Tests
         }
 
         [Fact]
+        public void TwoBackPressesWithinASecondCloseTheApp()
+        {
+            Play.Start();
+            UnityEngine.EngineHost.PressKey(UnityEngine.KeyCode.Escape);
+            UnityEngine.EngineHost.RunFor(1.5f);
+            Assert.False(UnityEngine.Application.quitRequested);
+
+            UnityEngine.EngineHost.PressKey(UnityEngine.KeyCode.Escape);
+            UnityEngine.EngineHost.RunFor(0.5f);
+            UnityEngine.EngineHost.PressKey(UnityEngine.KeyCode.Escape);
+            UnityEngine.EngineHost.RunFor(0.5f);
+            Assert.True(UnityEngine.Application.quitRequested);
+        }
+
+        [Fact]
         public void ASaveMadeBeforeTheTutorialEndsIsDropped()
         {
             var folder = Play.Start();
