@@ -18,7 +18,15 @@ namespace Host
         public static IEnumerable<tk2dUIItem> Tappables() =>
             EngineHost.AllObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<tk2dUIItem>())
                 .Where(item => item.enabled && (item.GetComponent<Collider>() == null || item.GetComponent<Collider>().enabled)
-                    && Seen(item.transform) && !HeldByTutorial(item));
+                    && Seen(item.transform) && !HeldByTutorial(item) && !BehindPopup(item));
+
+        // An open popup's camera has a collider over the screen: taps reach only the popups.
+        private static bool BehindPopup(tk2dUIItem item)
+        {
+            Zenject.ProjectContext.Instance.Container.TryResolve(typeof(PopupManager), null, out var popups);
+            var manager = (PopupManager)popups;
+            return manager != null && manager.IsAnyPopupsOpened && !item.transform.IsChildOf(manager.transform);
+        }
 
         // While the tutorial's camera is on, its shadow takes every tap but those on the item a step asks for.
         private static bool HeldByTutorial(tk2dUIItem item)

@@ -38,13 +38,11 @@ namespace Tests
             return port;
         }
 
-        // The payments server (when up) answers on this machine; the game's validation queue is a static
-        // singleton that outlives a boot, so each test starts with a fresh one, as a new process would.
+        // The payments server (when up) answers on this machine.
         private void StartConnected(bool serverUp = true)
         {
             if (serverUp)
                 _server = new PaymentsServer.PaymentsServer(_port, _logs);
-            typeof(IAPValidationManager).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             var folder = Play.NewSaveFolder();
             var url = "http://127.0.0.1:" + _port;
             Boot.Start(folder, url);
@@ -55,6 +53,7 @@ namespace Tests
             EngineHost.RunFor(1f);
             Boot.Start(folder, url);
             EngineHost.RunFor(4f);
+            Play.ClosePopups();
             Play.Resolve<InAppController>().OnPurchaseCancel += () => _cancels++;
         }
 
@@ -196,6 +195,7 @@ namespace Tests
             Assert.Equal(0.03, Wallet.ShopGoodsSaleValue, 3);
             EngineHost.RunFor(0.5f);
             Assert.True(Play.Shows("Energy 100/105"));
+            Play.ClosePopups();
             OpenPetPremium();
             Assert.False(Play.Shows("$2.99"));
         }

@@ -37,6 +37,17 @@ namespace Tests
             EngineHost.RunFor(1f);
         }
 
+        // Closes the open popups (a later start's daily reward and event, congratulations), as the player does.
+        public static void ClosePopups()
+        {
+            var popups = Resolve<PopupManager>();
+            for (var i = 0; i < 5 && popups.IsAnyPopupsOpened; i++)
+            {
+                popups.ClosePopup();
+                EngineHost.RunFor(1f);
+            }
+        }
+
         // Text typed into the active field (the keyboard).
         public static void Type(string text)
         {
