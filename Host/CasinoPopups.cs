@@ -5,7 +5,6 @@ using MiniGames.Exchange;
 using Popups;
 using TMPro;
 using UnityEngine;
-using Zenject;
 
 namespace Host
 {

@@ -274,8 +274,6 @@ namespace Tests
         public void Every_third_mini_game_result_shows_a_forced_ad()
         {
             Play.Start();
-            // the counter is static: a fresh run of the app starts it at 0
-            typeof(MiniGames.AbstractMiniGameController).GetField("_adsCounter", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, 0);
             Enter(LevelId.Slots);
             var ads = 0;
             Play.Resolve<AdvertismentController>().OnShowed += type => ads++;
