@@ -8,24 +8,24 @@ namespace Host
 {
     public static class Display
     {
-        // Texts on active objects that are not scaled away.
+        // Texts on active objects that are not scaled away, and the immediate-mode GUI's.
         public static IEnumerable<string> Texts() =>
             EngineHost.AllObjects().Where(go => go.activeInHierarchy && Seen(go.transform)).SelectMany(go =>
                 go.GetComponents<TMP_Text>().Where(t => t.enabled && t.alpha > 0).Select(t => t.text)
                     .Concat(go.GetComponents<tk2dTextMesh>().Where(t => t.enabled).Select(t => t.text)))
-                .Where(t => !string.IsNullOrEmpty(t));
+                .Concat(GUI.Texts).Where(t => !string.IsNullOrEmpty(t));
 
         public static IEnumerable<tk2dUIItem> Tappables() =>
             EngineHost.AllObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<tk2dUIItem>())
                 .Where(item => item.enabled && (item.GetComponent<Collider>() == null || item.GetComponent<Collider>().enabled)
                     && Seen(item.transform) && !HeldByTutorial(item) && !BehindPopup(item));
 
-        // An open popup's camera has a collider over the screen: taps reach only the popups.
+        // An open popup's camera has a collider over the screen: taps reach only the popups (and the tutorial's, above it).
         private static bool BehindPopup(tk2dUIItem item)
         {
             Zenject.ProjectContext.Instance.Container.TryResolve(typeof(PopupManager), null, out var popups);
             var manager = (PopupManager)popups;
-            return manager != null && manager.IsAnyPopupsOpened && !item.transform.IsChildOf(manager.transform);
+            return manager != null && manager.IsAnyPopupsOpened && !item.transform.IsChildOf(manager.transform) && item.GetComponentInParent<Tutorial.TutorialController>() == null;
         }
 
         // While the tutorial's camera is on, its shadow takes every tap but those on the item a step asks for.
@@ -47,16 +47,35 @@ namespace Host
                 yield return "text: " + text.Replace("\n", " ");
             foreach (var item in Tappables())
                 yield return "tap: " + Build.PathOf(item.transform);
+            foreach (var caption in GUI.Buttons)
+                yield return "gui button: " + caption;
+            if (Dialog?.Pending != null)
+            {
+                yield return "dialog: " + Dialog.Pending.Title + ": " + Dialog.Pending.Message;
+                foreach (var button in Dialog.Pending.Buttons)
+                    yield return "dialog button: " + button.Text;
+            }
         }
+
+        // A system dialog (quit, reset) covers the screen until one of its buttons is tapped.
+        private static SystemDialogService Dialog =>
+            Zenject.ProjectContext.Instance.Container.TryResolve(typeof(ISystemDialogService), null, out var dialogs) ? dialogs as SystemDialogService : null;
 
         // The tappable item named name (or whose path ends with it), newest first.
         public static tk2dUIItem Find(string name) =>
             Tappables().Reverse().FirstOrDefault(item => item.name == name || Build.PathOf(item.transform).EndsWith("/" + name) || Build.PathOf(item.transform) == name);
 
-        // A finger tap: it reaches the item only while the UI takes input.
+        // A finger tap: it reaches the item only while the UI takes input; else an immediate-mode GUI button with that caption.
         public static bool Tap(string name)
         {
+            if (Dialog?.Pending != null)
+                return Dialog.Answer(name);
             var item = Find(name);
+            if (item == null && GUI.Buttons.Contains(name))
+            {
+                GUI.Tap(name);
+                return true;
+            }
             if (item == null || !tk2dUIManager.Instance.InputEnabled)
                 return false;
             item.SimulateClick();

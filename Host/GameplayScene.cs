@@ -58,6 +58,10 @@ namespace Host
             Part<GameplayAdsButton>(adsVisual.transform.parent.gameObject, "_visualObj", adsVisual, "_rewardLabel", Label(adsVisual, "reward", ""));
             ChildPart<PopupOpenButton>(top, "SettingsButton", "_popupId", PopupId.Settings);
             var closeApp = ChildPart<CloseAppButton>(top, "CloseAppButton");
+            // The cheats (on in a release build too, CheatsService.CheatsAvailable): a button switches their on-screen panel.
+            var cheats = ChildPart<GameplayCheats>(root, "Cheats");
+            Build.Set(cheats, "_shopGoodsView", Build.Go("ShopGoodsView", cheats.gameObject, false));
+            Build.Button(top, "CheatsButton", cheats.gameObject, "SwitchState");
 
             // Bottom panel: the screen buttons.
             var bottom = Build.Go("BottomPanel", gui);
@@ -66,7 +70,7 @@ namespace Host
             var career = BottomButton<ScreenCareerButton>(bottom, "CareerButton", "Career");
             Build.Add<CareerNotifyIcon>(career.gameObject);
             var work = BottomButton<ScreenWorkShowButton>(bottom, "WorkButton", "Work");
-            Build.Add<WorkNotifyIcon>(work.gameObject);
+            Part<WorkNotifyIcon>(work.gameObject, "_icon", Label(work.gameObject, "icon", "new job!").gameObject);
             var shop = BottomButton<ScreenShowButton>(bottom, "ShopButton", "Shop", "_screenId", ScreenId.shop);
             BottomButton<ScreenShowButton>(bottom, "MapButton", "Map", "_screenId", ScreenId.map);
             var achievements = BottomButton<ScreenShowButton>(bottom, "AchievementsButton", "Achievements", "_screenId", ScreenId.achivements);

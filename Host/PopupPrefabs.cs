@@ -1,5 +1,5 @@
-// Popup prefabs (Resources path Popups/<PopupId>): the popup's class with a working close button,
-// then the popup's own parts from its Popup<PopupId>(root) customizer, where one exists.
+// Popup prefabs (Resources path Popups/<PopupId>): the popup's class with a working close button
+// and its show and hide sounds, then the popup's own parts from its Popup<PopupId>(root) customizer, where one exists.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -56,6 +56,11 @@ namespace Host
             var popup = (AbstractPopupScreen)Build.Add(root, type);
             if (Build.Get(popup, "_closeButton") is Transform close)
                 Build.Add<PopupCloseButton>(close.gameObject);
+            if (popup is PopupScreenWindow)
+            {
+                Build.Set(popup, "_isShowSound", true);
+                Build.Set(popup, "_isHideSound", true);
+            }
             typeof(Prefabs).GetMethod("Popup" + popupId, BindingFlags.Static | BindingFlags.NonPublic)?.Invoke(null, new object[] { root });
             return root;
         }

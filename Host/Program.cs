@@ -1,4 +1,4 @@
-// Reads the player's commands: tap <name or path>, text <string>, swipe, back, wait <seconds>, screen, quit.
+// Reads the player's commands: tap <name or path>, text <string>, swipe, back, wait <seconds>, pause <seconds>, screen, quit.
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -25,6 +25,10 @@ namespace Host
                     case "wait":
                         EngineHost.RunFor(float.Parse(arg, CultureInfo.InvariantCulture));
                         break;
+                    case "pause":
+                        EngineHost.Pause(float.Parse(arg, CultureInfo.InvariantCulture));
+                        EngineHost.RunFor(0.5f);
+                        break;
                     case "screen":
                         foreach (var shown in Display.Lines())
                             Console.WriteLine(shown);
@@ -50,7 +54,7 @@ namespace Host
                     case "":
                         break;
                     default:
-                        Console.WriteLine("commands: tap <name>, text <string>, swipe, wait <seconds>, screen, back, quit");
+                        Console.WriteLine("commands: tap <name>, text <string>, swipe, wait <seconds>, pause <seconds>, screen, back, quit");
                         break;
                 }
             }

@@ -109,13 +109,41 @@ namespace Tests
             Assert.Null(Display.Find("MoneyAdsButton"));
         }
 
-        // Tutorial completion and the age reach the Facebook log.
+        // Tutorial completion, a bought good, a career level, the age and a gym game's loss and win reach the Facebook log.
         [Fact]
         public void GameEventsReachTheFacebookLog()
         {
             FB.LoggedEvents.Clear();
             StartGameplay();
-            Assert.Contains(FB.LoggedEvents, e => e.Name == "fb_mobile_tutorial_completion");
+            Wallet.Money = 200;
+            Play.Tap("ShopButton");
+            Play.Tap("BuyButton");
+            // the two career tasks with C1 bought make level 2; 360 energy spent make a year
+            Play.Resolve<UserActivitiesService>().CompleteCurrentAction(UserActivityType.StartUp);
+            Play.Resolve<UserActivitiesService>().CompleteCurrentAction(UserActivityType.StartUp);
+            for (var i = 0; i < 4; i++)
+            {
+                Wallet.Energy = Wallet.EnergyMaxValue;
+                Wallet.Energy -= 90;
+            }
+            PlayerPrefs.SetInt("GYM_FIRST_START", 0);
+            Play.Resolve<LevelChanger>().StartLoadLevel(LevelId.Gym, true);
+            EngineHost.RunFor(3f);
+            Play.Tap("Difficulty1", 10f); // no lift: the misses lose
+            Play.Tap("RestartButton", 1f);
+            Play.Tap("Difficulty1", 0); // the lit hand each time: a win
+            for (var i = 0; i < 400 && Display.Find("EndBackButton") == null; i++)
+            {
+                var lift = Display.Texts().FirstOrDefault(t => t.StartsWith("Lift "));
+                if (lift == null)
+                    EngineHost.Frame();
+                else
+                    Play.Tap(lift == "Lift left!" ? "GymHandLeft" : "GymHandRight", 0.1f);
+            }
+
+            var logged = FB.LoggedEvents.Select(e => e.Name + (e.Parameters == null ? "" : "=" + string.Join(",", e.Parameters.Values)));
+            Assert.Superset(new HashSet<string> { "fb_mobile_tutorial_completion", "BuyItem=C1", "StartUp=2", "Age=19",
+                "PlayMinigame=Gym", "LoseMinigame=Gym", "WinMinigame=Gym" }, logged.ToHashSet());
         }
 
         private class RecordedAnalytics : Analytics.IAnalyticsService

@@ -100,6 +100,27 @@ namespace Tests
         }
 
         [Fact]
+        public void ACareerActionsRandomEventComesOnceAtItsClickAndCompletesTheAction()
+        {
+            StartGameplay();
+            var activities = Play.Resolve<UserActivitiesService>();
+            Play.Tap("CareerButton", 1f);
+            activities.CompleteCurrentAction(UserActivityType.Politics);
+            activities.CompleteCurrentAction(UserActivityType.Politics);
+            Wallet.PurchasingGoods(ShopGoodsType.Clothes, "C1");
+            EngineHost.RunFor(1f);
+            Play.ClosePopups();
+            Play.Tap("CareerButton", 1f);
+            for (var i = 0; i < 4 && !Popups.IsAnyPopupsOpened; i++)
+                Play.Tap("P2_1", 1f);
+            Assert.Equal(PopupId.SimpleRandomEvent, Popups.LastPopupId);
+            Assert.True(Play.Shows("A helpful contact did the work for you."));
+            Play.Tap("OkButton", 1f);
+            Assert.True(activities.IsActionCompleted(UserActivityType.Politics, "P2_1"));
+            Assert.False(Popups.IsAnyPopupsOpened);
+        }
+
+        [Fact]
         public void TheVisitCasinoCounterQueuesItsPopupAtZero()
         {
             StartGameplay();

@@ -129,8 +129,10 @@ namespace Tests
             EngineHost.RunFor(1f);
 
             Wallet.Money = 200;
+            var bought = Play.Resolve<GameSettings.AchivementsService>().GetAchivementSaves(AchivementId.CountPurchasedClothes).Counter;
             Play.Tap("BuyButton");
             Assert.True(Wallet.IsGoodsPurchased("C1"));
+            Assert.Equal(bought + 1, Play.Resolve<GameSettings.AchivementsService>().GetAchivementSaves(AchivementId.CountPurchasedClothes).Counter);
             Assert.Equal(50, Wallet.Money);
             Assert.Equal("C1", Play.Resolve<UserEquipmentService>().ClothesId);
             Assert.Equal(PopupId.ShopCongratulations, Play.Resolve<PopupManager>().LastPopupId);

@@ -99,6 +99,27 @@ namespace Tests
             Play.Tap("ToWorksButton", 1f);
             Assert.False(IsOpen(PopupId.ActivityNewLevel));
             Assert.True(Play.Shows("Junior programmer"));
+            Assert.True(Play.Shows("new job!"));
+            Play.Tap("OkButton", 1f);
+            Play.Tap("StartUpWork1", 1f);
+            Assert.False(Play.Shows("new job!"));
+        }
+
+        [Fact]
+        public void TakingAJobOfLevelFourteenShowsTheNewsPaperOnce()
+        {
+            StartGameplay();
+            Play.Resolve<UserActivitiesService>().SetLevel(UserActivityType.Politics, 13);
+            Play.Resolve<UserActivitiesService>().CompleteCurrentAction(UserActivityType.Politics);
+            EngineHost.RunFor(1f);
+            Play.Tap("ToWorksButton", 1f);
+            Play.Tap("PoliticsWork3", 1f);
+            Assert.True(IsOpen(PopupId.NewsPaper));
+            Assert.True(Play.Shows("becomes a minister!"));
+            Play.Tap("OkButton", 1f);
+            Play.Resolve<UserWorkService>().SetWork(Play.Resolve<Settings>().WorksSettings.Works[0]);
+            Play.Tap("PoliticsWork3", 1f);
+            Assert.False(Play.Resolve<PopupManager>().IsAnyPopupsOpened);
         }
 
         [Fact]

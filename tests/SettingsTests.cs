@@ -1,9 +1,11 @@
-// Settings and services: the parental gate before the links, music under popups, quit, version.
+// Settings and services: the parental gate before the links, music under popups, quit, version, sounds, notifications, cheats.
 using System;
 using System.Linq;
+using Assets.SimpleAndroidNotifications;
 using Host;
 using SoundsFramework;
 using UnityEngine;
+using UserData;
 using Xunit;
 
 namespace Tests
@@ -113,6 +115,57 @@ namespace Tests
             StartGameplay();
             Play.Tap("SettingsButton", 1f);
             Assert.True(Play.Shows("v" + Application.version + "f(1)"), string.Join("\n", Display.Texts()));
+        }
+
+        // A tap clicks, the popup sounds as it shows and as its close button (shown after 3.5 s) hides it.
+        [Fact]
+        public void ButtonsClickAndPopupsSoundAsTheyShowAndHide()
+        {
+            StartGameplay();
+            var sounds = Play.Resolve<SoundManager>();
+            Assert.True(Display.Tap("SettingsButton"));
+            Assert.True(sounds.IsPlayed("ui_click") && sounds.IsPlayed("ui_popupShow"));
+            EngineHost.RunFor(4f);
+            Assert.False(sounds.IsPlayed("ui_click"));
+            Assert.True(Display.Tap("closeButton"));
+            Assert.True(sounds.IsPlayed("ui_click") && sounds.IsPlayed("ui_popupHide"));
+            EngineHost.RunFor(1f);
+            Assert.False(Play.Resolve<PopupManager>().IsAnyPopupsOpened);
+        }
+
+        // In the background: a notification on days 1, 3, 7, 14 and 21 (one of two texts each) and one when the energy is back; back in the game: none.
+        [Fact]
+        public void GoingToTheBackgroundSchedulesTheDayAndEnergyNotifications()
+        {
+            StartGameplay();
+            Play.Resolve<UserWalletService>().Energy = 90;
+            EngineHost.SendPause(true);
+            var days = new[] { (1, "Your career is waiting for you!"), (3, "Your energy is full again."), (7, "We miss you!"),
+                (14, "New goods are waiting in the shop."), (21, "Come back and reach the top!") };
+            Assert.Equal(6, NotificationManager.Scheduled.Count);
+            Assert.All(NotificationManager.Scheduled, n => Assert.Equal("Life Story", n.Title));
+            foreach (var ((day, text), n) in days.Zip(NotificationManager.Scheduled))
+                Assert.True(Math.Round(n.Delay.TotalDays) == day && (n.Message == text || n.Message == "Life goes on. " + text), n.Message);
+            var energy = NotificationManager.Scheduled.Last();
+            Assert.Equal("Your energy is restored. Time to get back to work!", energy.Message);
+            Assert.Equal(10 * 150, energy.Delay.TotalSeconds, 0);
+            EngineHost.SendPause(false);
+            Assert.Empty(NotificationManager.Scheduled);
+        }
+
+        // The cheats panel (on in release: CheatsService.CheatsAvailable), opened by its button and "+": "+1001" adds that money.
+        [Fact]
+        public void CheatsPanelAddsMoney()
+        {
+            StartGameplay();
+            var wallet = Play.Resolve<UserWalletService>();
+            var money = wallet.Money;
+            Assert.DoesNotContain("+", GUI.Buttons);
+            Play.Tap("CheatsButton");
+            Play.Tap("+");
+            Assert.True(Play.Shows("Earned: "));
+            Play.Tap("+1001");
+            Assert.Equal(money + 1001, wallet.Money);
         }
     }
 }

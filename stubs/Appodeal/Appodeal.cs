@@ -1,4 +1,4 @@
-// Stand-in for the Appodeal Unity plugin (AppodealAds.Unity.Api.Appodeal): an ad service that has every ad loaded once initialized; a shown interstitial or video reports shown, finished and closed to its listener on the next engine frame; banners record shown/hidden.
+// Stand-in for the Appodeal Unity plugin (AppodealAds.Unity.Api.Appodeal): an ad service that has the ad types it was initialized with loaded; a shown interstitial or video reports shown, finished and closed to its listener on the next engine frame; banners record shown/hidden.
 using System;
 using System.Collections.Generic;
 using AppodealAds.Unity.Common;
@@ -27,6 +27,7 @@ namespace AppodealAds.Unity.Api
         private static INonSkippableVideoAdListener nonSkippableListener;
 
         private static LogLevel logLevel;
+        private static int initializedTypes;
         private static bool testing;
         private static bool bannerAnimation;
         private static bool smartBanners;
@@ -60,14 +61,17 @@ namespace AppodealAds.Unity.Api
         public static void initialize(string appKey, int adTypes, bool hasConsent)
         {
             IsInitialized = true;
+            initializedTypes = adTypes;
             HasConsent = hasConsent;
             Console.WriteLine("[Ad] initialize consent=" + hasConsent);
             AdCallbackRunner.Post(() =>
             {
-                if (interstitialListener != null)
+                if (interstitialListener != null && (adTypes & INTERSTITIAL) != 0)
                     interstitialListener.onInterstitialLoaded(false);
-                if (bannerListener != null)
+                if (bannerListener != null && (adTypes & BANNER) != 0)
                     bannerListener.onBannerLoaded(false);
+                if ((adTypes & NON_SKIPPABLE_VIDEO) == 0)
+                    return;
                 if (rewardedListener != null)
                     rewardedListener.onRewardedVideoLoaded(false);
                 else if (nonSkippableListener != null)
@@ -77,7 +81,7 @@ namespace AppodealAds.Unity.Api
 
         public static bool isLoaded(int adTypes)
         {
-            return IsInitialized;
+            return IsInitialized && (initializedTypes & adTypes) != 0;
         }
 
         public static bool show(int adTypes, string placement)

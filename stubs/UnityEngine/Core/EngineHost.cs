@@ -1,4 +1,4 @@
-// Stand-in for the Unity player loop: the host drives frames (Start, Update, coroutines, Invokes, triggers, LateUpdate, end of frame, destroys) and injects input; life-cycle callbacks are found by reflection.
+// Stand-in for the Unity player loop: the host drives frames (Start, Update, coroutines, Invokes, triggers, LateUpdate, OnGUI, end of frame, destroys) and injects input; life-cycle callbacks are found by reflection.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -54,6 +54,11 @@ namespace UnityEngine
             foreach (MonoBehaviour b in s_behaviours.ToArray())
                 if (b._started && b._onEnableCalled && !b._destroyed) Call(b, Callbacks.Of(b).LateUpdate);
 
+            GUI.BeginPass();
+            foreach (MonoBehaviour b in s_behaviours.ToArray())
+                if (b._started && b._onEnableCalled && !b._destroyed) Call(b, Callbacks.Of(b).OnGUI);
+            GUI.EndPass();
+
             RunCoroutines(true);
             RunDestroys();
             Input.EndFrame();
@@ -82,11 +87,16 @@ namespace UnityEngine
         // The app sent to the background for some seconds, then back (OnApplicationPause true, then false).
         public static void Pause(float seconds)
         {
-            foreach (MonoBehaviour b in s_behaviours.ToArray())
-                if (!b._destroyed) Call(b, Find(b.GetType(), "OnApplicationPause", typeof(bool)), true);
+            SendPause(true);
             Time.Advance(seconds);
+            SendPause(false);
+        }
+
+        // The app goes to the background (true) or comes back (false).
+        public static void SendPause(bool paused)
+        {
             foreach (MonoBehaviour b in s_behaviours.ToArray())
-                if (!b._destroyed) Call(b, Find(b.GetType(), "OnApplicationPause", typeof(bool)), false);
+                if (!b._destroyed) Call(b, Find(b.GetType(), "OnApplicationPause", typeof(bool)), paused);
         }
 
         public static void PressKey(KeyCode key) => Input.QueueKey(key);
@@ -241,7 +251,7 @@ namespace UnityEngine
         internal sealed class Callbacks
         {
             static readonly Dictionary<Type, Callbacks> s_cache = new Dictionary<Type, Callbacks>();
-            public MethodInfo Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, OnTriggerEnter, OnTriggerExit;
+            public MethodInfo Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy, OnTriggerEnter, OnTriggerExit;
 
             public static Callbacks Of(MonoBehaviour b)
             {
@@ -251,7 +261,7 @@ namespace UnityEngine
                     cb = new Callbacks
                     {
                         Awake = Find(t, "Awake"), OnEnable = Find(t, "OnEnable"), Start = Find(t, "Start"),
-                        Update = Find(t, "Update"), LateUpdate = Find(t, "LateUpdate"), OnDisable = Find(t, "OnDisable"),
+                        Update = Find(t, "Update"), LateUpdate = Find(t, "LateUpdate"), OnGUI = Find(t, "OnGUI"), OnDisable = Find(t, "OnDisable"),
                         OnDestroy = Find(t, "OnDestroy"),
                         OnTriggerEnter = Find(t, "OnTriggerEnter", typeof(Collider)), OnTriggerExit = Find(t, "OnTriggerExit", typeof(Collider)),
                     };

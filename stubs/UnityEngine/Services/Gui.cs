@@ -1,4 +1,7 @@
-// Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle, TextAnchor): the console host has no OnGUI pass, so nothing is drawn and no button is ever pressed.
+// Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle, TextAnchor): each frame's OnGUI pass keeps what it drew (label texts, button captions)
+// for the host's screen; a tap on a drawn button (by caption) makes that button report a click in the next pass.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
@@ -33,9 +36,42 @@ namespace UnityEngine
     {
         public static GUISkin skin { get; } = new GUISkin();
 
-        public static void Label(Rect position, string text, GUIStyle style) { }
-        public static void Box(Rect position, string text) { }
-        public static bool Button(Rect position, string text, GUIStyle style) => false;
+        // What the last whole pass drew.
+        public static IReadOnlyList<string> Texts { get; private set; } = new List<string>();
+        public static IReadOnlyList<string> Buttons { get; private set; } = new List<string>();
+
+        private static List<string> s_texts = new List<string>(), s_buttons = new List<string>();
+        private static string s_tapped, s_clicked;
+
+        public static void Tap(string caption) => s_tapped = caption;
+
+        internal static void BeginPass()
+        {
+            s_texts = new List<string>();
+            s_buttons = new List<string>();
+            s_clicked = s_tapped;
+            s_tapped = null;
+        }
+
+        internal static void EndPass()
+        {
+            Texts = s_texts;
+            Buttons = s_buttons;
+            s_clicked = null;
+        }
+
+        public static void Label(Rect position, string text, GUIStyle style) => s_texts.Add(text);
+        public static void Box(Rect position, string text) => s_texts.Add(text);
+
+        // Reports the click once, to the first button with the tapped caption.
+        public static bool Button(Rect position, string text, GUIStyle style)
+        {
+            s_buttons.Add(text);
+            if (text != s_clicked)
+                return false;
+            s_clicked = null;
+            return true;
+        }
     }
 
     public static class GUILayout
