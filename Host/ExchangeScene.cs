@@ -34,7 +34,7 @@ namespace Host
             var buy = Host.Build.Child<ExchangeOpenTransactionBuyButton>(gui.gameObject, "BuyButton");
             Host.Build.Child<ExchangeOpenTransactionSellButton>(gui.gameObject, "SellButton");
             var close = Host.Build.Child<ExchangeCloseTransactionButton>(gui.gameObject, "CloseDealButton");
-            Casino.Button(gui.gameObject, "ExitButton", controller, "ExitExchangeButtonClick");
+            var exit = Casino.Button(gui.gameObject, "ExitButton", controller, "ExitExchangeButtonClick");
             Casino.Set(controller, "_buyButtonUiItem", buy.GetComponent<tk2dUIItem>());
             Casino.Set(controller, "_buyButtonGameObject", buy.gameObject);
             Casino.Set(controller, "_closeDealButtonUiItem", close.GetComponent<tk2dUIItem>());
@@ -42,6 +42,7 @@ namespace Host
             var installer = scene.Installer<ExchangeInstaller>(Host.Build.Go("Installer", root));
             Casino.Set(installer, "_exchangeGameController", controller);
             Casino.Set(installer, "_moneyView", money);
+            Casino.Set(scene.Installer<BackButtonInstaller>(Host.Build.Go("BackButtonInstaller", root)), "_backButton", exit);
         }
     }
 

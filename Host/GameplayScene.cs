@@ -264,7 +264,11 @@ namespace Host
         {
             var go = Build.Go(name, map);
             var all = new List<object>(fields) { "_buildingId", title, "_bubleLabels", new List<TMPro.TextMeshPro> { Label(go, "bubble", title) } };
-            return Part<T>(go, all.ToArray());
+            var button = Part<T>(go, all.ToArray());
+            // a closed game's refill timer lies on its shadow, so it goes when a session comes back
+            if (button is MapMiniGameWithTimerButton)
+                ((Component)Build.Get(button, "_timerLabel")).transform.SetParent(((GameObject)Build.Get(button, "_shadow")).transform, false);
+            return button;
         }
 
         // A screen over its pages (the page objects below it), with its close button.

@@ -110,6 +110,7 @@ namespace Host
             Casino.Set(installer, "_rouletteGameController", controller);
             Casino.Set(installer, "_rouletteChipFactory", factory);
             Casino.Set(installer, "_rouletteTable", table);
+            Casino.Set(scene.Installer<BackButtonInstaller>(Host.Build.Go("BackButtonInstaller", root)), "_backButton", exit.GetComponent<tk2dUIItem>());
             Casino.Set(installer, "_rouletteMachine", machine);
             Casino.Set(installer, "_rouletteCuster", custer);
         }

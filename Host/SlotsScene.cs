@@ -57,6 +57,7 @@ namespace Host
             Casino.Set(controller, "_bet50", ups[2]);
 
             Casino.Set(scene.Installer<SlotsInstaller>(Host.Build.Go("Installer", root)), "_slotsGameController", controller);
+            Casino.Set(scene.Installer<BackButtonInstaller>(Host.Build.Go("BackButtonInstaller", root)), "_backButton", exit.GetComponent<tk2dUIItem>());
         }
     }
 }
