@@ -212,7 +212,7 @@ namespace Host
         {
             var go = Build.Go(name, parent);
             var button = Part<T>(go, fields);
-            Part<BottomPanelButtonAnimation>(go, "_screenShowButton", button, "_label", Label(go, "label", text));
+            Part<BottomPanelButtonAnimation>(go, "_screenShowButton", button, "_label", Build.Label(go, "label", "BottomPanel." + text));
             return button;
         }
 

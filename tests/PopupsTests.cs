@@ -245,7 +245,7 @@ namespace Tests
             var folder = StartGameplay();
             Play.Tap("SettingsButton", 1f);
             Play.Tap("Language_ru");
-            Assert.True(Play.Shows("ru (current)") && Play.Shows("en"));
+            Assert.True(Play.Shows("ru (current)") && Play.Shows("en") && Play.Shows("Карьера"));
             Assert.Equal("ru", Play.Resolve<ILocalizationController>().CurrentLanguageCode);
 
             Play.Start(folder);
