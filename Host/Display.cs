@@ -49,10 +49,11 @@ namespace Host
                 yield return "tap: " + Build.PathOf(item.transform);
             foreach (var caption in GUI.Buttons)
                 yield return "gui button: " + caption;
-            if (Dialog?.Pending != null)
+            var dialog = Dialog?.Pending;
+            if (dialog != null)
             {
-                yield return "dialog: " + Dialog.Pending.Title + ": " + Dialog.Pending.Message;
-                foreach (var button in Dialog.Pending.Buttons)
+                yield return "dialog: " + dialog.Title + ": " + dialog.Message;
+                foreach (var button in dialog.Buttons)
                     yield return "dialog button: " + button.Text;
             }
         }
@@ -68,8 +69,9 @@ namespace Host
         // A finger tap: it reaches the item only while the UI takes input; else an immediate-mode GUI button with that caption.
         public static bool Tap(string name)
         {
-            if (Dialog?.Pending != null)
-                return Dialog.Answer(name);
+            var dialogs = Dialog;
+            if (dialogs?.Pending != null)
+                return dialogs.Answer(name);
             var item = Find(name);
             if (item == null && GUI.Buttons.Contains(name))
             {

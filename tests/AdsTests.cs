@@ -126,20 +126,11 @@ namespace Tests
                 Wallet.Energy = Wallet.EnergyMaxValue;
                 Wallet.Energy -= 90;
             }
-            PlayerPrefs.SetInt("GYM_FIRST_START", 0);
-            Play.Resolve<LevelChanger>().StartLoadLevel(LevelId.Gym, true);
-            EngineHost.RunFor(3f);
+            GymKaraokeTests.Enter(LevelId.Gym, tutorialDone: true);
             Play.Tap("Difficulty1", 10f); // no lift: the misses lose
             Play.Tap("RestartButton", 1f);
-            Play.Tap("Difficulty1", 0); // the lit hand each time: a win
-            for (var i = 0; i < 400 && Display.Find("EndBackButton") == null; i++)
-            {
-                var lift = Display.Texts().FirstOrDefault(t => t.StartsWith("Lift "));
-                if (lift == null)
-                    EngineHost.Frame();
-                else
-                    Play.Tap(lift == "Lift left!" ? "GymHandLeft" : "GymHandRight", 0.1f);
-            }
+            GymKaraokeTests.Pick("Difficulty1");
+            GymKaraokeTests.WinGym();
 
             var logged = FB.LoggedEvents.Select(e => e.Name + (e.Parameters == null ? "" : "=" + string.Join(",", e.Parameters.Values)));
             Assert.Superset(new HashSet<string> { "fb_mobile_tutorial_completion", "BuyItem=C1", "StartUp=2", "Age=19",

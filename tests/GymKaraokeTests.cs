@@ -145,7 +145,7 @@ namespace Tests
             Assert.NotNull(Display.Find("Difficulty1"));
         }
 
-        private static void Enter(LevelId level, bool tutorialDone)
+        internal static void Enter(LevelId level, bool tutorialDone)
         {
             if (tutorialDone)
                 PlayerPrefs.SetInt(level == LevelId.Gym ? "GYM_FIRST_START" : "KARAOKE_FIRST_START", 0);
@@ -154,7 +154,7 @@ namespace Tests
         }
 
         // Picks a difficulty and waits for the countdown's "1", then its "start!".
-        private static void Pick(string difficulty)
+        internal static void Pick(string difficulty)
         {
             Play.Tap(difficulty, 0);
             foreach (var shown in new[] { "1", "start!" })
@@ -163,7 +163,7 @@ namespace Tests
         }
 
         // Taps the lit hand until the end popup shows (difficulty 1: ten right taps).
-        private static void WinGym()
+        internal static void WinGym()
         {
             for (var i = 0; i < 20 && Display.Find("EndBackButton") == null; i++)
                 Play.Tap(Display.Texts().Contains("Lift left!") ? "GymHandLeft" : "GymHandRight", 0.1f);
