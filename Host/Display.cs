@@ -1,4 +1,4 @@
-// What the screen shows (visible texts, tappable items) and the player's taps on it.
+// What the screen shows (visible texts, tappable items, touchable objects) and the player's taps on it.
 using System.Collections.Generic;
 using System.Linq;
 using TMPro;
@@ -38,6 +38,26 @@ namespace Host
 
         private const int ClickableLayer = 15;
 
+        // What a finger touches through the engine's touches, not a tk2d item (the karaoke's notes and strings): an active
+        // collider in the main camera's view, by path (#n among same-named siblings) with the texts it shows.
+        public static IEnumerable<(string Path, string Texts, GameObject Object)> Touchables() =>
+            EngineHost.AllObjects().Where(go => go.activeInHierarchy && go.GetComponent<tk2dUIItem>() == null && Camera.main != null
+                    && !go.transform.IsChildOf(Zenject.ProjectContext.Instance.transform)
+                    && go.GetComponent<Collider>() is Collider c && c.enabled && !c.isTrigger && InView(c.bounds.center))
+                .Select(go => (PathOf(go), string.Join(", ", go.GetComponentsInChildren<TMP_Text>().Where(t => t.enabled && t.alpha > 0 && t.gameObject.activeInHierarchy).Select(t => t.text)), go));
+
+        private static bool InView(Vector3 world)
+        {
+            var v = Camera.main.WorldToViewportPoint(world);
+            return v.z > 0 && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1;
+        }
+
+        private static string PathOf(GameObject go)
+        {
+            var same = go.transform.parent == null ? new[] { go } : go.transform.parent.Cast<Transform>().Select(t => t.gameObject).Where(o => o.name == go.name && o.activeInHierarchy).ToArray();
+            return Build.PathOf(go.transform) + (same.Length > 1 ? "#" + (System.Array.IndexOf(same, go) + 1) : "");
+        }
+
         private static bool Seen(Transform t) => t.lossyScale.x != 0 && t.lossyScale.y != 0;
 
         public static IEnumerable<string> Lines()
@@ -47,6 +67,8 @@ namespace Host
                 yield return "text: " + text.Replace("\n", " ");
             foreach (var item in Tappables())
                 yield return "tap: " + Build.PathOf(item.transform);
+            foreach (var touchable in Touchables())
+                yield return "tap: " + touchable.Path + (touchable.Texts.Length > 0 ? " (" + touchable.Texts + ")" : "");
             foreach (var caption in GUI.Buttons)
                 yield return "gui button: " + caption;
             var dialog = Dialog?.Pending;
@@ -76,6 +98,14 @@ namespace Host
             if (item == null && GUI.Buttons.Contains(name))
             {
                 GUI.Tap(name);
+                return true;
+            }
+            var touchable = Touchables().Reverse().FirstOrDefault(t => t.Path == name || t.Path.EndsWith("/" + name) || t.Object.name == name);
+            if (item == null && touchable.Object != null)
+            {
+                // a touch at its screen point: the game's own raycast finds what it hits
+                var screen = Camera.main.WorldToScreenPoint(touchable.Object.GetComponent<Collider>().bounds.center);
+                EngineHost.Touch(new Vector2(screen.x, screen.y), TouchPhase.Began);
                 return true;
             }
             if (item == null || !tk2dUIManager.Instance.InputEnabled)

@@ -38,6 +38,7 @@ namespace Host
             Casino.Set(controller, "_buyButtonUiItem", buy.GetComponent<tk2dUIItem>());
             Casino.Set(controller, "_buyButtonGameObject", buy.gameObject);
             Casino.Set(controller, "_closeDealButtonUiItem", close.GetComponent<tk2dUIItem>());
+            Casino.Set(controller, "_backButton", exit.gameObject);
 
             var installer = scene.Installer<ExchangeInstaller>(Host.Build.Go("Installer", root));
             Casino.Set(installer, "_exchangeGameController", controller);

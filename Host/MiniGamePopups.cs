@@ -118,6 +118,7 @@ namespace Host
             Build.Set(Build.Get(controller, "_failsView"), "_failViews", fails);
             var back = LevelButton(root, "BackButton", LevelId.Gameplay);
             back.transform.localPosition = new Vector3(-2.3f, 4.3f, 0);
+            Replace(controller, "_backButton", back.gameObject);
             var installer = scene.Installer<BackButtonInstaller>(root);
             Replace(installer, "_backButton", back.GetComponent<tk2dUIItem>());
             Replace(installer, "_closeAppButton", null);

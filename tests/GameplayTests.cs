@@ -165,10 +165,14 @@ namespace Tests
         public void ComingBackFromAMiniGameOpensTheMap()
         {
             StartGameplay();
+            PlayerPrefs.SetInt("KARAOKE_FIRST_START", 0);
             Play.Tap("MapButton");
             Play.Tap("KaraokeButton", 3f);
             Assert.Equal("Karaoke", SceneManager.GetActiveScene().name);
 
+            // the first press closes the difficulty popup, the second leaves
+            EngineHost.PressKey(KeyCode.Escape);
+            EngineHost.RunFor(1f);
             EngineHost.PressKey(KeyCode.Escape);
             EngineHost.RunFor(4f);
 

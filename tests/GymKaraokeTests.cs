@@ -98,6 +98,20 @@ namespace Tests
         }
 
         [Fact]
+        public void TheBackKeyDoesNothingWhileAMiniGamesFirstTutorialRuns()
+        {
+            Play.Start();
+            foreach (var level in new[] { LevelId.Gym, LevelId.Karaoke, LevelId.Exchange })
+            {
+                Enter(level, tutorialDone: false);
+                EngineHost.PressKey(KeyCode.Escape);
+                EngineHost.RunFor(3f);
+                Assert.Equal(level.ToString(), UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+                Assert.True(Play.Shows("Tip 1"));
+            }
+        }
+
+        [Fact]
         public void KaraokeWinsWhenEveryNoteIsTappedInTheTrigger()
         {
             Play.Start();
@@ -116,8 +130,7 @@ namespace Tests
             Play.Start();
             Enter(LevelId.Karaoke, tutorialDone: true);
             Pick("Difficulty1");
-            var line = Object.FindObjectsOfType<KaraokeString>().First();
-            TouchAt(line.transform.position + new Vector3(0, -3, 0));
+            Play.Tap("String(Clone)", 0.05f);
             Assert.Single(Display.Texts(), "X");
             EngineHost.RunFor(8f);
             Assert.True(Play.Shows("You lose") && Play.Shows("-3"));
@@ -178,27 +191,17 @@ namespace Tests
             Play.Tap("TutorialShadow");
         }
 
-        // A finger on a note that overlaps the trigger, else one frame passes.
+        // Taps the string that shows "Sing!" (its note is in the trigger), as a player does; else a frame passes.
         private static bool TapNoteInTrigger()
         {
-            var trigger = GameObject.Find("Trigger").GetComponent<Collider>().bounds;
-            var note = Object.FindObjectsOfType<KaraokeNote>().Select(n => n.GetComponent<Collider>())
-                .FirstOrDefault(c => c.enabled && c.bounds.max.z > trigger.min.z && c.bounds.min.z < trigger.max.z);
-            if (note == null)
+            var line = Display.Touchables().FirstOrDefault(t => t.Texts.Contains("Sing!"));
+            if (line.Object == null)
             {
                 EngineHost.Frame();
                 return false;
             }
-            TouchAt(note.transform.position);
-            EngineHost.RunFor(0.1f);
+            Play.Tap(line.Path, 0.1f);
             return true;
-        }
-
-        private static void TouchAt(Vector3 world)
-        {
-            var screen = Camera.main.WorldToScreenPoint(world);
-            EngineHost.Touch(new Vector2(screen.x, screen.y), TouchPhase.Began);
-            EngineHost.Frame();
         }
     }
 }

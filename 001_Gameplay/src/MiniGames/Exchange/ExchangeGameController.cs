@@ -36,6 +36,7 @@ namespace MiniGames.Exchange {
         [SerializeField] private GameObject _closeDealProfitLabelMask;
         [SerializeField] private GameObject _moneyView;
         [SerializeField] private GameObject _moneyTutorialView;
+        [SerializeField] private GameObject _backButton;
 
         private List<ExchangeValue> _chartValues = new List<ExchangeValue>();
         private List<ExchangeLog> _logs = new List<ExchangeLog>();
@@ -247,11 +248,13 @@ namespace MiniGames.Exchange {
         protected override void OnTutorialStart() {
             _moneyView.SetActive(false);
             _moneyTutorialView.SetActive(true);
+            _backButton.SetActive(false);
         }
 
         protected override void OnTutorialEnd() {
             _moneyView.SetActive(true);
             _moneyTutorialView.SetActive(false);
+            _backButton.SetActive(true);
             IsTutorialMode = false;
         }
     }

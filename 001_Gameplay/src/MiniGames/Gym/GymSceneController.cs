@@ -28,6 +28,7 @@ namespace MiniGames.Gym
         [SerializeField] private tk2dUIItem _buttonUiItem;
         [SerializeField] private GameObject _buttonGameObject;
         [SerializeField] private GameObject _progressBarGameObject;
+        [SerializeField] private GameObject _backButton;
         
         protected override SerializedPrefsBool _isFirstStartPrefs { get; } =
             new SerializedPrefsBool(GymFirstStart, true);
@@ -294,6 +295,7 @@ namespace MiniGames.Gym
 
         protected override void OnTutorialStart()
         {
+            _backButton.SetActive(false);
             _isWarmUp = false;
             _difficulty = _difficultyDictionary.GetDifficulty(MiniGameDifficultyId.difficulty1);
             Timer = _difficulty.DelayTime;
@@ -302,6 +304,7 @@ namespace MiniGames.Gym
 
         protected override void OnTutorialEnd()
         {
+            _backButton.SetActive(true);
             CountDownStart(() =>
             {
                 if (_characterLoader != null)

@@ -53,6 +53,7 @@ namespace MiniGames.Karaoke
         [SerializeField] private Transform _triggerCollider;
 
         [SerializeField] [Header("Tutorial")] private GameObject _tutorialShadow;
+        [SerializeField] private GameObject _backButton;
 
         private List<KaraokeString> _strings = new List<KaraokeString>();
 
@@ -309,10 +310,12 @@ namespace MiniGames.Karaoke
         protected override void OnTutorialStart()
         {
             _karaokeCamera.InputEnabled = false;
+            _backButton.SetActive(false);
         }
         
         protected override void OnTutorialEnd()
         {
+            _backButton.SetActive(true);
             CountDownStart(() =>
             {
                 _notesPool.GetAllActiveObjects().ForEach(a => a.TutorialResume());
