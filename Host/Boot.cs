@@ -13,7 +13,7 @@ namespace Host
         public static string DefaultDataFolder =>
             Environment.GetEnvironmentVariable("LIFESIM_DATA") is string d && d.Length > 0 ? d : EngineHost.DataFolder;
 
-        // The payments server the game talks to (Server._baseUrl): LIFESIM_SERVER, else this machine.
+        // The payments server the game talks to (Server._baseUrl, its ping, the time request): LIFESIM_SERVER, else this machine.
         public static string ServerUrl =>
             Environment.GetEnvironmentVariable("LIFESIM_SERVER") is string s && s.Length > 0 ? s : "http://127.0.0.1:5080";
 
@@ -29,8 +29,9 @@ namespace Host
             EngineHost.BuildScene = Scenes.Build;
             EngineHost.LoadResource = Prefabs.Load;
 
+            serverUrl = serverUrl ?? ServerUrl;
             var server = Build.Go("Server", (Transform)null, false);
-            Build.Set(server.AddComponent<Server>(), "_baseUrl", serverUrl ?? ServerUrl);
+            Build.Set(Build.Set(server.AddComponent<Server>(), "_baseUrl", serverUrl), "_pingUrl", serverUrl + "/");
             server.SetActive(true);
 
             var installer = Build.Add<ProjectInstaller>(Build.Go("ProjectInstaller", ProjectContext.Instance.transform));
@@ -43,6 +44,7 @@ namespace Host
                 container.Inject(installer);
                 installer.InstallBindings();
             });
+            Build.Set(ProjectContext.Instance.Container.Resolve<InAppPurchasing.TimeService>(), "timeRequestUrl", serverUrl + "/api/json/utc/now");
 
             SceneManager.LoadScene(LevelId.Logo.ToString());
             EngineHost.Frame();

@@ -154,15 +154,15 @@ namespace Tests
             StartConnected(serverUp: false);
             Report(InAppProduct.money_pack1);
             RunUntil(() => IAPValidationManager.Instance.HasPendingItems);
-            // The 20 s re-check pings an outside address first: offline, the purchase waits.
+            // The 20 s re-check pings the server first: while it is down, the purchase waits.
             EngineHost.RunFor(25f);
             Assert.True(IAPValidationManager.Instance.HasPendingItems);
             Assert.Equal((100, 0), (Wallet.Money, _cancels));
 
             _server = new PaymentsServer.PaymentsServer(_port, _logs) { ValidationAnswer = body => "true" };
-            Report(InAppProduct.money_pack2);
+            EngineHost.RunFor(20f);
 
-            RunUntil(() => Wallet.Money == 100 + 10000 + 50000);
+            RunUntil(() => Wallet.Money == 100 + 10000);
             Assert.False(IAPValidationManager.Instance.HasPendingItems);
         }
 

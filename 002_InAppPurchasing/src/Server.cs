@@ -54,6 +54,7 @@ public class Server : MonoBehaviour, IAPValidationService {
 
 	[SerializeField] private string _baseUrl;
 	[SerializeField] private string _skey;
+	[SerializeField] private string _pingUrl = "https://m.facebook.com/";
     private string _session;
 
 	private bool _initialized = false;
@@ -84,7 +85,7 @@ public class Server : MonoBehaviour, IAPValidationService {
 	private void CheckServer () {
         if (IAPValidationManager.HasInstance && IAPValidationManager.Instance.HasPendingItems && Application.internetReachability != NetworkReachability.NotReachable)
         {
-            StartCoroutine(RequestCoroutine("https://m.facebook.com/", "GET", null, (UnityWebRequest res) => {
+            StartCoroutine(RequestCoroutine(_pingUrl, "GET", null, (UnityWebRequest res) => {
                 if (res.isNetworkError || res.isHttpError)
                 {
                     return;

@@ -1,5 +1,7 @@
 // Stand-in for the game's payments server: POST /iapv answers whether a receipt is paid (never, here:
-// any answer but "true" is unpaid), PUT /log/<name> keeps the uploaded log in a folder and answers its name.
+// any answer but "true" is unpaid), PUT /log/<name> keeps the uploaded log in a folder and answers its name;
+// and for the outside hosts the game asks: GET / (the connection ping) answers 200, GET /api/json/utc/now
+// the current UTC time as the world clock API did ({"currentDateTime":"..."}).
 using System;
 using System.IO;
 using System.Net;
@@ -57,6 +59,10 @@ namespace PaymentsServer
                 File.WriteAllBytes(Path.Combine(_logFolder, name), body);
                 answer = name;
             }
+            else if (request.HttpMethod == "GET" && path == "/")
+                answer = "ok";
+            else if (request.HttpMethod == "GET" && path == "/api/json/utc/now")
+                answer = "{\"currentDateTime\":\"" + DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss'Z'", System.Globalization.CultureInfo.InvariantCulture) + "\"}";
             Console.WriteLine($"[PaymentsServer] {request.HttpMethod} {path} -> {answer ?? "404"}");
             context.Response.StatusCode = answer == null ? 404 : 200;
             var bytes = Encoding.UTF8.GetBytes(answer ?? "not found");

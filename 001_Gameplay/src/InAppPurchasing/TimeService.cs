@@ -12,7 +12,7 @@ namespace InAppPurchasing
     public class TimeService : MonoBehaviour
     {
         private const int TimeRequestTimeout = 5;
-        private const string TimeRequestUrl = "http://worldclockapi.com/api/json/utc/now";
+        [SerializeField] private string timeRequestUrl = "http://worldclockapi.com/api/json/utc/now";
 
         private DateTime cachedRequestTime;
         private float cachedTimeSinceStartup;
@@ -45,7 +45,7 @@ namespace InAppPurchasing
 
             timeRequestStarted = true;
 
-            using (var webRequest = UnityWebRequest.Get(TimeRequestUrl))
+            using (var webRequest = UnityWebRequest.Get(timeRequestUrl))
             {
                 webRequest.timeout = TimeRequestTimeout;
 
