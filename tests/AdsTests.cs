@@ -137,26 +137,19 @@ namespace Tests
                 "PlayMinigame=Gym", "LoseMinigame=Gym", "WinMinigame=Gym" }, logged.ToHashSet());
         }
 
-        private class RecordedAnalytics : Analytics.IAnalyticsService
-        {
-            public readonly List<List<string>> Events = new List<List<string>>();
-            public void LogEvent(string message, List<string> parameters = null) => Events.Add(parameters);
-        }
-
         // The base events sender reports the first full-screen ad (with its time bucket) once.
         [Fact]
         public void FirstFullScreenAdReachesTheAnalyticsServiceOnce()
         {
             StartGameplay();
-            var analytics = new RecordedAnalytics();
-            Build.Set(Play.Resolve<Analytics.AnalyticsBaseEventsSender>(), "_analyticsService", analytics);
+            Analytics.AnalyticsBackend.LoggedEvents.Clear();
 
             Play.Tap("MoneyAdsButton", 2f);
             Play.Resolve<AdvertismentController>().ShowForced(AdType.Interstitial);
             EngineHost.RunFor(1f);
 
-            var reported = Assert.Single(analytics.Events);
-            Assert.Equal(new List<string> { "Time_to_1st_fullscreen_ads_(min)", "0-1" }, reported);
+            var reported = Assert.Single(Analytics.AnalyticsBackend.LoggedEvents);
+            Assert.Equal(new List<string> { "Time_to_1st_fullscreen_ads_(min)", "0-1" }, reported.Parameters);
         }
 
         // The settings' Facebook button logs in (the first login pays 1000, once) and out; its sprite follows.

@@ -45,7 +45,7 @@ public class ProjectInstaller : MonoInstaller
         Container.Bind<PopupManager>().FromComponentInNewPrefab(_popupManagerPrefab).AsSingle().NonLazy();
 
         Container.BindInterfacesAndSelfTo<FacebookService>().FromNewComponentOnNewGameObject().AsSingle().NonLazy();
-        Container.Bind<IAnalyticsService>().To<DummyAnalyticsService>().AsSingle();
+        Container.Bind<IAnalyticsService>().To<AnalyticsBackend>().AsSingle();
 
         InAppPurchasingInstaller.Install(Container, _inAppScreenCameraPrefab);
         ContentServiceInstaller.Install(Container);
