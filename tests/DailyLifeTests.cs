@@ -62,6 +62,8 @@ namespace Tests
             Assert.True(Play.Shows("Opens at age 20") && Play.Shows("Opens at age 25"));
             Assert.False(Display.Find("HA2").transform.Find("availableState").gameObject.activeSelf);
             var (happiness, money) = (Wallet.Happiness, Wallet.Money);
+            Play.Tap("HA2", 1.5f);
+            Assert.Equal((happiness, money), (Wallet.Happiness, Wallet.Money));
             Play.Tap("HA1", 1.5f);
             Assert.Equal((happiness + 10, money - 2), (Wallet.Happiness, Wallet.Money));
         }

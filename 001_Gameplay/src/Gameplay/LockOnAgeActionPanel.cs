@@ -22,6 +22,12 @@ namespace Gameplay
             return _lockOnAgeClickAction.Age <= _userPersonalityService.Age ? ScreenPanelState.Available : ScreenPanelState.Unavailable;
         }
 
+        protected override void ButtonAction ()
+        {
+            if (CurrentPanelState == ScreenPanelState.Available)
+                base.ButtonAction ();
+        }
+
         protected override void SetRequirementLabel ()
         {
             _requirementLabel.text = string.Format (_localizationController.GetText ("HealthHappiness.UnlockYear"), _lockOnAgeClickAction.Age);
