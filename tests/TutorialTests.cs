@@ -64,6 +64,26 @@ namespace Tests
             Assert.Equal(PopupId.SimpleRandomEvent, Play.Resolve<PopupManager>().LastPopupId);
         }
 
+        // Settings → reset: the new character in the same run gets the tutorial from its first tip, and its life is kept.
+        [Fact]
+        public void AfterAResetTheNewLifePlaysTheTutorialFromItsStartAndIsKept()
+        {
+            var folder = Play.Start();
+            StartTests.CreateCharacterAndPickCareer();
+            PlayTutorial();
+            Play.Tap("SettingsButton", 1f);
+            Play.Tap("ResetGameProgressButton");
+            Play.Tap("OK", 3f);
+
+            StartTests.CreateCharacterAndPickCareer();
+            Assert.True(Play.Shows("Welcome!"));
+            PlayTutorial();
+
+            Play.Start(folder);
+            EngineHost.RunFor(4f);
+            Assert.Equal("Gameplay", SceneManager.GetActiveScene().name);
+        }
+
         [Fact]
         public void ATapOnAnItemTheStepDoesNotAskForDoesNothing()
         {

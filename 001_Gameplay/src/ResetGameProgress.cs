@@ -9,6 +9,7 @@ public class ResetGameProgress : AbstractButton
     [Inject] private readonly LevelChanger _levelChanger;
     [Inject] private readonly ILocalizationController _localizationController;
     [Inject] private readonly ISystemDialogService _systemDialogService;
+    [Inject] private readonly Tutorial.TutorialController _tutorialController;
 
     protected override void ButtonAction()
     {
@@ -26,6 +27,7 @@ public class ResetGameProgress : AbstractButton
     private void ResetConfirm()
     {
         _user.Reset();
+        _tutorialController.CurrentTutorialStep = 1;
         _levelChanger.StartLoadLevel(LevelId.Logo, true);
     }
 }

@@ -16,7 +16,7 @@ namespace Tutorial
         public event Action OnComplete = () => { };
         
         public TutorialLayersController LayersController { get; } = new TutorialLayersController();
-        public int CurrentTutorialStep { get; private set; } = 1;
+        public int CurrentTutorialStep { get; set; } = 1;
         public UserActivityType PickedCareer { get; private set; } = UserActivityType.StartUp;
         public TutorialCamera TutorialCamera => _tutorialCamera;
         public TutorialHand TutorialHand => _tutorialHand;
