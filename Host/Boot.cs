@@ -25,7 +25,6 @@ namespace Host
             Prefabs.Clear();
             Directory.CreateDirectory(dataFolder);
             EngineHost.DataFolder = dataFolder;
-            UnityEngine.Random.InitState(1);
             EngineHost.BuildScene = Scenes.Build;
             EngineHost.LoadResource = Prefabs.Load;
 

@@ -15,10 +15,16 @@ namespace Host
                     .Concat(go.GetComponents<tk2dTextMesh>().Where(t => t.enabled).Select(t => t.text)))
                 .Concat(GUI.Texts).Where(t => !string.IsNullOrEmpty(t));
 
-        public static IEnumerable<tk2dUIItem> Tappables() =>
-            EngineHost.AllObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<tk2dUIItem>())
-                .Where(item => item.enabled && (item.GetComponent<Collider>() == null || item.GetComponent<Collider>().enabled)
-                    && Seen(item.transform) && !HeldByTutorial(item) && !BehindPopup(item));
+        // Items on active objects, in some camera's view (not the roulette's table while the world shows the wheel;
+        // a scroll area's items count as seen, as a player scrolls them in).
+        public static IEnumerable<tk2dUIItem> Tappables()
+        {
+            var cameras = Object.FindObjectsOfType<Camera>().Where(c => c.isActiveAndEnabled).ToArray();
+            return EngineHost.AllObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<tk2dUIItem>())
+                .Where(item => item.enabled && (item.GetComponent<Collider>() == null || item.GetComponent<Collider>().enabled) && Seen(item.transform)
+                    && (item.GetComponentInParent<tk2dUIScrollableArea>() != null || cameras.Any(c => InView(c, item.transform.position)))
+                    && !HeldByTutorial(item) && !BehindPopup(item));
+        }
 
         // An open popup's camera has a collider over the screen: taps reach only the popups (and the tutorial's, above it).
         private static bool BehindPopup(tk2dUIItem item)
@@ -43,13 +49,13 @@ namespace Host
         public static IEnumerable<(string Path, string Texts, GameObject Object)> Touchables() =>
             EngineHost.AllObjects().Where(go => go.activeInHierarchy && go.GetComponent<tk2dUIItem>() == null && Camera.main != null
                     && !go.transform.IsChildOf(Zenject.ProjectContext.Instance.transform)
-                    && go.GetComponent<Collider>() is Collider c && c.enabled && !c.isTrigger && InView(c.bounds.center))
+                    && go.GetComponent<Collider>() is Collider c && c.enabled && !c.isTrigger && InView(Camera.main, c.bounds.center))
                 .Select(go => (PathOf(go), string.Join(", ", go.GetComponentsInChildren<TMP_Text>().Where(t => t.enabled && t.alpha > 0 && t.gameObject.activeInHierarchy).Select(t => t.text)), go));
 
-        private static bool InView(Vector3 world)
+        private static bool InView(Camera camera, Vector3 world)
         {
-            var v = Camera.main.WorldToViewportPoint(world);
-            return v.z > 0 && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1;
+            var v = camera.WorldToViewportPoint(world);
+            return (camera.orthographic || v.z > 0) && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1;
         }
 
         private static string PathOf(GameObject go)

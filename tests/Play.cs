@@ -17,6 +17,8 @@ namespace Tests
         public static string Start(string folder = null)
         {
             folder = folder ?? NewSaveFolder();
+            // the tests draw one fixed random sequence
+            UnityEngine.Random.InitState(1);
             Boot.Start(folder);
             EngineHost.RunFor(1f);
             return folder;

@@ -36,6 +36,8 @@ public class ProjectInstaller : MonoInstaller
         Container.Bind<IInternetConnection>().To<InternetConnection>().AsSingle();
         Container.BindInterfacesAndSelfTo<DeviceInfo>().AsSingle();
         Container.Bind<Settings>().AsSingle();
+        Container.BindInterfacesAndSelfTo<GraphicPlatformController>().AsSingle();
+        Container.BindInterfacesAndSelfTo<ScreenNeverSleep>().AsSingle();
 
         LocalizationInstaller<LocalizationController>.Install(Container);
         Container.Bind<IAskForConsent>().To<AskForConsent>().AsSingle();

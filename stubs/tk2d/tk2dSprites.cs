@@ -117,6 +117,11 @@ public class tk2dTextMesh : MonoBehaviour
 
 public static class tk2dSystem
 {
-    // The asset platform ("1x", "2x") sprites would load from.
-    public static string CurrentPlatform { get; set; } = "1x";
+    // The asset platform ("1x", "2x") sprites would load from; printed as it is chosen.
+    private static string _platform = "1x";
+    public static string CurrentPlatform
+    {
+        get => _platform;
+        set => System.Console.WriteLine("[tk2d] platform " + (_platform = value));
+    }
 }

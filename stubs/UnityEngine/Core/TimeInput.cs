@@ -117,7 +117,13 @@ namespace UnityEngine
         public static int height => 1920;
         public static float dpi => 440f;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+        // printed as it is set (-1: never sleep)
+        private static int _sleepTimeout = SleepTimeout.SystemSetting;
+        public static int sleepTimeout
+        {
+            get => _sleepTimeout;
+            set => System.Console.WriteLine("[Screen] sleep timeout " + (_sleepTimeout = value));
+        }
         public static bool fullScreen { get; set; } = true;
     }
 

@@ -1,4 +1,5 @@
 // Stand-in for Unity audio (AudioSource, AudioClip, AudioListener, UnityEngine.Audio.AudioMixer): no sound is made; playback state and position follow the engine's clock.
+// A source prints "[Audio] play|stop|volume <clip> (<group>) <volume>" as it starts, stops or changes the volume of a clip; a mixer prints its volumes set.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.Audio;
@@ -24,7 +25,13 @@ namespace UnityEngine
         public float volume
         {
             get => _volume;
-            set => _volume = Mathf.Clamp01(value);
+            set
+            {
+                var old = _volume;
+                _volume = Mathf.Clamp01(value);
+                if (isPlaying && old != _volume)
+                    Log("volume");
+            }
         }
 
         // Playing from Play() until Stop(), or until the clip's length has run out when not looping.
@@ -34,9 +41,19 @@ namespace UnityEngine
         {
             _playing = clip != null;
             _startTime = Time.unscaledTime;
+            if (_playing)
+                Log("play");
         }
 
-        public void Stop() => _playing = false;
+        public void Stop()
+        {
+            if (isPlaying)
+                Log("stop");
+            _playing = false;
+        }
+
+        private void Log(string what) =>
+            System.Console.WriteLine("[Audio] " + what + " " + clip.name + " (" + outputAudioMixerGroup?.name + ") " + _volume.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
     }
 
     public static class AudioListener
@@ -73,6 +90,7 @@ namespace UnityEngine.Audio
         public bool SetFloat(string name, float value)
         {
             _parameters[name] = value;
+            System.Console.WriteLine("[Audio] mixer " + name + " " + value.ToString(System.Globalization.CultureInfo.InvariantCulture));
             return true;
         }
 
