@@ -55,7 +55,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Casino_door_opens_roulette_and_slots_from_the_visit_popup_and_the_map()
+        public void CasinoDoorOpensRouletteAndSlotsFromTheVisitPopupAndTheMap()
         {
             Play.Start();
             TutorialsSeen();
@@ -76,7 +76,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Exchange_price_moves_and_a_closed_trade_pays_its_profit_or_loss()
+        public void ExchangePriceMovesAndAClosedTradePaysItsProfitOrLoss()
         {
             Play.Start();
             Enter(LevelId.Exchange);
@@ -110,7 +110,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Exchange_exit_closes_the_open_trade_and_returns_to_Gameplay()
+        public void ExchangeExitClosesTheOpenTradeAndReturnsToGameplay()
         {
             Play.Start();
             Enter(LevelId.Exchange);
@@ -125,7 +125,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Roulette_chips_go_on_fields_and_undo_takes_the_last_back()
+        public void RouletteChipsGoOnFieldsAndUndoTakesTheLastBack()
         {
             Play.Start();
             Enter(LevelId.Roulette);
@@ -143,7 +143,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Roulette_back_from_the_wheel_keeps_bets_and_money()
+        public void RouletteBackFromTheWheelKeepsBetsAndMoney()
         {
             Play.Start();
             Enter(LevelId.Roulette);
@@ -159,7 +159,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Roulette_spin_takes_the_bet_and_pays_winning_fields_their_rate()
+        public void RouletteSpinTakesTheBetAndPaysWinningFieldsTheirRate()
         {
             Play.Start();
             Enter(LevelId.Roulette);
@@ -191,7 +191,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Slots_bet_picker_stays_within_the_money()
+        public void SlotsBetPickerStaysWithinTheMoney()
         {
             Play.Start();
             Enter(LevelId.Slots);
@@ -208,7 +208,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Slots_spin_takes_the_bet_and_pays_bet_times_the_combination_factor()
+        public void SlotsSpinTakesTheBetAndPaysBetTimesTheCombinationFactor()
         {
             Play.Start();
             Enter(LevelId.Slots);
@@ -242,7 +242,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Casino_sessions_are_shared_run_out_come_back_by_ad_and_with_time()
+        public void CasinoSessionsAreSharedRunOutComeBackByAdAndWithTime()
         {
             Play.Start();
             Enter(LevelId.Slots);
@@ -271,7 +271,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Every_third_mini_game_result_shows_a_forced_ad()
+        public void EveryThirdMiniGameResultShowsAForcedAd()
         {
             Play.Start();
             Enter(LevelId.Slots);
@@ -288,7 +288,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Slots_first_run_tutorial_runs_once()
+        public void SlotsFirstRunTutorialRunsOnce()
         {
             Play.Start();
             var money = Money;

@@ -50,7 +50,7 @@ namespace Tests
             Play.Tap("P1_1");
             Assert.True(Popups.IsAnyPopupsOpened);
             Assert.Equal(PopupId.NotEnoughEnergy, Popups.LastPopupId);
-            Assert.Equal(1, Wallet.Energy);
+            Assert.Equal((1, 100), (Wallet.Energy, Wallet.Money));
         }
 
         [Fact]

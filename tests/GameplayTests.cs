@@ -104,19 +104,6 @@ namespace Tests
         }
 
         [Fact]
-        public void AnActionWithoutEnoughEnergyShowsThePopupAndChangesNothing()
-        {
-            StartGameplay();
-            Wallet.Energy = 0;
-            Play.Tap("WorkButton");
-
-            Play.Tap("FW2");
-
-            Assert.Equal(PopupId.NotEnoughEnergy, Play.Resolve<PopupManager>().LastPopupId);
-            Assert.Equal((0, 100), (Wallet.Energy, Wallet.Money));
-        }
-
-        [Fact]
         public void TheShopSellsWhenTheMoneyIsEnoughElseOffersMoney()
         {
             StartGameplay();

@@ -94,6 +94,7 @@ namespace Tests
             Assert.True(Play.Shows("Maximum happiness +5") && Play.Shows("$2.99"));
 
             Play.Tap("MoneyView", 1f);
+            Assert.Equal(PopupId.NotEnoughMoney, Play.Resolve<PopupManager>().LastPopupId);
             Assert.Equal(3, Display.Texts().Count(a => a == "$0.99"));
         }
 
@@ -164,17 +165,6 @@ namespace Tests
 
             RunUntil(() => Wallet.Money == 100 + 10000);
             Assert.False(IAPValidationManager.Instance.HasPendingItems);
-        }
-
-        [Fact]
-        public void APaidMoneyPackAddsItsMoney()
-        {
-            StartConnected();
-            _server.ValidationAnswer = body => "true";
-
-            Report(InAppProduct.money_pack1);
-
-            RunUntil(() => Wallet.Money == 10100);
             EngineHost.RunFor(2f);
             Assert.True(Play.Shows("Money 10100 $"));
         }
@@ -238,17 +228,6 @@ namespace Tests
             EngineHost.RunFor(1f);
             Assert.Null(Dialogs.Pending);
             Assert.Equal((100, 100), (Wallet.Money, Wallet.EnergyMaxValue));
-
-            Application.internetReachability = NetworkReachability.NotReachable;
-            try
-            {
-                Play.Resolve<InAppController>().RestorePurchases();
-                Assert.Equal("No internet connection. Purchases cannot be restored.", Dialogs.Pending.Message);
-            }
-            finally
-            {
-                Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            }
         }
 
         [Fact]

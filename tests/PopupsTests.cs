@@ -275,21 +275,6 @@ namespace Tests
         }
 
         [Fact]
-        public void MoneyViewOpensTheStoreWhosePurchaseStaysUnpaid()
-        {
-            StartGameplay();
-            var money = Wallet.Money;
-            Play.Tap("MoneyView", 1f);
-            Assert.True(IsOpen(PopupId.NotEnoughMoney));
-            Play.Tap("MoneyPack1", 2f);
-            Assert.Equal(money, Wallet.Money);
-            Assert.True(IsOpen(PopupId.NotEnoughMoney));
-            EngineHost.RunFor(4f);
-            Play.Tap("NotEnoughMoney(Clone)/closeButton");
-            Assert.False(Play.Resolve<PopupManager>().IsAnyPopupsOpened);
-        }
-
-        [Fact]
         public void EnergyAdGivesAFifthOfTheMaximumThenCoolsDown()
         {
             StartGameplay();

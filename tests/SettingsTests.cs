@@ -36,7 +36,7 @@ namespace Tests
             Play.Tap("SettingsButton", 1f);
             Play.Tap("RateButton", 1f);
             Assert.Equal(PopupId.ParentalControl, Play.Resolve<PopupManager>().LastPopupId);
-            Assert.True(Play.Shows("Continue (locked)"));
+            Assert.True(Play.Shows("Continue (locked)") && !Play.Shows("(0)"));
             var asked = Question();
             var wrong = Enumerable.Range(0, 10).Where(d => d != asked[0]).Take(3).ToArray();
             foreach (var d in wrong)

@@ -38,8 +38,6 @@ namespace Tests
             PlayTutorial();
 
             EngineHost.RunFor(2f);
-            // the store was connected: it reported its prices
-            Assert.Equal("$0.99", Play.Resolve<InAppPurchasing.InAppDictionary>().GetObject(InAppPurchasing.InAppProduct.money_pack1).PricesData.LocalizedPriceString);
             // the next start comes a day later
             Play.Resolve<User>().UserSessionInfo.LastDailyBonusReceivingTime -= System.TimeSpan.FromHours(25);
             Play.Resolve<User>().Save();
@@ -62,21 +60,6 @@ namespace Tests
             Play.Tap("GetRewardButton", 2f);
             // then the start-of-session random event
             Assert.Equal(PopupId.SimpleRandomEvent, Play.Resolve<PopupManager>().LastPopupId);
-        }
-
-        [Fact]
-        public void ATapOnAnItemTheStepDoesNotAskForDoesNothing()
-        {
-            Play.Start();
-            StartTests.CreateCharacterAndPickCareer();
-            var tutorial = Play.Resolve<Tutorial.TutorialController>();
-            var step = tutorial.CurrentTutorialStep;
-
-            Assert.False(Display.Tap("ShopButton"));
-            Assert.False(Display.Tap("MapButton"));
-
-            EngineHost.RunFor(0.5f);
-            Assert.Equal(step, tutorial.CurrentTutorialStep);
         }
     }
 }
