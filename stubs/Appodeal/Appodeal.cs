@@ -26,32 +26,21 @@ namespace AppodealAds.Unity.Api
         private static IRewardedVideoAdListener rewardedListener;
         private static INonSkippableVideoAdListener nonSkippableListener;
 
-        private static LogLevel logLevel;
         private static int initializedTypes;
-        private static bool testing;
-        private static bool bannerAnimation;
-        private static bool smartBanners;
-        private static bool checkWriteExternalStorage = true;
-        private static bool checkLocation = true;
-        private static int autoCacheTypes;
-        private static readonly List<string> disabledNetworks = new List<string>();
+        private static bool bannerShown;
 
         public static bool IsInitialized { get; private set; }
         public static bool HasConsent { get; private set; }
-        public static bool IsBannerShown { get; private set; }
 
-        public static void setLogLevel(LogLevel level) { logLevel = level; }
-        public static void setTesting(bool test) { testing = test; }
-        public static void setBannerAnimation(bool animate) { bannerAnimation = animate; }
-        public static void setSmartBanners(bool value) { smartBanners = value; }
-        public static void disableWriteExternalStoragePermissionCheck() { checkWriteExternalStorage = false; }
-        public static void disableLocationPermissionCheck() { checkLocation = false; }
-        public static void disableNetwork(string network) { disabledNetworks.Add(network); }
-
-        public static void setAutoCache(int adTypes, bool autoCache)
-        {
-            autoCacheTypes = autoCache ? autoCacheTypes | adTypes : autoCacheTypes & ~adTypes;
-        }
+        // Settings a real ad network would use; this stand-in has none to apply.
+        public static void setLogLevel(LogLevel level) { }
+        public static void setTesting(bool test) { }
+        public static void setBannerAnimation(bool animate) { }
+        public static void setSmartBanners(bool value) { }
+        public static void disableWriteExternalStoragePermissionCheck() { }
+        public static void disableLocationPermissionCheck() { }
+        public static void disableNetwork(string network) { }
+        public static void setAutoCache(int adTypes, bool autoCache) { }
 
         public static void setBannerCallbacks(IBannerAdListener listener) { bannerListener = listener; }
         public static void setInterstitialCallbacks(IInterstitialAdListener listener) { interstitialListener = listener; }
@@ -133,7 +122,7 @@ namespace AppodealAds.Unity.Api
         {
             if (!isLoaded(BANNER))
                 return false;
-            IsBannerShown = true;
+            bannerShown = true;
             Console.WriteLine("[Ad] show banner at " + x + "," + y);
             AdCallbackRunner.Post(() =>
             {
@@ -145,9 +134,9 @@ namespace AppodealAds.Unity.Api
 
         public static void hideBannerView()
         {
-            if (IsBannerShown)
+            if (bannerShown)
                 Console.WriteLine("[Ad] hide banner");
-            IsBannerShown = false;
+            bannerShown = false;
         }
 
         // A full-screen ad closes itself within a frame, so only a banner is left to hide.

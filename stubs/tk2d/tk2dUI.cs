@@ -9,7 +9,6 @@ public class tk2dUIItem : MonoBehaviour
 
     public event Action OnDown;
     public event Action OnRelease;
-    public event Action OnUp;
     public event Action OnClick;
 
     public bool isPressed { get; private set; }
@@ -44,7 +43,6 @@ public class tk2dUIItem : MonoBehaviour
         if (!isPressed)
             return;
         EndPress();
-        OnUp?.Invoke();
     }
 
     // A whole tap: down, release, then click if the item still takes taps.

@@ -62,8 +62,6 @@ namespace UnityEngine
         internal bool _awoken, _onEnableCalled, _started;
         internal readonly List<Coroutine> _coroutines = new List<Coroutine>();
 
-        public static void print(object message) => Console.WriteLine(message);
-
         // ---- coroutines ----
         public Coroutine StartCoroutine(IEnumerator routine)
         {

@@ -116,9 +116,5 @@ namespace UnityEngine
                 if (go.activeInHierarchy && go._transform.MatchesPath(name)) return go;
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject[] FindGameObjectsWithTag(string tag) =>
-            EngineHost.AllObjects().Where(go => go.activeInHierarchy && go.tag == tag).ToArray();
     }
 }

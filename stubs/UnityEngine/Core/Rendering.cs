@@ -22,8 +22,6 @@ namespace UnityEngine
         public static Camera main =>
             AllCameras().FirstOrDefault(c => c.CompareTag("MainCamera")) ;
         public static Camera current => main;
-        public static Camera[] allCameras => AllCameras().ToArray();
-        public static int allCamerasCount => AllCameras().Count();
 
         static IEnumerable<Camera> AllCameras() =>
             EngineHost.AllObjects().Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<Camera>()).Where(c => c.enabled);
@@ -158,7 +156,6 @@ namespace UnityEngine
         public float duration { get; set; } = 5f;
         public bool loop { get; set; } = true;
         public bool playOnAwake { get; set; }
-        public int particleCount { get; private set; }
 
         public bool isPlaying => _playing && !_paused && (loop || Time.time - _startTime < duration);
         public bool isPaused => _paused;
@@ -171,9 +168,6 @@ namespace UnityEngine
         public void Stop(bool withChildren) { foreach (ParticleSystem p in Group(withChildren)) { p._playing = false; p._paused = false; } }
         public void Pause() => Pause(true);
         public void Pause(bool withChildren) { foreach (ParticleSystem p in Group(withChildren)) p._paused = true; }
-        public void Clear() => Clear(true);
-        public void Clear(bool withChildren) { foreach (ParticleSystem p in Group(withChildren)) p.particleCount = 0; }
-        public void Emit(int count) => particleCount += count;
 
         IEnumerable<ParticleSystem> Group(bool withChildren) =>
             withChildren ? gameObject.GetComponentsInChildren<ParticleSystem>(true) : new[] { this };

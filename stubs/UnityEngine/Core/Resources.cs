@@ -31,12 +31,5 @@ namespace UnityEngine
             if (blank != null) blank.name = Path.GetFileName(path);
             return blank;
         }
-
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            var op = new AsyncOperation();
-            op.Complete();
-            return op;
-        }
     }
 }

@@ -28,7 +28,7 @@ namespace UnityEngine.SceneManagement
     {
         static readonly List<string> s_known = new List<string>();
         static Scene s_active = new Scene { name = null, buildIndex = -1 };
-        static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> s_pending = new List<(string, LoadSceneMode, AsyncOperation)>();
+        static readonly List<(string name, LoadSceneMode mode)> s_pending = new List<(string, LoadSceneMode)>();
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
@@ -36,22 +36,14 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() => s_active;
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => s_pending.Add((sceneName, mode, null));
+        public static void LoadScene(string sceneName, LoadSceneMode mode) => s_pending.Add((sceneName, mode));
         public static void LoadScene(int sceneBuildIndex) => LoadScene(s_known[sceneBuildIndex]);
-
-        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
-        {
-            var op = new AsyncOperation();
-            s_pending.Add((sceneName, mode, op));
-            return op;
-        }
 
         internal static void ProcessPendingLoad()
         {
             var loads = s_pending.ToArray();
             s_pending.Clear();
-            foreach (var (name, mode, op) in loads)
+            foreach (var (name, mode) in loads)
             {
                 if (mode == LoadSceneMode.Single)
                     foreach (GameObject go in EngineHost.AllObjects())
@@ -61,7 +53,6 @@ namespace UnityEngine.SceneManagement
                 if (mode == LoadSceneMode.Single) s_active = scene;
                 Time.MarkLevelStart();
                 EngineHost.BuildScene?.Invoke(name);
-                op?.Complete();
                 if (sceneLoaded == null) continue;
                 foreach (Action<Scene, LoadSceneMode> handler in sceneLoaded.GetInvocationList())
                 {

@@ -13,7 +13,6 @@ namespace UnityEngine
         public static float realtimeSinceStartup => unscaledTime;
         public static float timeSinceLevelLoad => time - s_levelStart;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
         static float s_levelStart;
 
@@ -22,7 +21,7 @@ namespace UnityEngine
             frameCount++;
             unscaledDeltaTime = step;
             unscaledTime += step;
-            deltaTime = step * timeScale;
+            deltaTime = step;
             time += deltaTime;
         }
 
@@ -32,7 +31,6 @@ namespace UnityEngine
         {
             time = deltaTime = unscaledTime = unscaledDeltaTime = s_levelStart = 0;
             frameCount = 0;
-            timeScale = 1f;
         }
     }
 
@@ -59,7 +57,6 @@ namespace UnityEngine
 
         public static Touch[] touches => (Touch[])s_touches.Clone();
         public static int touchCount => s_touches.Length;
-        public static Touch GetTouch(int index) => s_touches[index];
         public static bool touchSupported => true;
         public static bool multiTouchEnabled { get; set; } = true;
 
