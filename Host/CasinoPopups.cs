@@ -61,13 +61,6 @@ namespace Host
             return Build.Set(target, field, value);
         }
 
-        public static TextMeshPro Label(GameObject parent, string name, string text = "")
-        {
-            var label = Build.Child<TextMeshPro>(parent, name);
-            label.text = text;
-            return label;
-        }
-
         public static tk2dUIItem Button(GameObject parent, string name, Component target, string method) =>
             Build.Button(parent, name, target.gameObject, method);
 

@@ -64,8 +64,8 @@ namespace Host
                 particles.Add(Build.Go("MoneyParticle" + i, window).transform);
             Build.Set(popup, "_moneyParticles", particles);
             var tutorial = Build.Add<Tutorial.TutorialManagerSalaryPopup>(root);
-            PopupKit.Link(tutorial, "_popupWindow", window);
-            PopupKit.Link(tutorial, "_getButton", receipt);
+            Casino.Set(tutorial, "_popupWindow", window);
+            Casino.Set(tutorial, "_getButton", receipt);
         }
 
         // One OK button, or OK and "to the works" when the new level opens a job.
@@ -86,8 +86,8 @@ namespace Host
             PopupKit.Ok(PopupKit.Part(popup, "_twoButtonsObj"), "LaterButton");
             var toWorks = Build.Button(PopupKit.Part(popup, "_twoButtonsObj"), "ToWorksButton", popup.gameObject, "TransitionToWorks");
             var tutorial = Build.Add<Tutorial.TutorialManagerCareerNewLevel>(root);
-            PopupKit.Link(tutorial, "_popupGameObject", window);
-            PopupKit.Link(tutorial, "_workButton", toWorks);
+            Casino.Set(tutorial, "_popupGameObject", window);
+            Casino.Set(tutorial, "_workButton", toWorks);
         }
 
         // The event text, then either the currency changes (copies of the change view) or the action note.
@@ -101,7 +101,7 @@ namespace Host
             PopupKit.Part(popup, "_actionLabel").transform.SetParent(action.transform, false);
             var view = (CurrencyChangedView)Build.Get(popup, "_currencyChangedView");
             view.gameObject.SetActive(false);
-            PopupKit.Link(view, "_transform", view.transform);
+            Casino.Set(view, "_transform", view.transform);
             PopupKit.Ok(window);
         }
 
@@ -220,15 +220,6 @@ namespace Host
         public static GameObject Part(Component owner, string field) =>
             Build.Get(owner, field) is GameObject go ? go : ((Component)Build.Get(owner, field)).gameObject;
 
-        // Points a reference at value and drops the blank placeholder it had.
-        public static void Link(Component owner, string field, Object value)
-        {
-            var old = Build.Get(owner, field) is Component c ? c.gameObject : Build.Get(owner, field) as GameObject;
-            if (old != null && old != (value is Component v ? v.gameObject : value) && old != owner.gameObject)
-                Object.DestroyImmediate(old);
-            Build.Set(owner, field, value);
-        }
-
         public static TextMeshPro Label(GameObject parent, string name, string text = "")
         {
             var label = Build.Child<TextMeshPro>(parent, name);
@@ -310,7 +301,7 @@ namespace Host
                 presets.Add(preset);
             }
             presets.Add(Build.Child<PersonRandom>(page.gameObject, "PresetRandom"));
-            presets.ForEach(a => PopupKit.Link(a, "_personLookPage", page));
+            presets.ForEach(a => Casino.Set(a, "_personLookPage", page));
             Build.Set(page, "_presets", presets);
             Build.Set((RadioGroup)Build.Get(page, "_presetsRadioGroup"), "_radioButtons", presets.ConvertAll(a => (RadioButton)a));
             Preview(page);
@@ -330,11 +321,11 @@ namespace Host
             Picker<CycleItemPicker>(page, "_hairId", "Hair", "CreateCharacter.Hair", "CreateCharacter.Hair", "CreateCharacter.Hair.Item");
             Picker<FaceDecorPicker>(page, "_faceDecorId", "FaceDecor", "CreateCharacter.Beard", "CreateCharacter.MakeUp", "CreateCharacter.Beard.Item");
             foreach (var field in new[] { "_skinColor", "_hairColor", "_faceDecorColor" })
-                PopupKit.Link((ColorRadioGroup)Build.Get(page, field), "_lookCreationPage", page);
+                Casino.Set((ColorRadioGroup)Build.Get(page, field), "_lookCreationPage", page);
             if (!face)
             {
-                PopupKit.Link(page, "_faceId", null);
-                PopupKit.Link(page, "_skinColor", null);
+                Casino.Set(page, "_faceId", null);
+                Casino.Set(page, "_skinColor", null);
             }
             Preview(page);
             return page;
@@ -343,8 +334,8 @@ namespace Host
         private static void Picker<T>(LookCreationPage page, string field, string name, string titleMale, string titleFemale, string item) where T : CycleItemPicker
         {
             var picker = Build.Child<T>(page.gameObject, name);
-            PopupKit.Link(page, field, picker);
-            PopupKit.Link(picker, "_lookCreationPage", page);
+            Casino.Set(page, field, picker);
+            Casino.Set(picker, "_lookCreationPage", page);
             Build.Set(picker, "_itemTitleLabelFormatKeyMale", titleMale);
             Build.Set(picker, "_itemTitleLabelFormatKeyFemale", titleFemale);
             Build.Set(picker, "_itemLabelFormatKeyMale", item);
@@ -354,7 +345,7 @@ namespace Host
         }
 
         private static void Preview(AbstractPersonLookPage page) =>
-            PopupKit.Link((PickPersonPreview)Build.Get(page, "_pickPersonPreview"), "_personLookPage", page);
+            Casino.Set((PickPersonPreview)Build.Get(page, "_pickPersonPreview"), "_personLookPage", page);
 
         // The popup's pages in order; each after the first has a back button.
         public static void Pages(AbstractPersonEditorPopup popup, params AbstractPersonEditorPage[] pages)

@@ -2,7 +2,6 @@
 // the world's houses, transports and pets; plus the small helpers the Gameplay builders share.
 using System.Collections.Generic;
 using Gameplay;
-using TMPro;
 using UnityEngine;
 using Kit = Host.GameplayKit;
 
@@ -22,7 +21,7 @@ namespace Host
                 var view = Kit.ChildPart<ActionPanelProgressView>(root, "progressView", "_prefab", Get("Panels/Actions/ProgressElement"));
                 var price = Build.Go("price", root);
                 return Kit.Named(Kit.Part<ProgressiveActionPanel>(root, "_progressView", view, "_priceObj", price,
-                    "_energyCostLabel", Kit.Label(price, "energyCost", "")));
+                    "_energyCostLabel", PopupKit.Label(price, "energyCost", "")));
             };
             Builders["Panels/Actions/ProgressElement"] = holder => Build.Add<ActionPanelProgressViewElement>(Root(holder, "ProgressElement")).gameObject;
             Builders["Panels/Actions/RequirementActionPanel"] = holder => Kit.Named(Build.Add<RequirementActionPanel>(Root(holder, "RequirementActionPanel")));
@@ -55,8 +54,8 @@ namespace Host
             var button = Build.Go("buttonDo", available);
             var unavailable = Build.Go("unavailableState", root, typeof(T) != typeof(FastWorkActionPanel));
             return Kit.Named(Kit.Part<T>(root, "_availableRoot", available, "_buttonTransform", button.transform,
-                "_energyCostLabel", Kit.Label(button, "energyCost", ""), "_unavailableRoot", unavailable,
-                "_requirementLabel", Kit.Label(unavailable, "requirement", "")));
+                "_energyCostLabel", PopupKit.Label(button, "energyCost", ""), "_unavailableRoot", unavailable,
+                "_requirementLabel", PopupKit.Label(unavailable, "requirement", "")));
         }
     }
 
@@ -74,21 +73,6 @@ namespace Host
         }
 
         public static T ChildPart<T>(GameObject parent, string name, params object[] fields) where T : Component => Part<T>(Build.Go(name, parent), fields);
-
-        public static TextMeshPro Label(GameObject parent, string name, string text)
-        {
-            var label = Build.Child<TextMeshPro>(parent, name);
-            label.text = text;
-            return label;
-        }
-
-        // A reference left empty in the editor: drops the placeholder that Build.Add made for it.
-        public static void None(Component component, string field)
-        {
-            if (Build.Get(component, field) is Component placeholder)
-                Object.DestroyImmediate(placeholder.gameObject);
-            Build.Set(component, field, null);
-        }
 
         // Lets the player tap a list panel by what it shows (its action, work or achievement id).
         public static GameObject Named(Component panel) => panel.gameObject.AddComponent<GameplayPanelName>().gameObject;

@@ -11,6 +11,7 @@ using Gameplay.Gui.Wallet;
 using Tutorial;
 using UnityEngine;
 using static Host.GameplayKit;
+using static Host.PopupKit;
 using Screen = Gameplay.Screen;
 
 namespace Host
@@ -124,7 +125,7 @@ namespace Host
             var sale = Build.Go("sale", buyGo);
             var buy = Part<ShopGoodButton>(buyGo, "_ingamePriceObj", price, "_ingamePriceLabel", Label(price, "label", ""),
                 "_saleObject", sale, "_saleValueLabel", Label(sale, "label", ""));
-            None(buy, "_shopGoodsPageClothes");
+            Casino.Set(buy, "_shopGoodsPageClothes", null);
             var info = Part<ShopGoodsInfo>(infoGo, "_shopGoodButton", buy);
             var clothesPage = ShopPage(shopScreen, ShopGoodsType.Clothes, info);
             Build.Set(buy, "_shopGoodsPageClothes", clothesPage);
@@ -163,7 +164,7 @@ namespace Host
             };
             var mapArea = Part<ScreenMapScrollableArea>(map, "_container", mapContainer.transform, "_mapNativeSize", new Vector2(1600, 2400), "_miniGameButtons", buildings);
             var mapPage = Part<MapScreenPage>(map.transform.parent.gameObject, "_mapScrollableArea", mapArea);
-            None(mapPage, "_scrollableArea");
+            Casino.Set(mapPage, "_scrollableArea", null);
 
             var achievementsScreen = Build.Go("AchievementsScreen", screens, false);
             Page<AchivementsPage>(achievementsScreen, "AchievementsPage", true);
@@ -180,7 +181,7 @@ namespace Host
             scene.Installer<GameplayGuiWpsInstaller>(Part<GameplayGuiWpsInstaller>(installers, "_bottomPanelViewAnchor", Anchor("BottomPanelViewAnchor", -4.5f),
                 "_topPanelViewAnchor", Anchor("TopPanelViewAnchor", 4.5f), "_topPanelSmallViewAnchor", Anchor("TopPanelSmallViewAnchor", 4f),
                 "_salaryPopupShowWp", money.transform).gameObject);
-            None(scene.Installer<BackButtonInstaller>(Part<BackButtonInstaller>(installers, "_closeAppButton", closeApp.UiItem()).gameObject), "_backButton");
+            Casino.Set(scene.Installer<BackButtonInstaller>(Part<BackButtonInstaller>(installers, "_closeAppButton", closeApp.UiItem()).gameObject), "_backButton", null);
         }
 
         // A top bar view whose label starts with its format string.

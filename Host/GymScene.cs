@@ -18,10 +18,10 @@ namespace Host
             var hands = new List<GymHandButton> { HandButton(root, "GymHandLeft"), HandButton(root, "GymHandRight") };
             Host.Build.Set(controller, "_handButtons", hands);
             // the tutorial lights the second hand first and points at its bar
-            MiniGameKit.Replace(controller, "_buttonUiItem", hands[1].GetComponent<tk2dUIItem>());
-            MiniGameKit.Replace(controller, "_buttonGameObject", hands[1].gameObject);
-            MiniGameKit.Replace(controller, "_progressBarGameObject", ((tk2dUIProgressBar)Host.Build.Get(hands[1], "_progressBar")).gameObject);
-            MiniGameKit.Replace(scene.Installer<GymInstaller>(root), "_gymSceneController", controller);
+            Casino.Set(controller, "_buttonUiItem", hands[1].GetComponent<tk2dUIItem>());
+            Casino.Set(controller, "_buttonGameObject", hands[1].gameObject);
+            Casino.Set(controller, "_progressBarGameObject", ((tk2dUIProgressBar)Host.Build.Get(hands[1], "_progressBar")).gameObject);
+            Casino.Set(scene.Installer<GymInstaller>(root), "_gymSceneController", controller);
         }
 
         // A hand button: its lit state shows "Lift <side>!", its bar the time left.
@@ -30,7 +30,7 @@ namespace Host
             var hand = Host.Build.Child<GymHandButton>(root, name);
             var lit = (GameObject)Host.Build.Get(hand, "_activatedObj");
             lit.SetActive(false);
-            MiniGameKit.Label(lit, "Label", "Lift " + name.Substring(7).ToLower() + "!");
+            PopupKit.Label(lit, "Label", "Lift " + name.Substring(7).ToLower() + "!");
             return hand;
         }
     }

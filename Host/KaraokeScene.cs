@@ -20,20 +20,20 @@ namespace Host
             trigger.isTrigger = true;
             trigger.gameObject.layer = 2;
             trigger.transform.localScale = new Vector3(10, 1, 1);
-            MiniGameKit.Replace(controller, "_uiCamera", uiCamera);
-            MiniGameKit.Replace(controller, "_notePrefab", Prefabs.Get("Karaoke/Note"));
-            MiniGameKit.Replace(controller, "_stringPrefab", Prefabs.Get("Karaoke/String"));
-            MiniGameKit.Replace(controller, "_stringsParent", Host.Build.Go("Strings", root).transform);
-            MiniGameKit.Replace(controller, "_triggerCollider", trigger.transform);
+            Casino.Set(controller, "_uiCamera", uiCamera);
+            Casino.Set(controller, "_notePrefab", Prefabs.Get("Karaoke/Note"));
+            Casino.Set(controller, "_stringPrefab", Prefabs.Get("Karaoke/String"));
+            Casino.Set(controller, "_stringsParent", Host.Build.Go("Strings", root).transform);
+            Casino.Set(controller, "_triggerCollider", trigger.transform);
             ((GameObject)Host.Build.Get(controller, "_tutorialShadow")).SetActive(false);
 
             var input = Host.Build.Child<KaraokeCamera>(root, "KaraokeCamera");
-            MiniGameKit.Replace(input, "_camera", camera);
+            Casino.Set(input, "_camera", camera);
             Host.Build.Set(input, "_layerMask", (LayerMask)1);
             var installer = scene.Installer<KaraokeInstaller>(root);
-            MiniGameKit.Replace(installer, "_karaokeGameController", controller);
-            MiniGameKit.Replace(installer, "_gameCamera", camera);
-            MiniGameKit.Replace(installer, "_karaokeCamera", input);
+            Casino.Set(installer, "_karaokeGameController", controller);
+            Casino.Set(installer, "_gameCamera", camera);
+            Casino.Set(installer, "_karaokeCamera", input);
         }
     }
 
@@ -44,7 +44,7 @@ namespace Host
             Builders["Karaoke/Note"] = holder =>
             {
                 var note = Build.Add<KaraokeNote>(Root(holder, "Note"));
-                MiniGameKit.Replace(note, "_collider", Build.Add<BoxCollider>(note.gameObject));
+                Casino.Set(note, "_collider", Build.Add<BoxCollider>(note.gameObject));
                 note.GetComponent<BoxCollider>().size = new Vector3(0.6f, 0.6f, 1);
                 return note.gameObject;
             };
@@ -57,7 +57,7 @@ namespace Host
                 button.size = new Vector3(0.6f, 1, 1);
                 ((Transform)Build.Get(line, "_startWp")).localPosition = new Vector3(0, 0, 40);
                 ((Transform)Build.Get(line, "_endWp")).localPosition = new Vector3(0, 0, -2);
-                MiniGameKit.Label((GameObject)Build.Get(line, "_activeButtonObj"), "Label", "Sing!");
+                PopupKit.Label((GameObject)Build.Get(line, "_activeButtonObj"), "Label", "Sing!");
                 return line.gameObject;
             };
         }

@@ -23,8 +23,8 @@ namespace Host
         private static void PopupMiniGameClosed(GameObject root)
         {
             Build.Label(root, "Title", "Popup.MiniGameClosed.Title");
-            MiniGameKit.Replace(root.GetComponent<MiniGameClosedPopup>(), "_timerLabel", MiniGameKit.Label(root, "Timer", ""));
-            MiniGameKit.Label(Build.Button(root, "GetByAdsButton", root, "GetByAds").gameObject, "Label", "Watch ad: open");
+            Casino.Set(root.GetComponent<MiniGameClosedPopup>(), "_timerLabel", PopupKit.Label(root, "Timer", ""));
+            PopupKit.Label(Build.Button(root, "GetByAdsButton", root, "GetByAds").gameObject, "Label", "Watch ad: open");
         }
 
         // Five difficulty buttons ("Difficulty1".."Difficulty5"): bonus (and weight) while open, what opens it while closed; the ad button doubles the bonus.
@@ -34,19 +34,19 @@ namespace Host
             for (var i = 0; i < 5; i++)
             {
                 var button = Build.Child<T>(root, "Difficulty" + (i + 1));
-                MiniGameKit.Replace(button, "_popup", popup);
+                Casino.Set(button, "_popup", popup);
                 Build.Set(button, "_difficultyId", (MiniGameDifficultyId)i);
                 var open = (GameObject)Build.Get(button, "_availableState");
-                MiniGameKit.Replace(button, "_bonusLabel", MiniGameKit.Label(open, "Bonus", ""));
-                MiniGameKit.Replace(button, "_requirementLabel", MiniGameKit.Label((GameObject)Build.Get(button, "_inavailableState"), "Requirement", ""));
+                Casino.Set(button, "_bonusLabel", PopupKit.Label(open, "Bonus", ""));
+                Casino.Set(button, "_requirementLabel", PopupKit.Label((GameObject)Build.Get(button, "_inavailableState"), "Requirement", ""));
                 if (button is GymStartDifficultyButton)
-                    MiniGameKit.Replace(button, "_weightLabel", MiniGameKit.Label(open, "Weight", ""));
+                    Casino.Set(button, "_weightLabel", PopupKit.Label(open, "Weight", ""));
             }
             var ads = Build.Child<MiniGamesAdsButton>(root, "AdsButton");
             Build.Set(ads, "_miniGameId", game);
-            MiniGameKit.Replace(ads, "_popup", popup);
-            MiniGameKit.Label(ads.gameObject, "Label", "Watch ad: x2");
-            MiniGameKit.Replace(ads, "_timerLabel", MiniGameKit.Label((GameObject)Build.Get(ads, "_cooldownObj"), "Timer", ""));
+            Casino.Set(ads, "_popup", popup);
+            PopupKit.Label(ads.gameObject, "Label", "Watch ad: x2");
+            Casino.Set(ads, "_timerLabel", PopupKit.Label((GameObject)Build.Get(ads, "_cooldownObj"), "Timer", ""));
             MiniGameKit.LevelButton(root, "StartBackButton", LevelId.Gameplay);
         }
 
@@ -54,13 +54,13 @@ namespace Host
         private static void EndPopup(GameObject root)
         {
             var popup = root.GetComponent<BaseEndGamePopup>();
-            MiniGameKit.Label((GameObject)Build.Get(popup, "_winObj"), "Label", "You win!");
-            MiniGameKit.Label((GameObject)Build.Get(popup, "_lossObj"), "Label", "You lose");
-            Build.Set(popup, "_resultLabels", new List<TextMeshPro> { MiniGameKit.Label(root, "Result", "") });
+            PopupKit.Label((GameObject)Build.Get(popup, "_winObj"), "Label", "You win!");
+            PopupKit.Label((GameObject)Build.Get(popup, "_lossObj"), "Label", "You lose");
+            Build.Set(popup, "_resultLabels", new List<TextMeshPro> { PopupKit.Label(root, "Result", "") });
             var restart = Build.Button(root, "RestartButton", root, "RestartButtonClick").gameObject;
-            MiniGameKit.Label(restart, "Label", "Restart");
-            MiniGameKit.Replace(popup, "_restartButtonSprite", Build.Add<tk2dBaseSprite>(restart));
-            MiniGameKit.Replace(popup, "_restartButtonCollider", restart.GetComponent<Collider>());
+            PopupKit.Label(restart, "Label", "Restart");
+            Casino.Set(popup, "_restartButtonSprite", Build.Add<tk2dBaseSprite>(restart));
+            Casino.Set(popup, "_restartButtonCollider", restart.GetComponent<Collider>());
             MiniGameKit.LevelButton(root, "EndBackButton", LevelId.Gameplay);
         }
     }
@@ -68,28 +68,11 @@ namespace Host
     // The parts both mini-game scenes and their popups share.
     internal static class MiniGameKit
     {
-        // Sets a field in place of the placeholder child Build.Add made for it (which goes).
-        public static void Replace(Component target, string field, object value)
-        {
-            var old = Build.Get(target, field);
-            var placeholder = old as GameObject ?? (old as Component)?.gameObject;
-            if (placeholder != null && placeholder.transform.parent == target.transform)
-                Object.DestroyImmediate(placeholder);
-            Build.Set(target, field, value);
-        }
-
-        public static TextMeshPro Label(GameObject parent, string name, string text)
-        {
-            var label = Build.Child<TextMeshPro>(parent, name);
-            label.text = text;
-            return label;
-        }
-
         public static LevelChangerButton LevelButton(GameObject parent, string name, LevelId level)
         {
             var button = Build.Child<LevelChangerButton>(parent, name);
             Build.Set(button, "_levelId", level);
-            Label(button.gameObject, "Label", "Back");
+            PopupKit.Label(button.gameObject, "Label", "Back");
             return button;
         }
 
@@ -105,23 +88,23 @@ namespace Host
         // What the mini-game controller reads: the countdown, three fail marks ("X"), the character's place; the back button (and key).
         public static void Parts(SceneBuilder scene, GameObject root, AbstractMiniGameController controller)
         {
-            var countDown = Label(root, "CountDown", "");
+            var countDown = PopupKit.Label(root, "CountDown", "");
             countDown.alpha = 0;
-            Replace(controller, "_countDownLabel", countDown);
+            Casino.Set(controller, "_countDownLabel", countDown);
             var fails = new List<MiniGameFailView>();
             for (var i = 0; i < 3; i++)
             {
                 var fail = Build.Child<MiniGameFailView>(((MiniGameFailsView)Build.Get(controller, "_failsView")).gameObject, "Fail" + (i + 1));
-                Label((GameObject)Build.Get(fail, "_failObj"), "Label", "X");
+                PopupKit.Label((GameObject)Build.Get(fail, "_failObj"), "Label", "X");
                 fails.Add(fail);
             }
             Build.Set(Build.Get(controller, "_failsView"), "_failViews", fails);
             var back = LevelButton(root, "BackButton", LevelId.Gameplay);
             back.transform.localPosition = new Vector3(-2.3f, 4.3f, 0);
-            Replace(controller, "_backButton", back.gameObject);
+            Casino.Set(controller, "_backButton", back.gameObject);
             var installer = scene.Installer<BackButtonInstaller>(root);
-            Replace(installer, "_backButton", back.GetComponent<tk2dUIItem>());
-            Replace(installer, "_closeAppButton", null);
+            Casino.Set(installer, "_backButton", back.GetComponent<tk2dUIItem>());
+            Casino.Set(installer, "_closeAppButton", null);
         }
     }
 }

@@ -26,7 +26,9 @@ namespace Host
                     var digit = Build.Child<NumericParentalControlButton>(window, "Digit" + i);
                     Build.Set(digit, "_number", i);
                     Build.Set(digit, "_unpickedObjects", new List<GameObject> { PopupKit.Label(digit.gameObject, "Unpicked", i.ToString()).gameObject });
-                    Build.Set(digit, "_pickedObjects", new List<GameObject> { PopupKit.Label(digit.gameObject, "Picked", "(" + i + ")").gameObject });
+                    var picked = PopupKit.Label(digit.gameObject, "Picked", "(" + i + ")").gameObject;
+                    picked.SetActive(false);
+                    Build.Set(digit, "_pickedObjects", new List<GameObject> { picked });
                 }
                 var next = Build.Child<ParentalControlTransitionButton>(window, "GateContinueButton");
                 Build.Set(next, "_lockedObjects", new List<GameObject> { PopupKit.Label(next.gameObject, "Locked", "Continue (locked)").gameObject });

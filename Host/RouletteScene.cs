@@ -79,9 +79,9 @@ namespace Host
             var machine = Host.Build.Child<RouletteMachine>(topPanel, "Machine");
             Casino.Set(machine, "_rouletteBall", ball);
             Casino.Set(machine, "_rouletteBarrel", barrel);
-            Casino.Set(machine, "_resultLabel", Casino.Label(topPanel, "ResultNumber"));
+            Casino.Set(machine, "_resultLabel", PopupKit.Label(topPanel, "ResultNumber"));
             Casino.Set(machine, "_rouletteSpinUi", Host.Build.Child<RouletteSpinUI>(bottomPanel, "SpinUI"));
-            var swipe = Casino.Label(topPanel, "SwipeHint", "Swipe up to spin").gameObject;
+            var swipe = PopupKit.Label(topPanel, "SwipeHint", "Swipe up to spin").gameObject;
             swipe.SetActive(false);
             Casino.Set(machine, "_swypeToStartObj", swipe);
 
