@@ -152,6 +152,8 @@ namespace Tests
             Play.Tap("Black");
             Play.Tap("ReadyButton", 1f);
             Assert.True(Play.Shows("Swipe up to spin"));
+            // the table is out of the camera's view while the wheel shows
+            Assert.Null(Display.Find("Black"));
             Play.Tap("SpinBackButton", 1f);
             Assert.Equal(0f, GameObject.Find("World").transform.localPosition.x);
             Assert.Equal(money, Money);

@@ -45,6 +45,7 @@ namespace Tests
                 _server = new PaymentsServer.PaymentsServer(_port, _logs);
             var folder = Play.NewSaveFolder();
             var url = "http://127.0.0.1:" + _port;
+            UnityEngine.Random.InitState(1);
             Boot.Start(folder, url);
             EngineHost.RunFor(1f);
             StartTests.CreateCharacterAndPickCareer();

@@ -1,5 +1,6 @@
 using System.Linq;
 using Host;
+using UnityEngine;
 using UnityEngine.SceneManagement;
 using UserData;
 using Xunit;
@@ -27,8 +28,13 @@ namespace Tests
         [Fact]
         public void FirstStartCreatesTheCharacterThenLoadsGameplay()
         {
+            tk2dSystem.CurrentPlatform = "1x";
+            Screen.sleepTimeout = SleepTimeout.SystemSetting;
             Play.Start();
             Assert.Equal("Logo", SceneManager.GetActiveScene().name);
+            // the start-up services ran: the 2x sprites for a 1920-pixel screen, the screen kept on
+            Assert.Equal("2x", tk2dSystem.CurrentPlatform);
+            Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
             Assert.Null(Display.Find("Continue"));
 
             CreateCharacterAndPickCareer();
