@@ -36,11 +36,9 @@ namespace UnityEngine.Purchasing
         internal Product(ProductDefinition definition, ProductMetadata metadata) { this.definition = definition; this.metadata = metadata; }
         public ProductDefinition definition { get; }
         public ProductMetadata metadata { get; }
-        public bool availableToPurchase => true;
         public bool hasReceipt => receipt != null;
         // Set by nothing here (a test may give a product the receipt of a purchase it reports).
         public string receipt { get; set; }
-        public string transactionID => null;
     }
 
     public class ProductCollection

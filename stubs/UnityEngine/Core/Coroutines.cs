@@ -60,8 +60,6 @@ namespace UnityEngine
         bool _done;
         public virtual bool isDone => _done;
         public virtual float progress => isDone ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
         public event Action<AsyncOperation> completed;
 
         internal void Complete()

@@ -18,7 +18,6 @@ namespace UnityEngine
             set => _name = value;
         }
 
-        public int GetInstanceID() => _id;
 
         internal static bool Alive(Object o) => !ReferenceEquals(o, null) && !o._destroyed;
 

@@ -11,10 +11,7 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; }
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
         public float aspect => (float)pixelWidth / pixelHeight;
@@ -80,12 +77,10 @@ namespace UnityEngine
             foreach (var p in source._props) _props[p.Key] = p.Value;
         }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Texture mainTexture { get => _props.TryGetValue("_MainTex", out object t) ? (Texture)t : null; set => _props["_MainTex"] = value; }
         public void SetColor(string prop, Color value) => _props[prop] = value;
         public Color GetColor(string prop) => _props.TryGetValue(prop, out object v) ? (Color)v : new Color(1, 1, 1, 1);
         public void SetFloat(string prop, float value) => _props[prop] = value;
         public float GetFloat(string prop) => _props.TryGetValue(prop, out object v) ? (float)v : 0f;
-        public bool HasProperty(string prop) => _props.ContainsKey(prop);
     }
 
     public class Texture : Object
@@ -114,13 +109,9 @@ namespace UnityEngine
     {
         Material _material;
         public Material material { get => _material ??= new Material((Shader)null); set => _material = value; }
-        public Material sharedMaterial { get => material; set => material = value; }
         public Material[] materials { get => new[] { material }; set => material = value.FirstOrDefault(); }
-        public Material[] sharedMaterials { get => materials; set => materials = value; }
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
-        public int sortingLayerID { get; set; }
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
     }
 
     public class MeshRenderer : Renderer { }
@@ -129,8 +120,6 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = new Color(1, 1, 1, 1);
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
         public Vector2 size { get; set; } = Vector2.one;
     }
 
@@ -138,13 +127,7 @@ namespace UnityEngine
     {
         Vector3[] _positions = new Vector3[0];
         public int positionCount { get => _positions.Length; set => Array.Resize(ref _positions, Math.Max(0, value)); }
-        public bool useWorldSpace { get; set; } = true;
-        public float startWidth { get; set; } = 1f;
-        public float endWidth { get; set; } = 1f;
         public Color startColor { get; set; } = new Color(1, 1, 1, 1);
-        public Color endColor { get; set; } = new Color(1, 1, 1, 1);
-        public void SetPosition(int index, Vector3 position) => _positions[index] = position;
-        public Vector3 GetPosition(int index) => _positions[index];
         public void SetPositions(Vector3[] positions) { for (int i = 0; i < positions.Length && i < _positions.Length; i++) _positions[i] = positions[i]; }
         public int GetPositions(Vector3[] positions) { int n = Math.Min(positions.Length, _positions.Length); Array.Copy(_positions, positions, n); return n; }
     }
@@ -155,12 +138,9 @@ namespace UnityEngine
         float _startTime;
         public float duration { get; set; } = 5f;
         public bool loop { get; set; } = true;
-        public bool playOnAwake { get; set; }
 
         public bool isPlaying => _playing && !_paused && (loop || Time.time - _startTime < duration);
         public bool isPaused => _paused;
-        public bool isStopped => !isPlaying && !_paused;
-        public bool isEmitting => isPlaying;
 
         public void Play() => Play(true);
         public void Play(bool withChildren) { foreach (ParticleSystem p in Group(withChildren)) { p._playing = true; p._paused = false; p._startTime = Time.time; } }

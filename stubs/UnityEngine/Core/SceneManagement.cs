@@ -12,8 +12,6 @@ namespace UnityEngine.SceneManagement
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
         public bool isLoaded => name != null && SceneManager.GetActiveScene().name == name;
-        public bool IsValid() => name != null;
-        public int handle => buildIndex + 1;
         public GameObject[] GetRootGameObjects() =>
             EngineHost.AllObjects().Where(o => o.transform.parent == null && !o._dontDestroyOnLoad).ToArray();
 
@@ -32,7 +30,6 @@ namespace UnityEngine.SceneManagement
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
-        public static int sceneCount => s_active.name == null ? 0 : 1;
         public static Scene GetActiveScene() => s_active;
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);

@@ -11,8 +11,6 @@ namespace UnityEngine
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time - s_levelStart;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }
         static float s_levelStart;
 
@@ -57,8 +55,6 @@ namespace UnityEngine
 
         public static Touch[] touches => (Touch[])s_touches.Clone();
         public static int touchCount => s_touches.Length;
-        public static bool touchSupported => true;
-        public static bool multiTouchEnabled { get; set; } = true;
 
         public static bool GetKey(KeyCode key) => s_held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => s_down.Contains(key);
@@ -121,7 +117,6 @@ namespace UnityEngine
             get => _sleepTimeout;
             set => System.Console.WriteLine("[Screen] sleep timeout " + (_sleepTimeout = value));
         }
-        public static bool fullScreen { get; set; } = true;
     }
 
     public enum KeyCode

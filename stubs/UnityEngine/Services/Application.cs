@@ -17,11 +17,8 @@ namespace UnityEngine
         public static string version = "1.0";
         public static string identifier = "com.example.lifesim";
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static int targetFrameRate = -1;
-        public static bool isEditor => false;
 
         public static string persistentDataPath => EngineHost.DataFolder;
-        public static string temporaryCachePath => Path.Combine(EngineHost.DataFolder, "Cache");
 
         public static readonly List<string> openedUrls = new List<string>();
         public static bool quitRequested;
