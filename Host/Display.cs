@@ -106,11 +106,11 @@ namespace Host
                 GUI.Tap(name);
                 return true;
             }
-            var touchable = Touchables().Reverse().FirstOrDefault(t => t.Path == name || t.Path.EndsWith("/" + name) || t.Object.name == name);
-            if (item == null && touchable.Object != null)
+            var touched = item == null ? Touchables().Reverse().FirstOrDefault(t => t.Path == name || t.Path.EndsWith("/" + name) || t.Object.name == name).Object : null;
+            if (touched != null)
             {
                 // a touch at its screen point: the game's own raycast finds what it hits
-                var screen = Camera.main.WorldToScreenPoint(touchable.Object.GetComponent<Collider>().bounds.center);
+                var screen = Camera.main.WorldToScreenPoint(touched.GetComponent<Collider>().bounds.center);
                 EngineHost.Touch(new Vector2(screen.x, screen.y), TouchPhase.Began);
                 return true;
             }
