@@ -48,7 +48,6 @@ namespace UnityEngine.SceneManagement
                 if (!s_known.Contains(name)) s_known.Add(name);
                 var scene = new Scene { name = name, buildIndex = s_known.IndexOf(name) };
                 if (mode == LoadSceneMode.Single) s_active = scene;
-                Time.MarkLevelStart();
                 EngineHost.BuildScene?.Invoke(name);
                 if (sceneLoaded == null) continue;
                 foreach (Action<Scene, LoadSceneMode> handler in sceneLoaded.GetInvocationList())

@@ -12,7 +12,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup => unscaledTime;
         public static int frameCount { get; private set; }
-        static float s_levelStart;
 
         internal static void Advance(float step)
         {
@@ -23,11 +22,9 @@ namespace UnityEngine
             time += deltaTime;
         }
 
-        internal static void MarkLevelStart() => s_levelStart = time;
-
         internal static void ResetClock()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = s_levelStart = 0;
+            time = deltaTime = unscaledTime = unscaledDeltaTime = 0;
             frameCount = 0;
         }
     }
