@@ -50,7 +50,8 @@ namespace Host
                         EngineHost.RunFor(0.5f);
                         break;
                     case "quit":
-                        return 0;
+                        Application.quitRequested = true;
+                        break;
                     case "":
                         break;
                     default:
@@ -58,6 +59,7 @@ namespace Host
                         break;
                 }
             }
+            EngineHost.SendQuit();
             return 0;
         }
     }

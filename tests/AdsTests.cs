@@ -14,11 +14,12 @@ namespace Tests
 {
     public class AdsTests
     {
-        private static void StartGameplay()
+        private static string StartGameplay()
         {
-            Play.Start();
+            var folder = Play.Start();
             StartTests.CreateCharacterAndPickCareer();
             Play.PastTutorial();
+            return folder;
         }
 
         // A fresh device in a region where consent is asked.
@@ -137,11 +138,11 @@ namespace Tests
                 "PlayMinigame=Gym", "LoseMinigame=Gym", "WinMinigame=Gym" }, logged.ToHashSet());
         }
 
-        // The base events sender reports the first full-screen ad (with its time bucket) once.
+        // The base events sender reports the first full-screen ad (with its time bucket) once, and after a quit the play time.
         [Fact]
         public void FirstFullScreenAdReachesTheAnalyticsServiceOnce()
         {
-            StartGameplay();
+            var folder = StartGameplay();
             Analytics.AnalyticsBackend.LoggedEvents.Clear();
 
             Play.Tap("MoneyAdsButton", 2f);
@@ -150,6 +151,10 @@ namespace Tests
 
             var reported = Assert.Single(Analytics.AnalyticsBackend.LoggedEvents);
             Assert.Equal(new List<string> { "Time_to_1st_fullscreen_ads_(min)", "0-1" }, reported.Parameters);
+
+            EngineHost.SendQuit();
+            Play.Start(folder);
+            Assert.Equal(new List<string> { "Live_time_(min)", "0-1" }, Analytics.AnalyticsBackend.LoggedEvents.Last().Parameters);
         }
 
         // The settings' Facebook button logs in (the first login pays 1000, once) and out; its sprite follows.

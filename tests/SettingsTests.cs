@@ -166,6 +166,9 @@ namespace Tests
             Assert.True(Play.Shows("Earned: "));
             Play.Tap("+1001");
             Assert.Equal(money + 1001, wallet.Money);
+            wallet.Happiness = 50;
+            Play.Tap("MAX#2");
+            Assert.Equal(100, wallet.Happiness);
         }
     }
 }

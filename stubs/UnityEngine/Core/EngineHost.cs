@@ -99,6 +99,13 @@ namespace UnityEngine
                 if (!b._destroyed) Call(b, Find(b.GetType(), "OnApplicationPause", typeof(bool)), paused);
         }
 
+        // The app quits (OnApplicationQuit to the live behaviours).
+        public static void SendQuit()
+        {
+            foreach (MonoBehaviour b in s_behaviours.ToArray())
+                if (!b._destroyed) Call(b, Find(b.GetType(), "OnApplicationQuit"));
+        }
+
         public static void PressKey(KeyCode key) => Input.QueueKey(key);
         public static void Touch(Vector2 screenPos, TouchPhase phase) => Input.QueueTouch(screenPos, phase);
 

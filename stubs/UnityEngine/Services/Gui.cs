@@ -1,6 +1,7 @@
 // Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle, TextAnchor): each frame's OnGUI pass keeps what it drew (label texts, button captions)
-// for the host's screen; a tap on a drawn button (by caption) makes that button report a click in the next pass.
+// for the host's screen; a tap on a drawn button (by caption, a repeated one numbered: MAX, MAX#2) makes that button report a click in the next pass.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -40,7 +41,7 @@ namespace UnityEngine
         public static IReadOnlyList<string> Texts { get; private set; } = new List<string>();
         public static IReadOnlyList<string> Buttons { get; private set; } = new List<string>();
 
-        private static List<string> s_texts = new List<string>(), s_buttons = new List<string>();
+        private static List<string> s_texts = new List<string>(), s_buttons = new List<string>(), s_captions = new List<string>();
         private static string s_tapped, s_clicked;
 
         public static void Tap(string caption) => s_tapped = caption;
@@ -49,6 +50,7 @@ namespace UnityEngine
         {
             s_texts = new List<string>();
             s_buttons = new List<string>();
+            s_captions = new List<string>();
             s_clicked = s_tapped;
             s_tapped = null;
         }
@@ -63,11 +65,14 @@ namespace UnityEngine
         public static void Label(Rect position, string text, GUIStyle style) => s_texts.Add(text);
         public static void Box(Rect position, string text) => s_texts.Add(text);
 
-        // Reports the click once, to the first button with the tapped caption.
+        // Reports the click once, to the button with the tapped caption (#n for the n-th of a repeated caption).
         public static bool Button(Rect position, string text, GUIStyle style)
         {
-            s_buttons.Add(text);
-            if (text != s_clicked)
+            s_captions.Add(text);
+            var n = s_captions.Count(c => c == text);
+            var name = n > 1 ? text + "#" + n : text;
+            s_buttons.Add(name);
+            if (name != s_clicked)
                 return false;
             s_clicked = null;
             return true;
