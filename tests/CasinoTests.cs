@@ -109,6 +109,27 @@ namespace Tests
             Assert.Equal(2, seen.Count);
         }
 
+        // A sell trade's chart mirrors the one a buy trade draws from the same random numbers.
+        [Fact]
+        public void ASellTradesChartMirrorsABuyTradesChart()
+        {
+            Play.Start();
+            Enter(LevelId.Exchange);
+            var patterns = UnityEngine.Object.FindObjectOfType<Zenject.SceneContext>().Container.Resolve<ExchangePatternDictionary>();
+            float[] Chart(string trade)
+            {
+                Play.Tap(trade);
+                Play.Tap("DepositMax");
+                Play.Tap("DepositOk", 1f);
+                UnityEngine.Random.InitState(7);
+                var segments = (List<ExchangePatternSegment>)Build.Get(patterns.GetPattern(false), "_segments");
+                Play.Tap("CloseDealButton");
+                return segments.Select(s => s.Value).ToArray();
+            }
+            var buy = Chart("BuyButton");
+            Assert.Equal(buy.Select(v => -v), Chart("SellButton"));
+        }
+
         [Fact]
         public void ExchangeExitClosesTheOpenTradeAndReturnsToGameplay()
         {
@@ -230,6 +251,10 @@ namespace Tests
                 outcomes.Add(paid > 0);
             }
             Assert.Equal(2, outcomes.Count);
+            // a losing draw never shows a paying combination (such as the three bars)
+            var table = (SlotsProbabilityTable)Build.Get(UnityEngine.Object.FindObjectOfType<SlotsGameController>(), "_probabilityTable");
+            for (var draw = 0; draw < 300; draw++)
+                Assert.Equal(0, Factor(table.GetCombination(100).Values.ToList()));
         }
 
         // The pay table: three of a kind, the three bars, or two cherries.

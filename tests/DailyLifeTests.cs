@@ -109,6 +109,9 @@ namespace Tests
             Play.Tap("CareerButton", 1f);
             activities.CompleteCurrentAction(UserActivityType.Politics);
             activities.CompleteCurrentAction(UserActivityType.Politics);
+            // the requirement P1_3 is next: a completing event leaves it to its good
+            activities.CompleteCurrentAction(UserActivityType.Politics);
+            Assert.False(activities.IsActionCompleted(UserActivityType.Politics, "P1_3"));
             Wallet.PurchasingGoods(ShopGoodsType.Clothes, "C1");
             EngineHost.RunFor(1f);
             Play.ClosePopups();
@@ -120,6 +123,14 @@ namespace Tests
             Play.Tap("OkButton", 1f);
             Assert.True(activities.IsActionCompleted(UserActivityType.Politics, "P2_1"));
             Assert.False(Popups.IsAnyPopupsOpened);
+
+            // at the top level with its last action done, an event has nothing left to complete or reset
+            activities.SetLevel(UserActivityType.Politics, 14);
+            activities.CompleteCurrentAction(UserActivityType.Politics);
+            activities.CompleteCurrentAction(UserActivityType.Politics);
+            activities.ResetCurrentAction(UserActivityType.Politics);
+            Assert.True(activities.IsActionCompleted(UserActivityType.Politics, "P14_1"));
+            Play.Tap("CareerButton", 1f);
         }
 
         [Fact]

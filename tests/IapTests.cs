@@ -175,6 +175,7 @@ namespace Tests
         {
             StartConnected();
             _server.ValidationAnswer = body => "true";
+            Analytics.AnalyticsBackend.LoggedEvents.Clear();
 
             foreach (var product in new[] { InAppProduct.PremiumTransport1, InAppProduct.PremiumHouse1, InAppProduct.PremiumClothes1, InAppProduct.PremiumPet1_2 })
                 Report(product);
@@ -184,6 +185,8 @@ namespace Tests
             Assert.Equal((105, 105), (Wallet.EnergyMaxValue, Wallet.HappinessMaxValue));
             Assert.Equal(0.95, Wallet.EnergyRestoreRate, 3);
             Assert.Equal(0.03, Wallet.ShopGoodsSaleValue, 3);
+            // the first purchase, with no full-version popup shown before it
+            Assert.Contains(Analytics.AnalyticsBackend.LoggedEvents, e => e.Parameters != null && e.Parameters.SequenceEqual(new[] { "Number_FV_popup_to_buy_(N)", "0" }));
             EngineHost.RunFor(0.5f);
             Assert.True(Play.Shows("Energy 100/105"));
             Play.ClosePopups();

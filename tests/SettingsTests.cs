@@ -88,6 +88,18 @@ namespace Tests
             Assert.False(Play.Resolve<PopupManager>().IsAnyPopupsOpened);
             Assert.Equal(full, music.volume, 2);
             Assert.True(music.isPlaying && music.loop);
+
+            // stopped with a fade under a popup, it fades from where it is; a second stop ends it once
+            Play.Tap("SettingsButton", 1f);
+            sounds.StopSound(SoundKeyType.tag, "music", 1f);
+            EngineHost.Frame();
+            Assert.True(music.volume <= full / 2 + 0.01f, music.volume.ToString());
+            sounds.StopSound(SoundKeyType.tag, "music", 0.1f);
+            EngineHost.RunFor(0.2f);
+            sounds.PlayMusic("music_main");
+            EngineHost.RunFor(1.5f);
+            item = UnityEngine.Object.FindObjectsOfType<SoundItemPoolObject>().First(s => s.SoundKey == "music_main");
+            Assert.True(((AudioSource)Build.Get(item, "_audioSource")).isPlaying);
         }
 
         // The back key with nothing open asks to quit; No stays, Yes quits.

@@ -21,6 +21,7 @@ public class AdsCooldownButton : AbstractButton
     private TextMeshPro _cooldownLabel;
 
     private bool _rewardRecieved;
+    private bool _adRequested;
 
     private Action _callback;
 
@@ -42,7 +43,7 @@ public class AdsCooldownButton : AbstractButton
 
     private void AdRewardRecievedHandler(int amount, string tag)
     {
-        if (!string.Equals(RewardAdTag, tag))
+        if (!_adRequested || !string.Equals(RewardAdTag, tag))
         {
             return;
         }
@@ -55,11 +56,13 @@ public class AdsCooldownButton : AbstractButton
 
     private void AdClosedHandler(Advertisment.AdType obj)
     {
+        _adRequested = false;
         if (!_rewardRecieved || _callback == null)
         {
             return;
         }
 
+        _rewardRecieved = false;
         _callback();
     }
 
@@ -96,6 +99,7 @@ public class AdsCooldownButton : AbstractButton
     protected override void ButtonAction()
     {
         _rewardRecieved = false;
+        _adRequested = true;
         _advertismentController.ShowForced(Advertisment.AdType.Rewarded, RewardAdTag);
     }
 }

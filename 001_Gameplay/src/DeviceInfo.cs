@@ -82,7 +82,7 @@ public sealed class DeviceInfo : ITickable
         var y = Screen.height / Screen.dpi;
         var diagonal = Mathf.Sqrt(Mathf.Pow(x, 2f) + Mathf.Pow(y, 2f));
 
-		return diagonal > 6.5f ? DeviceType.Tablet : DeviceType.Phone;
+		return Screen.dpi > 0 && diagonal > 6.5f ? DeviceType.Tablet : DeviceType.Phone;
     }
 
     public static float GetDeviceAspectRatioFloat()

@@ -8,6 +8,6 @@ public class LevelChangerInstaller
     {
         container.Bind<LevelChanger>().AsSingle();
 
-        container.Bind<T>().FromComponentInNewPrefab(loadscreenPrefab).AsSingle().NonLazy();
+        container.Bind<LoadscreenManager>().To<T>().FromComponentInNewPrefab(loadscreenPrefab).AsSingle().NonLazy();
     }
 }

@@ -31,7 +31,11 @@ public static class ListExtensions
 
     public static bool RemoveFirst<T>(this List<T> list, Predicate<T> predicate)
     {
-        return list.Remove(list.Find(predicate));
+        var index = list.FindIndex(predicate);
+        if (index < 0)
+            return false;
+        list.RemoveAt(index);
+        return true;
     }
 
     public static void Shuffle<T>(this List<T> list)

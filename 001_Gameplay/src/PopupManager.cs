@@ -97,6 +97,7 @@ public class PopupManager
         PopupCamera.HideDummy();
         PopupCamera.BlockColliderEnabled = false;
         PopupCamera.InputEnabled = true;
+        PopupCamera.CameraEnabled = false;
     }
 
     public virtual void ShowPopup(PopupId popupId, Action callback = null, params object[] args)

@@ -24,7 +24,7 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
     {
         get
         {
-            // Once any OnDestroy for this T has run, the flag stays set and Instance stops
+            // Once the instance's OnDestroy has run, the flag stays set and Instance stops
             // creating objects, returning whatever the field holds.
             if (_instance == null && !_isDestroyed)
             {
@@ -51,6 +51,8 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
 
     protected virtual void OnDestroy()
     {
+        if (_instance != this)
+            return;
         _isDestroyed = true;
         OnReleaseResource();
     }

@@ -10,6 +10,7 @@ public static class TK2DExtensions
 			return DOTween.To(() => sprite.color.a, newAlpha => sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, newAlpha), alpha, time).SetEase(Ease.Linear).OnComplete(() => { if (completeCallback != null) completeCallback.Invoke(); });
 
 		sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, alpha);
+		completeCallback?.Invoke();
 		return null;
 	}
 
@@ -18,6 +19,7 @@ public static class TK2DExtensions
 		if (time > 0)
 			return DOTween.To(() => textMesh.color.a, newAlpha => textMesh.color = new Color(textMesh.color.r, textMesh.color.g, textMesh.color.b, newAlpha), alpha, time).SetEase(Ease.Linear).OnComplete(() => { if (completeCallback != null) completeCallback.Invoke(); });
 		textMesh.color = new Color(textMesh.color.r, textMesh.color.g, textMesh.color.b, alpha);
+		completeCallback?.Invoke();
 		return null;
 	}
 
@@ -26,6 +28,7 @@ public static class TK2DExtensions
 		if (time > 0)
 			return DOTween.To(() => sprite.color, newColor => sprite.color = newColor, color, time).SetEase(Ease.Linear).OnComplete(() => { if (completeCallback != null) completeCallback.Invoke(); });
 		sprite.color = color;
+		completeCallback?.Invoke();
 		return null;
 	}
 
@@ -34,6 +37,7 @@ public static class TK2DExtensions
 		if (time > 0)
 			return DOTween.To(() => textMesh.color, newColor => textMesh.color = newColor, color, time).SetEase(Ease.Linear).OnComplete(() => { if (completeCallback != null) completeCallback.Invoke(); });
 		textMesh.color = color;
+		completeCallback?.Invoke();
 		return null;
 	}
 }

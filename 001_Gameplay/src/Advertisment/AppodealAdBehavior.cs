@@ -138,6 +138,7 @@ namespace Advertisment
         {
             switch (adType)
             {
+                case AdType.Banner_top:
                 case AdType.Banner_bottom:
                     return Appodeal.isLoaded(Appodeal.BANNER);
                 case AdType.Interstitial:

@@ -57,13 +57,14 @@ namespace Analytics
 
         /// <summary>
         /// Buckets for popup show counts, all named; the float bounds place whole counts, e.g. 2
-        /// falls in [1,2.1) as "2" and 4 in [2.1,5.1) as "3-5".
+        /// falls in [1.1,2.1) as "2" and 4 in [2.1,5.1) as "3-5".
         /// </summary>
         public static readonly List<AnalyticsPeriodData> PeriodDatas3 = new List<AnalyticsPeriodData>
         {
             new AnalyticsPeriodData(float.MinValue, 0f, "WRONG TIME COUNT, POSIBLE SESSION INTERRUPT"),
-            new AnalyticsPeriodData(0, 1, "1"),
-            new AnalyticsPeriodData(1, 2.1f, "2"),
+            new AnalyticsPeriodData(0, 1, "0"),
+            new AnalyticsPeriodData(1, 1.1f, "1"),
+            new AnalyticsPeriodData(1.1f, 2.1f, "2"),
             new AnalyticsPeriodData(2.1f, 5.1f, "3-5"),
             new AnalyticsPeriodData(5.1f, 10.1f, "6-10"),
             new AnalyticsPeriodData(10.1f, 30.1f, "11-30"),

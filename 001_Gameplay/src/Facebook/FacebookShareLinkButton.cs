@@ -1,3 +1,5 @@
+using System.Linq;
+using GameSettings;
 using UnityEngine;
 using Zenject;
 
@@ -9,6 +11,8 @@ namespace Facebook
         private readonly FacebookService _facebookService;
         [Inject]
         private readonly IInternetConnection _internetConnection;
+        [Inject]
+        private readonly Settings _settings;
 
         protected override void ButtonAction()
         {
@@ -16,7 +20,7 @@ namespace Facebook
             {
                 if (_facebookService.IsLoggedIn)
                 {
-                    _facebookService.ShareLink(null);
+                    _facebookService.ShareLink(_settings.ShopGoodsSettings.Goods.Where(a => a.GoodsType == ShopGoodsType.Transport).ToList().GetRandomItem());
                 }
             }, null, LostInternetMessage.transition);
         }

@@ -46,7 +46,7 @@ namespace Gameplay
 
             if (_currentPet != null)
             {
-                _currentPet.gameObject.SetActive(false);
+                Destroy(_currentPet.gameObject);
             }
             _currentPet = Instantiate(Resources.Load<Transform>(string.Format(PetFormat, petId)));
             _currentPet.name = petId;

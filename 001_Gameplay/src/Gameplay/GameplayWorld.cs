@@ -76,6 +76,9 @@ namespace Gameplay
         {
             var id = _userEquipmentService.HouseId;
 
+            if (CurrentHouse != null && CurrentHouse.ShopGood.Id == id)
+                return;
+
             if (CurrentHouse != null && CurrentHouse.ShopGood.Id != id)
             {
                 Destroy(CurrentHouse.gameObject);

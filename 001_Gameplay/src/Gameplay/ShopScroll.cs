@@ -187,11 +187,13 @@ namespace Gameplay
 
         private void ToLeft ()
         {
+            OnStartScroll ();
             MoveToPos (CurrentID - 1, _controllButtonScrollTime);
         }
 
         private void ToRight ()
         {
+            OnStartScroll ();
             MoveToPos (CurrentID + 1, _controllButtonScrollTime);
         }
     }

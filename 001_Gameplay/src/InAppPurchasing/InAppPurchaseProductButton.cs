@@ -59,13 +59,13 @@ namespace InAppPurchasing
         }
 
         /// <summary>
-        /// Does nothing when there are no text meshes. A purchased non-consumable shows the
+        /// Does nothing when there are no text meshes or no product data yet. A purchased non-consumable shows the
         /// localized bought text and has its collider disabled, so it can no longer be tapped;
         /// every other case shows the localized price string.
         /// </summary>
         protected virtual void PriceRefresh()
         {
-            if (_priceTextMeshes.IsNullOrEmpty())
+            if (_priceTextMeshes.IsNullOrEmpty() || _productData == null)
             {
                 return;
             }

@@ -62,6 +62,11 @@ namespace MiniGames
 		{
 			SwitchState(MiniGameState.start);
 		}
+
+		private void OnDestroy()
+		{
+			_tutorialController.OnCompleteStep -= CompleteStepHandler;
+		}
 		
 		#region States
 

@@ -62,7 +62,7 @@ namespace Popups
         {
             foreach (var changeValue in randomEventData.RandomEvent.CurrencyChangeValues)
             {
-                var currencyChangeValue = UnityEngine.Random.Range(changeValue.MinValue, changeValue.MaxValue);
+                var currencyChangeValue = UnityEngine.Random.Range(changeValue.MinValue, changeValue.MaxValue + 1);
 
                 ApplyCurrencyChange(changeValue.CurrencyType, currencyChangeValue);
 

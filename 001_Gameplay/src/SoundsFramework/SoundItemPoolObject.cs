@@ -68,8 +68,8 @@ namespace SoundsFramework
         
         private void Stop(float time)
         {
-            DOTween.To(() => 1f,SetVolume, 0f, Mathf.Clamp(time, 0f, float.MaxValue))
-                .OnComplete(() =>
+            DOTween.To(() => _audioSource.volume / _volume,SetVolume, 0f, Mathf.Clamp(time, 0f, float.MaxValue))
+                .SetTarget(this).OnComplete(() =>
                 {
                     _audioSource.Stop();
                     ReleaseObject();
@@ -101,6 +101,7 @@ namespace SoundsFramework
             _audioSource.clip = null;
             
             StopAllCoroutines();
+            this.DOKill();
             _soundManager.ReleaseSound(this);
         }
 
@@ -143,7 +144,7 @@ namespace SoundsFramework
                 }
                 else
                 {
-                    DOTween.To(() => _audioSource.volume,SetVolume, volume, time);
+                    DOTween.To(() => _audioSource.volume / _volume,SetVolume, volume, time).SetTarget(this);
                 }
             }
         }

@@ -51,7 +51,7 @@ namespace UserData
 			CheckCompletingLevel();
 		}
 
-		public string GetCurrentActionId() => _levelingAction.Actions.FirstOrDefault(a => IsActionCompleted(a.Id) == false).Id;
+		public string GetCurrentActionId() => _levelingAction.Actions.FirstOrDefault(a => IsActionCompleted(a.Id) == false)?.Id;
 		public AbstractAction GetCurrentAction() => _levelingAction.Actions.FirstOrDefault(a => IsActionCompleted(a.Id) == false);
 
 		public bool IsActionCompleted(string actionId)
@@ -136,7 +136,7 @@ namespace UserData
 		{
 			var actionId = GetCurrentActionId();
 			var actionValue = _activity.Actions.FirstOrDefault(a => a.Id == actionId);
-			var action = _levelingAction.Actions.FirstOrDefault(a => a.Id == actionValue.Id);
+			var action = _levelingAction.Actions.FirstOrDefault(a => a.Id == actionValue?.Id);
 
 			if (actionValue == null || IsActionCompleted(actionValue) || action == null || (action is ProgressiveClickAction) == false)
 				return;

@@ -17,7 +17,7 @@ namespace UserData
 
         public static bool operator ==(PersonLook obj1, PersonLook obj2)
         {
-            return !ReferenceEquals(obj1, null) 
+            return ReferenceEquals(obj1, obj2) || !ReferenceEquals(obj1, null) 
                    && !ReferenceEquals(obj2, null) 
                    &&  obj1.FaceAndSkin.ItemId == obj2.FaceAndSkin.ItemId 
                    && obj1.FaceAndSkin.ColorId == obj2.FaceAndSkin.ColorId 

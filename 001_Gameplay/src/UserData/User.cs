@@ -68,9 +68,9 @@ namespace UserData
             var consentResult = _askForConsent.ConsentResult;
             // Collected before _userSaves is replaced; keeps only entries whose matching shop
             // entry is bought with real money (inapp).
-            var inappPurchasedGoods = _userSaves.UserWallet.PurchasedGoods
+            var inappPurchasedGoods = (_userSaves.UserWallet.PurchasedGoods ?? new List<UserPurchasedShopGoods>())
                 .Where(a => _settings.ShopGoodsSettings.Goods
-                    .FirstOrDefault(b => a.GoodsType == b.GoodsType && a.Id == b.Id).ShopGoodsPurchaseType ==
+                    .FirstOrDefault(b => a.GoodsType == b.GoodsType && a.Id == b.Id)?.ShopGoodsPurchaseType ==
                             ShopGoodsPurchaseType.inapp).ToList();
 
             FileManager.DeleteCache();

@@ -70,6 +70,7 @@ namespace Advertisment.Additional
             _debugService.Log("DEBUG_ADS", "Hide banners", Color.red);
 
             _advertismentController.Hide(_bannerType);
+            _advertismentController.OnLoaded -= OnAdLoaded;
 
             _contentService.OnUnlockAll -= HideBanners;
         }

@@ -18,7 +18,7 @@ namespace Common.Obsolete
 
         public static void DeleteFile(string filePath)
         {
-            Utils.FileManager.DeleteFile(filePath);
+            Utils.FileManager.DeleteFile(string.Format("{0}.dat", filePath));
         }
 
         public static string LoadJson(string filePath)

@@ -26,6 +26,11 @@ namespace Gameplay.BottomPanel
             Refresh();
         }
 
+        private void OnDestroy()
+        {
+            _iconSequence?.Kill();
+        }
+
         #endregion
 
         #region AbstractNotifyIcon

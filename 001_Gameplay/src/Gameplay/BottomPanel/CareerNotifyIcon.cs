@@ -46,6 +46,7 @@ namespace Gameplay.BottomPanel
 
         private IEnumerator Start()
         {
+            Refresh();
             while (true)
             {
                 yield return new WaitForSeconds(0.5f);

@@ -76,7 +76,7 @@ namespace MiniGames.Exchange {
 
         private void GenerateValuesPeak(List<TimeSpot> spots, TimeSpot peakSpot, float minValue, float maxValue,
             int chartCoef) {
-            float sign = Mathf.Sign(peakSpot.Value);
+            float sign = Mathf.Sign(peakSpot.Value * chartCoef);
             while (spots.Count > 0) {
                 TimeSpot spot = spots.First();
                 spots.Remove(spot);

@@ -237,7 +237,7 @@ namespace MiniGames.Karaoke
                 _soundManager.PlaySfx("s_gymKar_positive", string.Empty, null, false, false);
             }
 
-            if (_notesPool.ActiveObjectsCount() == 0)
+            if (_notesPool.ActiveObjectsCount() == 0 && _spawnCounter >= _difficulty.ClicksCount)
             {
                 SwitchState(MiniGameState.win);
             }

@@ -44,6 +44,9 @@ namespace MiniGames.Roulette
                 if (a.transform.localPosition.x >= 6.6f)
                     a.gameObject.SetActive(false);
             });
+
+            _logObjects.FindAll(a => !a.gameObject.activeSelf).ForEach(a => Destroy(a.gameObject));
+            _logObjects.RemoveAll(a => !a.gameObject.activeSelf);
         }
     }
 }

@@ -63,6 +63,10 @@ namespace MiniGames.Slots
                 preValues.Add(otherValues.RemoveRandomItem());
             }
 
+            // A loss must not show a paying combination (three different symbols can make the bars).
+            if (newCombination == null && _slotsСombinations.Any(a => a.Values.OrderBy(v => v).SequenceEqual(preValues.OrderBy(v => v))))
+                return GetCombination(probability);
+
             Random rnd = new Random();
             var result = preValues.OrderBy(item => rnd.Next()).ToList();
 

@@ -33,7 +33,7 @@ namespace UserData.Achivements
             {
                 if (_achivementSaves.Counter < uniterator.Count)
                 {
-                    return;
+                    break;
                 }
                 _achivementsService.ReadyToReceive(_achivementSaves, uniterator.StepId);
             }

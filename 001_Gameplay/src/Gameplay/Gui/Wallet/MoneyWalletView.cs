@@ -46,6 +46,7 @@ namespace Gameplay.Gui.Wallet
             _userWalletService.OnMoneyValueChanged -= MoneyValueChangedHandler;
             _userWalletService.OnEnergyValueChanged -= EnergyValueChangedHandler;
             _userWorkService.OnChangeWork -= MoneyValueChangedHandler;
+            _tween?.Kill();
         }
 
         protected override void Awake()

@@ -73,6 +73,7 @@ namespace Popups.MiniGames.Gym
         {
             if (adType != Advertisment.AdType.Rewarded || !_rewardRecieved)
                 return;
+            _rewardRecieved = false;
             
             _popup.AdsWatched();
             _miniGamesService.AdsWatched(_miniGameId);
