@@ -112,7 +112,7 @@ namespace Character
         private void AgeChangedHandler()
         {
             float a = Mathf.Clamp(_userPersonalityService.Age - 35, 0, 40) / 40f;
-            _skin.SetAgeСhanges(a);
+            _skin.SetAgeChanges(a);
         }
 
         private void RefreshClothes()

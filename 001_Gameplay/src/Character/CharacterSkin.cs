@@ -62,7 +62,7 @@ namespace Character
             _current.FaceDecorSprites.ForEach(a => a.color = _currentFaceDecorColor);
         }
         
-        public void SetAgeСhanges(float value)
+        public void SetAgeChanges(float value)
         {
             _ageСhangesSprites.ForEach(a => a.color = new Color(a.color.r, a.color.g, a.color.b, value));
         }

@@ -16,7 +16,7 @@ namespace MiniGames.Slots
 
         public void Spin(SlotsValue value, float time)
         {
-            float targetPartnerZ = Mathf.RoundToInt(time * RotationsPerSecond) * 360f;
+            float fullTurnsAngle = Mathf.RoundToInt(time * RotationsPerSecond) * 360f;
 
             float fromAngle = _currentBarrelValue == null ? 0 : _currentBarrelValue.Angle;
 
@@ -24,7 +24,7 @@ namespace MiniGames.Slots
 
             float toAngle = _currentBarrelValue.Angle;
 
-            float deltaRot = targetPartnerZ - fromAngle + toAngle;
+            float deltaRot = fullTurnsAngle - fromAngle + toAngle;
 
             _barrelTransform.DOLocalRotate(new Vector3(deltaRot, 0, 0), time, RotateMode.LocalAxisAdd);
         }

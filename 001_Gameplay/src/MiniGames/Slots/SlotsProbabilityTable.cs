@@ -7,7 +7,7 @@ namespace MiniGames.Slots
     public class SlotsProbabilityTable
     {
         private readonly List<SlotsValue> _slotsValues;
-        private readonly List<SlotsСombination> _slotsСombinations;
+        private readonly List<SlotsCombination> _slotsCombinations;
 
         public SlotsProbabilityTable()
         {
@@ -22,25 +22,25 @@ namespace MiniGames.Slots
                 SlotsValue.Seven
             };
 
-            _slotsСombinations = new List<SlotsСombination>()
+            _slotsCombinations = new List<SlotsCombination>()
             {
-                new SlotsСombination(
+                new SlotsCombination(
                     new List<SlotsValue>() { SlotsValue.Cherry, SlotsValue.Cherry }, 0.5f, 0, 30f),
-                new SlotsСombination(
+                new SlotsCombination(
                     new List<SlotsValue>() { SlotsValue.Cherry, SlotsValue.Cherry, SlotsValue.Cherry }, 2f, 30, 46f),
-                new SlotsСombination(
+                new SlotsCombination(
                     new List<SlotsValue>() { SlotsValue.Lemon, SlotsValue.Lemon, SlotsValue.Lemon }, 5f, 46, 53f),
-                new SlotsСombination(
+                new SlotsCombination(
                     new List<SlotsValue>() { SlotsValue.Bell, SlotsValue.Bell, SlotsValue.Bell }, 25f, 53, 54f),
-                new SlotsСombination(
+                new SlotsCombination(
                     new List<SlotsValue>() { SlotsValue.Bar1, SlotsValue.Bar2, SlotsValue.Bar3 }, 50f, 54f, 54.5f),
-                new SlotsСombination(
+                new SlotsCombination(
                     new List<SlotsValue>() { SlotsValue.Bar1, SlotsValue.Bar1, SlotsValue.Bar1 }, 100f, 54.5f, 54.7f),
-                new SlotsСombination(
+                new SlotsCombination(
                     new List<SlotsValue>() { SlotsValue.Bar2, SlotsValue.Bar2, SlotsValue.Bar2 }, 200f, 54.7f, 54.78f),
-                new SlotsСombination(
+                new SlotsCombination(
                     new List<SlotsValue>() { SlotsValue.Bar3, SlotsValue.Bar3, SlotsValue.Bar3 }, 750f, 54.78f, 54.8f),
-                new SlotsСombination(
+                new SlotsCombination(
                     new List<SlotsValue>() { SlotsValue.Seven, SlotsValue.Seven, SlotsValue.Seven }, 5000f, 54.8f,
                     54.805f)
             };
@@ -48,7 +48,7 @@ namespace MiniGames.Slots
 
         public SlotsProbabilityValue GetCombination(float probability)
         {
-            var newCombination = _slotsСombinations.FirstOrDefault(a => a.IsInRange(probability));
+            var newCombination = _slotsCombinations.FirstOrDefault(a => a.IsInRange(probability));
 
             var preValues = newCombination == null
                 ? new List<SlotsValue>()
@@ -64,7 +64,7 @@ namespace MiniGames.Slots
             }
 
             // A loss must not show a paying combination (three different symbols can make the bars).
-            if (newCombination == null && _slotsСombinations.Any(a => a.Values.OrderBy(v => v).SequenceEqual(preValues.OrderBy(v => v))))
+            if (newCombination == null && _slotsCombinations.Any(a => a.Values.OrderBy(v => v).SequenceEqual(preValues.OrderBy(v => v))))
                 return GetCombination(probability);
 
             Random rnd = new Random();

@@ -2,12 +2,12 @@ using System.Collections.Generic;
 
 namespace MiniGames.Slots
 {
-    public class SlotsСombination
+    public class SlotsCombination
     {
         private float _minBorder;
         private float _maxBorder;
         
-        public SlotsСombination(List<SlotsValue> values, float coef, float minBorder, float maxBorder)
+        public SlotsCombination(List<SlotsValue> values, float coef, float minBorder, float maxBorder)
         {
             Values = values;
             Coef = coef;
