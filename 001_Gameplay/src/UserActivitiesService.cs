@@ -9,7 +9,7 @@ using Zenject;
 public class UserActivitiesService : IInitializable
 {
     public event Action<UserActivityType> OnLevelUp = activityType => { };
-    public event Action<UserActivityType, string> OnClickAction = (activityType, levelId) => { };
+    public event Action<UserActivityType, string> OnClickAction = (activityType, actionId) => { };
     public event Action<UserActivityType, string> OnCompleteAction = (activityType, actionId) => { };
 
     [Inject] private readonly DiContainer _diContainer;
@@ -66,7 +66,7 @@ public class UserActivitiesService : IInitializable
         }); 
     }
 
-    private void ClickActionHandler(UserActivityType activityType, string levelId) => OnClickAction(activityType, levelId);
+    private void ClickActionHandler(UserActivityType activityType, string actionId) => OnClickAction(activityType, actionId);
     private void CompleteActionHandler(UserActivityType activityType, string actionId) => OnCompleteAction(activityType, actionId);
 
     private void GoodsPurchasedHandler(ShopGoodsType goodsType, string id)
@@ -170,11 +170,11 @@ public class UserActivitiesService : IInitializable
             {UserActivityType.ShowBusiness, GetActivityLevel(UserActivityType.ShowBusiness)},
             {UserActivityType.StartUp, GetActivityLevel(UserActivityType.StartUp)},
         };
-        var maxActivityType = Mathf.Max(activityLevelDictionary[UserActivityType.Politics],
+        var maxActivityLevel = Mathf.Max(activityLevelDictionary[UserActivityType.Politics],
             activityLevelDictionary[UserActivityType.ShowBusiness],
             activityLevelDictionary[UserActivityType.StartUp]);
         return activityLevelDictionary
-            .Where(a => a.Value == maxActivityType)
+            .Where(a => a.Value == maxActivityLevel)
             .Select(a => a.Key)
             .ToList();
     }

@@ -147,15 +147,15 @@ public class UserSessionInfoService : IDisposable, IInitializable
             return;
         }
 
-        var timeSpan = (_timeService.CurrentDateTime - _user.UserSessionInfo.LastDailyBonusReceivingTime).TotalHours;
+        var hoursSinceBonus = (_timeService.CurrentDateTime - _user.UserSessionInfo.LastDailyBonusReceivingTime).TotalHours;
 
-        if (timeSpan >= 0 && timeSpan < MinDailyBonusTime)
+        if (hoursSinceBonus >= 0 && hoursSinceBonus < MinDailyBonusTime)
         {
             _debugService.Log(DailyRewardDebugTag, $"already received", Color.magenta);
             return;
         }
 
-        if (timeSpan >= MinDailyBonusTime && timeSpan < MaxDailyBonusTime)
+        if (hoursSinceBonus >= MinDailyBonusTime && hoursSinceBonus < MaxDailyBonusTime)
         {
             _user.UserSessionInfo.DailyEntryCounter = Mathf.Clamp(
                     _user.UserSessionInfo.DailyEntryCounter + 1,
@@ -164,7 +164,7 @@ public class UserSessionInfoService : IDisposable, IInitializable
             _debugService.Log(DailyRewardDebugTag, $"counter set to {_user.UserSessionInfo.DailyEntryCounter}", Color.magenta);
         }
 
-        if (timeSpan >= MaxDailyBonusTime || timeSpan < 0)
+        if (hoursSinceBonus >= MaxDailyBonusTime || hoursSinceBonus < 0)
         {
             _user.UserSessionInfo.DailyEntryCounter = 1;
             _debugService.Log(DailyRewardDebugTag, "counter reset to 1", Color.magenta);

@@ -16,7 +16,7 @@ namespace Gameplay
 
         public List<AbstractScreenPanel> Panels { get; } = new List<AbstractScreenPanel>();
 
-        protected float _currentScaleY;
+        protected float _currentPosY;
 
         protected virtual void OnEnable()
         {
@@ -59,12 +59,12 @@ namespace Gameplay
 
         protected void RefreshScrollableAreaScale()
         {
-            _scrollableArea.ContentLength = Mathf.Abs(_currentScaleY);
+            _scrollableArea.ContentLength = Mathf.Abs(_currentPosY);
         }
 
         protected void InitScreen<T>(float posY, List<T> actions) where T : AbstractAction
         {
-            _currentScaleY = posY;
+            _currentPosY = posY;
 
             foreach (var action in actions)
             {
@@ -78,8 +78,8 @@ namespace Gameplay
         {
             var panel = _panelsFactory.GetActionPanel(action, _actionType, _userActivityType, action);
             panel.transform.SetParent(_panelsParent);
-            panel.transform.localPosition = new Vector3(0, _currentScaleY, 0);
-            _currentScaleY -= panel.Init();
+            panel.transform.localPosition = new Vector3(0, _currentPosY, 0);
+            _currentPosY -= panel.Init();
             Panels.Add(panel);
         }
     }

@@ -25,7 +25,7 @@ namespace Gameplay
             base.OnEnable();
             _userEquipmentService.OnTransportChanged += Refresh;
             _userWalletService.OnGoodsPurchased += GoodsPurchasedHandler;
-            _popupManager.OnPopupClose += PopupCloseButton;
+            _popupManager.OnPopupClose += PopupCloseHandler;
         }
 
         protected override void OnDisable()
@@ -33,7 +33,7 @@ namespace Gameplay
             base.OnDisable();
             _userEquipmentService.OnTransportChanged -= Refresh;
             _userWalletService.OnGoodsPurchased -= GoodsPurchasedHandler;
-            _popupManager.OnPopupClose -= PopupCloseButton;
+            _popupManager.OnPopupClose -= PopupCloseHandler;
         }
 
         private void Start()
@@ -91,7 +91,7 @@ namespace Gameplay
             _needPulse = true;
         }
 
-        private void PopupCloseButton(PopupId popupId)
+        private void PopupCloseHandler(PopupId popupId)
         {
             if (popupId != PopupId.ShopCongratulations || !_needPulse)
             {

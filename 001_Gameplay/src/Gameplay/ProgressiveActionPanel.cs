@@ -50,7 +50,7 @@ namespace Gameplay
             RefreshProgressView ();
         }
 
-        private void CompleteActionHandler (UserActivityType activityTypeType, string actionId)
+        private void CompleteActionHandler (UserActivityType activityType, string actionId)
         {
             Refresh ();
         }

@@ -103,9 +103,9 @@ namespace Popups
             });
         }
 
-        private void AdRewardRecievedHandler(int amount, string s)
+        private void AdRewardRecievedHandler(int amount, string tag)
         {
-            if (!string.Equals(RewardAdTag, s))
+            if (!string.Equals(RewardAdTag, tag))
                 return;
 
             _rewardRecieved = true;

@@ -21,19 +21,19 @@ namespace Tutorial
 
         protected override List<AbstractTutorialStep> GetSteps()
         {
-            var buttonDoPlane = _workPage.Panels[0];
+            var buttonDoPanel = _workPage.Panels[0];
             
             return new List<AbstractTutorialStep>
             {
                 _factory.GetNewTextStep
                 (
                     22,
-                    new List<GameObject> {buttonDoPlane.gameObject},
+                    new List<GameObject> {buttonDoPanel.gameObject},
                     null,
                     null,
                     -5f,
                     string.Format(_localizationController.GetText("Tutorial.Gameplay.22"),
-                        _localizationController.GetText($"Work.{buttonDoPlane.WorkSettings.Id}")),
+                        _localizationController.GetText($"Work.{buttonDoPanel.WorkSettings.Id}")),
                     true
                 ),
                 
@@ -41,8 +41,8 @@ namespace Tutorial
                 (
                     stepId: 23,
                     onEndAction: () => _gameplaySceneController.HideScreen(),
-                    clickItem: buttonDoPlane.UiItem,
-                    positionGetter: () => buttonDoPlane.transform.position + new Vector3(3.6f, -2.3f, 0f),
+                    clickItem: buttonDoPanel.UiItem,
+                    positionGetter: () => buttonDoPanel.transform.position + new Vector3(3.6f, -2.3f, 0f),
                     offset: Vector3.down
                 )
             };

@@ -54,9 +54,9 @@ namespace Tutorial
         private IEnumerator UpdateBgSprite()
         {
             yield return new WaitForEndOfFrame();
-            float scale = _label.renderedHeight;
-            _bgSprite.dimensions = new Vector2(_bgSprite.dimensions.x, scale * 100.0f + 8.0f * 10.0f);
-            _continueObject.transform.SetLocalY(-scale/2 + 0.1f);
+            float height = _label.renderedHeight;
+            _bgSprite.dimensions = new Vector2(_bgSprite.dimensions.x, height * 100.0f + 8.0f * 10.0f);
+            _continueObject.transform.SetLocalY(-height/2 + 0.1f);
         }
 
         private void StartTextTyping()

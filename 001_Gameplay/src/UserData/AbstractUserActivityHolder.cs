@@ -24,7 +24,7 @@ namespace UserData
 		protected abstract int _maxLevel { get; }
 
 		public event Action<UserActivityType> OnLevelUp = activityType => { };
-		public event Action<UserActivityType, string> OnClickAction = (activityType, levelId) => { };
+		public event Action<UserActivityType, string> OnClickAction = (activityType, actionId) => { };
 		public event Action<UserActivityType, string> OnCompleteAction = (activityType, actionId) => { };
 		
 		public int CurrentLevel => _activity.CurrentLevel;

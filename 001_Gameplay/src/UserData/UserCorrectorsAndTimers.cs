@@ -102,14 +102,14 @@ namespace UserData
         public void RestoreEnergyAppBackground(float time)
         {
             float result = EnergyTimer * _currentRestoreTimeInSeconds + time;
-            int reminder = Mathf.FloorToInt(result/_currentRestoreTimeInSeconds);
+            int restoredEnergy = Mathf.FloorToInt(result/_currentRestoreTimeInSeconds);
 
-            if (reminder > 0)
+            if (restoredEnergy > 0)
             {
-                _userWalletService.Energy += reminder;
+                _userWalletService.Energy += restoredEnergy;
             }
 
-            EnergyTimer = (result - reminder * _currentRestoreTimeInSeconds) / _currentRestoreTimeInSeconds;
+            EnergyTimer = (result - restoredEnergy * _currentRestoreTimeInSeconds) / _currentRestoreTimeInSeconds;
         }
 
         private void RestoreMiniGames()
@@ -130,12 +130,12 @@ namespace UserData
             if(_miniGamesService.GetGameSessionsCount(miniGameId) >= miniGameSettings.MaxGameSessionCount)
                 return;
 
-            int time = Mathf.FloorToInt((float) (_timeService.CurrentDateTime - _miniGamesService.GetGameLastChangeTime(miniGameId)).TotalSeconds/miniGameSettings.RestoreTimeInSeconds);
+            int restoredCount = Mathf.FloorToInt((float) (_timeService.CurrentDateTime - _miniGamesService.GetGameLastChangeTime(miniGameId)).TotalSeconds/miniGameSettings.RestoreTimeInSeconds);
 
-            if (time <= 0) 
+            if (restoredCount <= 0) 
                 return;
             
-            _miniGamesService.RestoreGame(miniGameId, time, true);
+            _miniGamesService.RestoreGame(miniGameId, restoredCount, true);
         }
 
         

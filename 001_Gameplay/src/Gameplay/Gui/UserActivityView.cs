@@ -47,9 +47,9 @@ namespace Gameplay.Gui
 
         #region UserActivityView
 
-        private void LevelUpHandler(UserActivityType activityTypeType)
+        private void LevelUpHandler(UserActivityType activityType)
         {
-            if (_userActivityType != activityTypeType)
+            if (_userActivityType != activityType)
             {
                 return;	
             }

@@ -72,10 +72,10 @@ namespace MiniGames.Karaoke
 
         private void RefreshState()
         {
-            var a = _karaokeNotes.IsNullOrEmpty();
+            var isEmpty = _karaokeNotes.IsNullOrEmpty();
             
-            _inactiveButtonObj.SetActive(a);
-            _activeButtonObj.SetActive(!a);
+            _inactiveButtonObj.SetActive(isEmpty);
+            _activeButtonObj.SetActive(!isEmpty);
         }
 
         public override void Click()

@@ -15,7 +15,7 @@ namespace MiniGames.Roulette
 
         private List<RouletteLogObject> _logObjects = new List<RouletteLogObject>();
         
-        public void AddLog(RouletteCell cell, int count)
+        public void AddLog(RouletteCell cell, int earned)
         {
             var logObject = _diContainer.InstantiatePrefabForComponent<RouletteLogObject>(_logObject);
             
@@ -24,7 +24,7 @@ namespace MiniGames.Roulette
             logObject.gameObject.SetActive(true);
             logObject.transform.SetParent(_logsParent);
 
-            logObject.SetData(cell, count);
+            logObject.SetData(cell, earned);
             
             StartCoroutine(Refresh());
         }

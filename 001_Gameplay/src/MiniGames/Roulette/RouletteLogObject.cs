@@ -16,14 +16,14 @@ namespace MiniGames.Roulette
 
         public float Width => 1.05f + _gainLabel.renderedWidth;
 
-        public void SetData(RouletteCell cell, int count)
+        public void SetData(RouletteCell cell, int earned)
         {
             _sprite.color = _rouletteCellDictionary.GetCellColor(cell.Color);
             _cellLabel.text = cell.Value == -1 ? "00" : cell.Value.ToString();
             
-            var sign = count > 0 ? "+" : count < 0 ? "-" : " ";
+            var sign = earned > 0 ? "+" : earned < 0 ? "-" : " ";
             
-            _gainLabel.text = $"{sign}{Mathf.Abs(count).ToString()}$";
+            _gainLabel.text = $"{sign}{Mathf.Abs(earned).ToString()}$";
         }
     }
 }

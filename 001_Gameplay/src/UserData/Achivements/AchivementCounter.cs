@@ -29,13 +29,13 @@ namespace UserData.Achivements
         public void Inc(int count)
         {
             _achivementSaves.Counter += count;
-            foreach (var uniterator in _achivement.Levels.Where(a => _achivementsService.IsAchivementStepEmpty(AchivementId, a.StepId)))
+            foreach (var level in _achivement.Levels.Where(a => _achivementsService.IsAchivementStepEmpty(AchivementId, a.StepId)))
             {
-                if (_achivementSaves.Counter < uniterator.Count)
+                if (_achivementSaves.Counter < level.Count)
                 {
                     break;
                 }
-                _achivementsService.ReadyToReceive(_achivementSaves, uniterator.StepId);
+                _achivementsService.ReadyToReceive(_achivementSaves, level.StepId);
             }
 
             _user.Save();
