@@ -54,7 +54,7 @@ public class AdsCooldownButton : AbstractButton
         CheckColldown();
     }
 
-    private void AdClosedHandler(Advertisment.AdType obj)
+    private void AdClosedHandler(Advertisment.AdType adType)
     {
         _adRequested = false;
         if (!_rewardRecieved || _callback == null)

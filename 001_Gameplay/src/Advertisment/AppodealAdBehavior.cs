@@ -310,11 +310,11 @@ namespace Advertisment
         /// </summary>
         public void onRewardedVideoFinished(double amount, string name)
         {
-            string str = name;
-            if (String.IsNullOrEmpty(str))
-                str = _cachedTag;
+            string tag = name;
+            if (String.IsNullOrEmpty(tag))
+                tag = _cachedTag;
 
-            OnRewardRecieved((int)amount, str);
+            OnRewardRecieved((int)amount, tag);
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace Analytics
         /// named; anything below zero lands in the first, named bucket. E.g. 7.5 matches [5,10) and
         /// is reported as "5-10".
         /// </summary>
-        public static readonly List<AnalyticsPeriodData> PeriodDatas1 = new List<AnalyticsPeriodData>
+        public static readonly List<AnalyticsPeriodData> MinutePeriods = new List<AnalyticsPeriodData>
         {
             new AnalyticsPeriodData(float.MinValue, 0f, "WRONG TIME COUNT, POSIBLE SESSION INTERRUPT"),
             new AnalyticsPeriodData(0, 1),
@@ -38,7 +38,7 @@ namespace Analytics
         /// Finer buckets, ten minutes wide from 10 to 80, used only for the time to first purchase;
         /// 80 and above share one named bucket.
         /// </summary>
-        public static readonly List<AnalyticsPeriodData> PeriodDatas2 = new List<AnalyticsPeriodData>
+        public static readonly List<AnalyticsPeriodData> FirstPurchaseMinutePeriods = new List<AnalyticsPeriodData>
         {
             new AnalyticsPeriodData(float.MinValue, 0f, "WRONG TIME COUNT, POSIBLE SESSION INTERRUPT"),
             new AnalyticsPeriodData(0, 1),
@@ -59,7 +59,7 @@ namespace Analytics
         /// Buckets for popup show counts, all named; the float bounds place whole counts, e.g. 2
         /// falls in [1.1,2.1) as "2" and 4 in [2.1,5.1) as "3-5".
         /// </summary>
-        public static readonly List<AnalyticsPeriodData> PeriodDatas3 = new List<AnalyticsPeriodData>
+        public static readonly List<AnalyticsPeriodData> PopupCountPeriods = new List<AnalyticsPeriodData>
         {
             new AnalyticsPeriodData(float.MinValue, 0f, "WRONG TIME COUNT, POSIBLE SESSION INTERRUPT"),
             new AnalyticsPeriodData(0, 1, "0"),
@@ -102,7 +102,7 @@ namespace Analytics
 
         /// <summary>
         /// Incremented on every full-version popup show; its value at the first purchase is
-        /// bucketed with PeriodDatas3.
+        /// bucketed with PopupCountPeriods.
         /// </summary>
         protected readonly SerializedPrefsInt _fullVersionPopupShowedCounter =
             new SerializedPrefsInt("Common.FullVersionPopup.ShowedCounter", 0);
@@ -183,7 +183,7 @@ namespace Analytics
         }
 
         /// <summary>
-        /// Maps the total time to its PeriodDatas1 label. Find calls the overloaded ==, so the
+        /// Maps the total time to its MinutePeriods label. Find calls the overloaded ==, so the
         /// predicate is a range test, not equality. Because upper bounds are exclusive, exactly 10
         /// goes to [10,30).
         /// </summary>
@@ -192,7 +192,7 @@ namespace Analytics
             var list = new List<string>
             {
                 "Live_time_(min)",
-                PeriodDatas1.Find(obj => obj == totalTime).ToString()
+                MinutePeriods.Find(period => period == totalTime).ToString()
             };
 
             _analyticsService.LogEvent("BASE", list);
@@ -206,7 +206,7 @@ namespace Analytics
             var list = new List<string>
             {
                 "Session_length_(min)",
-                PeriodDatas1.Find(obj => obj == sessionTime).ToString()
+                MinutePeriods.Find(period => period == sessionTime).ToString()
             };
 
             _analyticsService.LogEvent("BASE", list);
@@ -215,8 +215,8 @@ namespace Analytics
         /// <summary>
         /// Runs on every successful purchase but logs only the first, and only when an
         /// InAppDictionary is bound. It sends two events: the time to buy, bucketed by
-        /// PeriodDatas2, with the product's InAppId; and how many full-version popups had been
-        /// shown, bucketed by PeriodDatas3.
+        /// FirstPurchaseMinutePeriods, with the product's InAppId; and how many full-version popups had been
+        /// shown, bucketed by PopupCountPeriods.
         /// </summary>
         protected virtual void ReportFirstInAppTime(InAppProduct product)
         {
@@ -235,7 +235,7 @@ namespace Analytics
             var list1 = new List<string>
             {
                 "Time_to_buy_FV_(min)",
-                PeriodDatas2.Find(obj => obj == _timeCounterService.TotalSessionTimerMin).ToString(),
+                FirstPurchaseMinutePeriods.Find(period => period == _timeCounterService.TotalSessionTimerMin).ToString(),
                 _inAppDictionary.GetObject(product).InAppId
             };
             _analyticsService.LogEvent("BASE", list1);
@@ -246,7 +246,7 @@ namespace Analytics
             var list2 = new List<string>
             {
                 "Number_FV_popup_to_buy_(N)",
-                PeriodDatas3.Find(obj => obj == popupShowedCount).ToString()
+                PopupCountPeriods.Find(period => period == popupShowedCount).ToString()
             };
             _analyticsService.LogEvent("BASE", list2);
         }
@@ -268,7 +268,7 @@ namespace Analytics
             var list = new List<string>
             {
                 "Time_to_1st_fullscreen_ads_(min)",
-                PeriodDatas1.Find(obj => obj == _timeCounterService.TotalSessionTimerMin).ToString()
+                MinutePeriods.Find(period => period == _timeCounterService.TotalSessionTimerMin).ToString()
             };
 
             _analyticsService.LogEvent("BASE", list);
@@ -315,7 +315,7 @@ namespace Analytics
                 var list = new List<string>
                 {
                     "Show_1st_FV_popup_(min)",
-                    PeriodDatas1.Find(obj => obj == _timeCounterService.TotalSessionTimerMin).ToString(),
+                    MinutePeriods.Find(period => period == _timeCounterService.TotalSessionTimerMin).ToString(),
                     _levelChanger.CurrentLevel.ToString()
                 };
 
@@ -364,7 +364,7 @@ namespace Analytics
             var list = new List<string>
             {
                 "Time_to_show_vote_(min)",
-                PeriodDatas1.Find(obj => obj == _timeCounterService.TotalSessionTimerMin).ToString(),
+                MinutePeriods.Find(period => period == _timeCounterService.TotalSessionTimerMin).ToString(),
                 _rateShowedCounter.Value.ToString()
             };
 
@@ -376,7 +376,7 @@ namespace Analytics
             var list = new List<string>
             {
                 "Time_to_tap_vote_(min)",
-                PeriodDatas1.Find(obj => obj == _timeCounterService.TotalSessionTimerMin).ToString(),
+                MinutePeriods.Find(period => period == _timeCounterService.TotalSessionTimerMin).ToString(),
                 rate.ToString()
             };
 
@@ -391,7 +391,7 @@ namespace Analytics
             var list = new List<string>
             {
                 "Time_to_show_Push_(min)",
-                PeriodDatas1.Find(obj => obj == _timeCounterService.TotalSessionTimerMin).ToString(),
+                MinutePeriods.Find(period => period == _timeCounterService.TotalSessionTimerMin).ToString(),
                 state ? "yes" : "no"
             };
             _analyticsService.LogEvent("BASE", list);

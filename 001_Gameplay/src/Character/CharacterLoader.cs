@@ -111,8 +111,8 @@ namespace Character
 
         private void AgeChangedHandler()
         {
-            float a = Mathf.Clamp(_userPersonalityService.Age - 35, 0, 40) / 40f;
-            _skin.SetAgeChanges(a);
+            float ageChanges = Mathf.Clamp(_userPersonalityService.Age - 35, 0, 40) / 40f;
+            _skin.SetAgeChanges(ageChanges);
         }
 
         private void RefreshClothes()

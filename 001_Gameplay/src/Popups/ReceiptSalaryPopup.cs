@@ -111,7 +111,7 @@ namespace Popups
             _rewardRecieved = true;
         }
 
-        private void AdClosedHandler(Advertisment.AdType obj)
+        private void AdClosedHandler(Advertisment.AdType adType)
         {
             if (!_rewardRecieved)
                 return;
