@@ -49,7 +49,7 @@ public abstract class AbstractPopupScreen
         IsShown = true;
 
         _popupManager.PopupCamera.Tk2dCamera.CurrentResolutionOverride.autoScaleMode =
-            (int)DeviceInfo.DeviceAspectRatio >= 5 ?
+            DeviceInfo.DeviceAspectRatio >= DeviceAspectRatio.ratio_217x100 ?
             _settings.CameraFit2x1 :
             _settings.CameraFit;
 

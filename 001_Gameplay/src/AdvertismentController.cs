@@ -35,28 +35,28 @@ public class AdvertismentController : MonoBehaviour, IDisposable, IInitializable
 		UnityThreadHelper.EnsureHelper ();
 
 
-		_adBehavior.OnAdvertismentInit += new Action (AdvertismentInitHandler);
-		_adBehavior.OnClicked += new Action<Advertisment.AdType> (Clickedhandler);
-		_adBehavior.OnClosed += new Action<Advertisment.AdType> (ClosedHandler);
-		_adBehavior.OnFailedLoad += new Action<Advertisment.AdType> (FailedLoadHandler);
-		_adBehavior.OnFinished += new Action<Advertisment.AdType> (FinishedHandler);
-		_adBehavior.OnLoaded += new Action<Advertisment.AdType> (LoadedHandler);
-		_adBehavior.OnShowed += new Action<Advertisment.AdType> (ShowedHandler);
-		_adBehavior.OnRewardRecieved += new Advertisment.OnRewardRecievedDelegate (RewardRecievedHandler);
+		_adBehavior.OnAdvertismentInit += AdvertismentInitHandler;
+		_adBehavior.OnClicked += Clickedhandler;
+		_adBehavior.OnClosed += ClosedHandler;
+		_adBehavior.OnFailedLoad += FailedLoadHandler;
+		_adBehavior.OnFinished += FinishedHandler;
+		_adBehavior.OnLoaded += LoadedHandler;
+		_adBehavior.OnShowed += ShowedHandler;
+		_adBehavior.OnRewardRecieved += RewardRecievedHandler;
 
 		CheckInternetConnectionYield();
 	}
 
 	public void Dispose()
 	{
-		_adBehavior.OnAdvertismentInit -= new Action(AdvertismentInitHandler);
-		_adBehavior.OnClicked -= new Action<Advertisment.AdType>(Clickedhandler);
-		_adBehavior.OnClosed -= new Action<Advertisment.AdType>(ClosedHandler);
-		_adBehavior.OnFailedLoad -= new Action<Advertisment.AdType>(FailedLoadHandler);
-		_adBehavior.OnFinished -= new Action<Advertisment.AdType>(FinishedHandler);
-		_adBehavior.OnLoaded -= new Action<Advertisment.AdType>(LoadedHandler);
-		_adBehavior.OnShowed -= new Action<Advertisment.AdType>(ShowedHandler);
-		_adBehavior.OnRewardRecieved -= new Advertisment.OnRewardRecievedDelegate(RewardRecievedHandler);
+		_adBehavior.OnAdvertismentInit -= AdvertismentInitHandler;
+		_adBehavior.OnClicked -= Clickedhandler;
+		_adBehavior.OnClosed -= ClosedHandler;
+		_adBehavior.OnFailedLoad -= FailedLoadHandler;
+		_adBehavior.OnFinished -= FinishedHandler;
+		_adBehavior.OnLoaded -= LoadedHandler;
+		_adBehavior.OnShowed -= ShowedHandler;
+		_adBehavior.OnRewardRecieved -= RewardRecievedHandler;
 	}
 
 	private void CheckInternetConnectionYield()

@@ -5,6 +5,7 @@ using UnityEngine;
 using Zenject;
 using UnityEngine.Audio;
 using Localization;
+using SoundsFramework;
 
 public class SoundManager : MonoBehaviour
 {
@@ -18,12 +19,12 @@ public class SoundManager : MonoBehaviour
     [Inject] private readonly DiContainer _diContainer = null;
     [Inject] private readonly ILocalizationController _localizationController = null;
     [Inject] private readonly LevelChanger _levelCanger = null;
-    [Inject] private readonly global::SoundsFramework.SoundSavedSettings _savedSettings = null;
+    [Inject] private readonly SoundSavedSettings _savedSettings = null;
 
-    private Dictionary<global::SoundsFramework.SoundItem, AudioClip> _clipsData = new Dictionary<global::SoundsFramework.SoundItem, AudioClip>();
-    private GenericPool<global::SoundsFramework.SoundItemPoolObject> _soundItemPool;
+    private Dictionary<SoundItem, AudioClip> _clipsData = new Dictionary<SoundItem, AudioClip>();
+    private GenericPool<SoundItemPoolObject> _soundItemPool;
 
-    protected List<global::SoundsFramework.SoundItem> _soundsDictionary = new List<global::SoundsFramework.SoundItem>();
+    protected List<SoundItem> _soundsDictionary = new List<SoundItem>();
 
     public event Action OnStopAllSounds = () => { };
     public event Action<SoundGroup> OnStopSoundGroup = soundGroup => { };
@@ -79,8 +80,8 @@ public class SoundManager : MonoBehaviour
 
     private void Awake()
     {
-        _soundsDictionary = global::SoundsFramework.SoundConfigLoader.LoadConfig();
-        _soundItemPool = _diContainer.Instantiate<GenericPool<global::SoundsFramework.SoundItemPoolObject>>(new object[]
+        _soundsDictionary = SoundConfigLoader.LoadConfig();
+        _soundItemPool = _diContainer.Instantiate<GenericPool<SoundItemPoolObject>>(new object[]
         {
             Resources.Load(SoundItemObjectPrefabPath) as GameObject,
             5,
@@ -103,7 +104,7 @@ public class SoundManager : MonoBehaviour
             .ToList()
             .ForEach(a => a.ReleaseObject());
 
-        List<global::SoundsFramework.SoundItem> nextSceneSounds =
+        List<SoundItem> nextSceneSounds =
             _soundsDictionary.Where(a => a.Scenes.Contains(levelId))
                 .ToList();
 
@@ -118,14 +119,14 @@ public class SoundManager : MonoBehaviour
 
     private void EndLoadHandler(LevelId levelId)
     {
-        List<global::SoundsFramework.SoundItem> nextSceneSounds =
+        List<SoundItem> nextSceneSounds =
             _soundsDictionary.Where(a => a.Scenes.Contains(levelId))
                 .ToList();
 
         nextSceneSounds.ForEach(LoadSound);
     }
 
-    private void LoadSound(global::SoundsFramework.SoundItem soundItem)
+    private void LoadSound(SoundItem soundItem)
     {
         if (_clipsData.ContainsKey(soundItem))
         {
@@ -143,8 +144,8 @@ public class SoundManager : MonoBehaviour
 
     private void RefreshSounds()
     {
-        Dictionary<global::SoundsFramework.SoundItem, AudioClip> newData = new Dictionary<global::SoundsFramework.SoundItem, AudioClip>();
-        foreach (KeyValuePair<global::SoundsFramework.SoundItem, AudioClip> keyValuePair in _clipsData)
+        Dictionary<SoundItem, AudioClip> newData = new Dictionary<SoundItem, AudioClip>();
+        foreach (KeyValuePair<SoundItem, AudioClip> keyValuePair in _clipsData)
         {
             newData.Add(keyValuePair.Key, LoadAudioClip(keyValuePair.Key));
         }
@@ -154,7 +155,7 @@ public class SoundManager : MonoBehaviour
 
     public AudioClip GetClip(string key)
     {
-        global::SoundsFramework.SoundItem soundItem = _soundsDictionary.FirstOrDefault(a => a.SoundId == key);
+        SoundItem soundItem = _soundsDictionary.FirstOrDefault(a => a.SoundId == key);
         if (soundItem == null)
         {
             return null;
@@ -165,15 +166,15 @@ public class SoundManager : MonoBehaviour
         return _clipsData.TryGetValue(_soundsDictionary.FirstOrDefault(a => a.SoundId == key), out AudioClip clip) ? clip : null;
     }
 
-    private global::SoundsFramework.SoundItemPoolObject GetActiveSound(string key)
+    private SoundItemPoolObject GetActiveSound(string key)
     {
-        List<global::SoundsFramework.SoundItemPoolObject> allObjects = _soundItemPool.GetAllActiveObjects();
+        List<SoundItemPoolObject> allObjects = _soundItemPool.GetAllActiveObjects();
         if (allObjects.IsNullOrEmpty())
         {
             return null;
         }
 
-        global::SoundsFramework.SoundItemPoolObject soundItem = allObjects.FirstOrDefault(a => a.SoundKey == key);
+        SoundItemPoolObject soundItem = allObjects.FirstOrDefault(a => a.SoundKey == key);
         return soundItem != null ? soundItem : null;
     }
 
@@ -184,7 +185,7 @@ public class SoundManager : MonoBehaviour
             return;
         }
 
-        global::SoundsFramework.SoundItem soundItem = _soundsDictionary.FirstOrDefault(a => a.SoundId == key);
+        SoundItem soundItem = _soundsDictionary.FirstOrDefault(a => a.SoundId == key);
         if (soundItem == null)
         {
             return;
@@ -195,7 +196,7 @@ public class SoundManager : MonoBehaviour
             LoadSound(soundItem);
         }
 
-        global::SoundsFramework.SoundItemPoolObject obj = _soundItemPool.GetObjectFromPool();
+        SoundItemPoolObject obj = _soundItemPool.GetObjectFromPool();
         obj.Play(soundItem, soundGroup, tag, isLoop, dontDestroyOnLoad, callback);
     }
 
@@ -243,19 +244,19 @@ public class SoundManager : MonoBehaviour
 
     public bool IsPlayedTag(string tag)
     {
-        List<global::SoundsFramework.SoundItemPoolObject> allObjects = _soundItemPool.GetAllActiveObjects();
+        List<SoundItemPoolObject> allObjects = _soundItemPool.GetAllActiveObjects();
         if (allObjects.IsNullOrEmpty())
         {
             return false;
         }
 
-        global::SoundsFramework.SoundItemPoolObject soundItem = allObjects.FirstOrDefault(a => a.SoundTag == tag);
+        SoundItemPoolObject soundItem = allObjects.FirstOrDefault(a => a.SoundTag == tag);
         return soundItem != null;
     }
 
     public float GetClipLength(string key)
     {
-        global::SoundsFramework.SoundItemPoolObject soundItem = GetActiveSound(key);
+        SoundItemPoolObject soundItem = GetActiveSound(key);
         return soundItem != null ? soundItem.ClipLength : 0f;
     }
 
@@ -275,11 +276,11 @@ public class SoundManager : MonoBehaviour
 
     public bool IsClipExists(string key)
     {
-        global::SoundsFramework.SoundItem soundItem = _soundsDictionary.FirstOrDefault(a => a.SoundId == key);
+        SoundItem soundItem = _soundsDictionary.FirstOrDefault(a => a.SoundId == key);
         return soundItem != null && LoadAudioClip(soundItem) != null;
     }
     
-    public void ReleaseSound(global::SoundsFramework.SoundItemPoolObject soundItemObject)
+    public void ReleaseSound(SoundItemPoolObject soundItemObject)
     {
         if (!_soundItemPool.IsObjectExistInPool(soundItemObject))
         {
@@ -289,7 +290,7 @@ public class SoundManager : MonoBehaviour
         _soundItemPool.ReleaseObject(soundItemObject);
     }
 
-    private AudioClip LoadAudioClip(global::SoundsFramework.SoundItem soundItem)
+    private AudioClip LoadAudioClip(SoundItem soundItem)
     {
         string path = soundItem.ClipResourcesPath.Replace("/ru/", string.Format("/{0}/", _localizationController.CurrentLanguageCode));
         return Resources.Load<AudioClip>(path);

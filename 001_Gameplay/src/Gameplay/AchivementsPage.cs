@@ -31,7 +31,7 @@ namespace Gameplay
                 panel.Init(achivement);
                 _panels.Add(panel);
             }
-            _scrollableArea.ContentLength = Mathf.Abs(Mathf.Abs(PanelOffset * offset));
+            _scrollableArea.ContentLength = Mathf.Abs(PanelOffset * offset);
         }
 
         protected override void OnShow(object[] args)

@@ -113,7 +113,7 @@ namespace Gameplay
             var root = new GameObject("effects");
             foreach (var effect in effects.Where(a => a.CurrencyType != CurrencyType.None && ((a.ChangingValue >= 0 && positive) || (a.ChangingValue < 0 && !positive))))
             {
-                var go = (GameObject)Object.Instantiate(ClickActionEffectPrefab);
+                var go = Object.Instantiate(ClickActionEffectPrefab);
                 go.GetComponent<ClickActionEffect>().SetEffect(effect);
                 go.transform.SetParent(root.transform);
             }

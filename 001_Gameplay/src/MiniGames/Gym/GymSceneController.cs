@@ -164,10 +164,9 @@ namespace MiniGames.Gym
                 return;
             }
 
-            var newButton = IsTutorialMode 
+            _currentButton = IsTutorialMode 
                 ? (_successesCounter == 0 ? _handButtons[1] : _handButtons[0])
                 : _handButtons.GetRandomItem();
-            _currentButton = newButton;
             _currentButton.Activate();
         }
 

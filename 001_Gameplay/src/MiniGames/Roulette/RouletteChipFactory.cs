@@ -45,7 +45,7 @@ namespace MiniGames.Roulette
         public RouletteChipPar GetMaxChipPar(int money)
         {
             var data =_chipsParData.LastOrDefault(a => a.Par <= money);
-            return (RouletteChipPar)(data == null ? 0 : (int) data.ChipPar);
+            return data == null ? RouletteChipPar.none : data.ChipPar;
         }
 
         public RouletteChip GetChip(RouletteChipPar chipPar)

@@ -21,7 +21,7 @@ namespace MiniGames.Roulette
 
 		public override List<AbstractRouletteField> GetGlowFields()
 		{
-			var fields = new List<AbstractRouletteField>(_numbers.Cast<AbstractRouletteField>());
+			var fields = new List<AbstractRouletteField>(_numbers);
 			if (_isSelfGlowing)
 				fields.Add(this);
 

@@ -25,7 +25,7 @@ namespace Popups.PickCharacterLook
 		{
 			get
 			{
-				return !(PopupController.Sex == _cachedSex);
+				return PopupController.Sex != _cachedSex;
 			}
 		}
 
