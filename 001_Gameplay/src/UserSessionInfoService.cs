@@ -166,7 +166,7 @@ public class UserSessionInfoService : IDisposable, IInitializable
 
         if (hoursSinceBonus >= MaxDailyBonusTime || hoursSinceBonus < 0)
         {
-            _user.UserSessionInfo.DailyEntryCounter = 1;
+            _user.UserSessionInfo.DailyEntryCounter = MinRewardDay;
             _debugService.Log(DailyRewardDebugTag, "counter reset to 1", Color.magenta);
         }
 

@@ -9,7 +9,7 @@ namespace Gameplay
     {
         [Inject] private UserActivitiesService _userActivitiesService;
 
-        public override int PageId => 0;
+        public override int PageId => (int)ScreenWorkPageId.fastWork;
 
         public override void Init()
         {

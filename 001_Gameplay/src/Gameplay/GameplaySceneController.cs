@@ -78,16 +78,16 @@ namespace Gameplay
                     ShowScreen(ScreenId.relations, 0);
                     break;
                 case RequirementType.Clothes:
-                    ShowScreen(ScreenId.shop, 0, $"C{requirementAction.RequirementLevel}");
+                    ShowScreen(ScreenId.shop, (int)ScreenShopPageId.Clothes, $"C{requirementAction.RequirementLevel}");
                     break;
                 case RequirementType.Transport:
-                    ShowScreen(ScreenId.shop, 1, $"T{requirementAction.RequirementLevel}");
+                    ShowScreen(ScreenId.shop, (int)ScreenShopPageId.Transport, $"T{requirementAction.RequirementLevel}");
                     break;
                 case RequirementType.House:
-                    ShowScreen(ScreenId.shop, 2, $"H{requirementAction.RequirementLevel}");
+                    ShowScreen(ScreenId.shop, (int)ScreenShopPageId.House, $"H{requirementAction.RequirementLevel}");
                     break;
                 case RequirementType.Pet:
-                    ShowScreen(ScreenId.shop, 3, $"P{requirementAction.RequirementLevel}");
+                    ShowScreen(ScreenId.shop, (int)ScreenShopPageId.Pet, $"P{requirementAction.RequirementLevel}");
                     break;
             }
         }
@@ -98,7 +98,7 @@ namespace Gameplay
             {
                 return;
             }
-            ShowScreen(ScreenId.map, 0, _miniGamesService.GetLevelIdMiniGame(_levelChanger.PreviousScene));
+            ShowScreen(ScreenId.map, (int)ScreenPageId.Map, _miniGamesService.GetLevelIdMiniGame(_levelChanger.PreviousScene));
         }
 
         public void AddPopupToQueue(PopupId popupId, params object[] args)

@@ -8,7 +8,7 @@ namespace Gameplay
     {
         [Inject] private readonly UserPersonalityService _userPersonalityService;
 
-        public override int PageId => 0;
+        public override int PageId => (int)ScreenHappinessAndHealthPageId.Happiness;
 
         protected override void OnEnable()
         {

@@ -8,7 +8,7 @@ namespace Gameplay
     {
         [Inject] private readonly UserPersonalityService _userPersonalityService;
 
-        public override int PageId => 1;
+        public override int PageId => (int)ScreenHappinessAndHealthPageId.Health;
 
         protected override void OnEnable()
         {

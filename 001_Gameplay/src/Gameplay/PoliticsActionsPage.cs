@@ -4,7 +4,7 @@ namespace Gameplay
 {
     public class PoliticsActionsPage : AbstractUserActivityPage
     {
-        public override int PageId => 0;
+        public override int PageId => (int)ScreenActivitiesPageId.Politics;
 
         protected override System.Collections.Generic.List<GameSettings.AbstractAction> GetActions() 
             => _settings.PoliticsUserActivityActionsList.Actions.FirstOrDefault(a => a.LevelId == _userActivitiesService.GetActivityLevel(_userActivityType)).Actions.ToList();

@@ -26,17 +26,17 @@ namespace Gameplay
 
             if (politicsLevel >= showBusinessLevel && politicsLevel >= startUpLevel)
             {
-                ShowScreenWithPage(0);
+                ShowScreenWithPage((int)ScreenActivitiesPageId.Politics);
                 return;
             }
             
             if (showBusinessLevel >= politicsLevel && showBusinessLevel >= startUpLevel)
             {
-                ShowScreenWithPage(1);
+                ShowScreenWithPage((int)ScreenActivitiesPageId.ShowBusiness);
                 return;
             }
 
-            ShowScreenWithPage(2);
+            ShowScreenWithPage((int)ScreenActivitiesPageId.StartUp);
         }
     }
 }

@@ -15,7 +15,7 @@ namespace Gameplay
             if (_userWorkService.BestWorkAvailable() && Enum.TryParse(_userWorkService.GetBestWork().UserActivityType.ToString(), out ScreenWorkPageId res))
                 ShowScreenWithPage((int) res);
             else
-                ShowScreenWithPage(0);
+                ShowScreenWithPage((int)ScreenWorkPageId.fastWork);
         }
     }
 }

@@ -6,7 +6,7 @@ namespace Gameplay
     
     public class ShowBusinessActionsPage : AbstractUserActivityPage
     {
-        public override int PageId => 1;
+        public override int PageId => (int)ScreenActivitiesPageId.ShowBusiness;
 
         protected override List<AbstractAction> GetActions() 
             => _settings.ShowBusinessUserActivityActionsList.Actions.FirstOrDefault(a => a.LevelId == _userActivitiesService.GetActivityLevel(_userActivityType)).Actions.ToList();

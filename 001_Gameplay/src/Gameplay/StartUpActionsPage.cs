@@ -6,7 +6,7 @@ namespace Gameplay
     
     public class StartUpActionsPage : AbstractUserActivityPage
     {
-        public override int PageId => 2;
+        public override int PageId => (int)ScreenActivitiesPageId.StartUp;
 
         protected override List<AbstractAction> GetActions() 
             => _settings.StartUpUserActivityActionsList.Actions.FirstOrDefault(a => a.LevelId == _userActivitiesService.GetActivityLevel(_userActivityType)).Actions.ToList();

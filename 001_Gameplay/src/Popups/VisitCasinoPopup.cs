@@ -14,7 +14,7 @@ namespace Popups
         {
             _popupManager.ClosePopup(() =>
             {
-                _gameplaySceneController.ShowScreen(ScreenId.map, 0, MiniGameId.roulette);
+                _gameplaySceneController.ShowScreen(ScreenId.map, (int)ScreenPageId.Map, MiniGameId.roulette);
                 _gameplaySceneController.AddPopupToQueue(PopupId.Casino);
             });
         }

@@ -79,7 +79,7 @@ namespace MiniGames.Exchange {
             ExchangeValue value = GetNewRandomValue();
 
             var res = new List<ExchangeValue>();
-            for (int i = 0; i < 433; i++) {
+            for (int i = 0; i < ExchangeSettigns.DayDotCount; i++) {
                 res.Insert(0, new ExchangeValue(value.Value, i));
             }
 

@@ -69,7 +69,7 @@ namespace Gameplay.Gui.Wallet
 
         protected override void ButtonAction()
         {
-            _gameplaySceneController.ShowScreen(ScreenId.happinessAndHealth, 1);
+            _gameplaySceneController.ShowScreen(ScreenId.happinessAndHealth, (int)ScreenHappinessAndHealthPageId.Health);
         }
 
         #endregion
