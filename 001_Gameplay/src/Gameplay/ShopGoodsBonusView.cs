@@ -47,12 +47,12 @@ namespace Gameplay
             GameSettings.ShopGood shopGood
         )
         {
-            var id = string.Format(Bonus2Format, shopGood.GoodsType.ToString(), shopGood.InAppProduct.ToString());
+            var key = string.Format(Bonus2Format, shopGood.GoodsType.ToString(), shopGood.InAppProduct.ToString());
 
-            if (_localizationController.HasText(id))
+            if (_localizationController.HasText(key))
             {
                 _bonus2Obj.SetActive(true);
-                _bonus2Text.text = _localizationController.GetText(id);
+                _bonus2Text.text = _localizationController.GetText(key);
             }
             else
             {

@@ -33,10 +33,10 @@ namespace MiniGames
 
         public T GetPreviousDifficulty(MiniGameDifficultyId miniGameDifficultyId)
         {
-            int id = _difficulties.FindIndex(a => a.MiniGameDifficultyId == miniGameDifficultyId);
+            int index = _difficulties.FindIndex(a => a.MiniGameDifficultyId == miniGameDifficultyId);
             // FindIndex gives -1 for an unknown id and 0 for the first entry; both return null,
             // and callers treat null as "already open".
-            return id > 0 ? _difficulties[id - 1] : null;
+            return index > 0 ? _difficulties[index - 1] : null;
         }
 
         public bool IsDifficultyOpened(MiniGameDifficultyId miniGameDifficultyId)

@@ -129,9 +129,9 @@ namespace MiniGames.Exchange
             return points;
         }
 
-        float GetPositionX(int id)
+        float GetPositionX(int index)
         {
-            return -(_chartOffset * id);
+            return -(_chartOffset * index);
         }
 
         float GetChartPosY(float value)

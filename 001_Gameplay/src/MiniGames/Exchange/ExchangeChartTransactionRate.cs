@@ -27,10 +27,9 @@ namespace MiniGames.Exchange
                 return;
             }
 
-            var boolTransaction = _gameController.GetTransactionState();
-            var tempColor = boolTransaction ? PositiveColor : NegativeColor;
+            var color = _gameController.GetTransactionState() ? PositiveColor : NegativeColor;
 
-            _sprites.ForEach(a => a.color = tempColor);
+            _sprites.ForEach(a => a.color = color);
         }
     }
 }
