@@ -12,7 +12,7 @@ using Zenject;
 public class NumericParentalControl : IParentalControl
 {
 	[Inject]
-	private readonly global::Localization.ILocalizationController _localizationController = null;
+	private readonly Localization.ILocalizationController _localizationController = null;
 	[Inject]
 	private readonly IContentService _contentService = null;
 

@@ -22,16 +22,16 @@ namespace Gameplay
 
         public override void Init()
         {
-            var offset = 0;
+            var index = 0;
             foreach (var achivement in _settings.AchivementsSettings.Achivements)
             {
                 var panel = _diContainer.InstantiatePrefabResourceForComponent<AchivementPanel>(AchivementPanelPath);
                 panel.transform.SetParent(_panelsParent);
-                panel.transform.localPosition = new Vector3(0, PanelOffset * offset++, 0);
+                panel.transform.localPosition = new Vector3(0, PanelOffset * index++, 0);
                 panel.Init(achivement);
                 _panels.Add(panel);
             }
-            _scrollableArea.ContentLength = Mathf.Abs(PanelOffset * offset);
+            _scrollableArea.ContentLength = Mathf.Abs(PanelOffset * index);
         }
 
         protected override void OnShow(object[] args)

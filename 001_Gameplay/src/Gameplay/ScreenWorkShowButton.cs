@@ -12,8 +12,8 @@ namespace Gameplay
 
         protected override void ButtonAction()
         {
-            if (_userWorkService.BestWorkAvailable() && Enum.TryParse(_userWorkService.GetBestWork().UserActivityType.ToString(), out ScreenWorkPageId res))
-                ShowScreenWithPage((int) res);
+            if (_userWorkService.BestWorkAvailable() && Enum.TryParse(_userWorkService.GetBestWork().UserActivityType.ToString(), out ScreenWorkPageId pageId))
+                ShowScreenWithPage((int) pageId);
             else
                 ShowScreenWithPage((int)ScreenWorkPageId.fastWork);
         }

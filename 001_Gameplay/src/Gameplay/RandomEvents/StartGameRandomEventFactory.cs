@@ -6,7 +6,7 @@ namespace Gameplay.RandomEvents
 {
     public class StartGameRandomEventFactory : AbstractRandomEventFactory
     {
-        private const RandomEventType RandomEventType = global::Gameplay.RandomEvents.RandomEventType.StartGame;
+        private const RandomEventType RandomEventType = RandomEventType.StartGame;
 
         [Inject]
         private readonly UserPersonalityService _userPersonalityService;
